@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public abstract class AbstractVolumeSlider : MonoBehaviour
+{
+	public abstract UIProgressBar GetSlider();
+
+	public abstract void SetSlider(UIProgressBar aSlider);
+
+	public abstract UIButton GetToggleButton();
+
+	protected abstract void ToggleVolume();
+
+	protected abstract void SyncIcon();
+
+	protected abstract void SetVolume(float volume);
+
+	internal virtual void DefaultFill()
+	{
+		if (GetSlider() == null)
+		{
+			SetSlider(GetComponent<UIProgressBar>());
+		}
+	}
+
+	private void Awake()
+	{
+		DefaultFill();
+		if (GetToggleButton() != null)
+		{
+			EventDelegate.Set(GetToggleButton().onClick, delegate
+			{
+				ToggleVolume();
+				Sync();
+			});
+		}
+		if (GetSlider() != null)
+		{
+			EventDelegate.Set(GetSlider().onChange, OnMusicVolumeChange);
+		}
+		Sync();
+	}
+
+	private void SyncVisibility()
+	{
+	}
+
+	internal void Sync()
+	{
+		SyncVisibility();
+		SyncIcon();
+		SyncSliderValues();
+	}
+
+	private void OnEnable()
+	{
+		Sync();
+	}
+
+	private void SyncSliderValues()
+	{
+		if (GetSlider() != null)
+		{
+			GetSlider().value = SoundUtils.GetMusicVolume();
+            if (VolumeSettings.Instance)
+            {
+                GetSlider().value *= VolumeSettings.Instance.GetMusicVolume();
+            }
+		}
+	}
+
+	private void OnMusicVolumeChange()
+	{
+		float value = UIProgressBar.current.value;
+		SetVolume(value);
+		Sync();
+	}
+}

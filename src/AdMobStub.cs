@@ -1,0 +1,4 @@
+using UnityEngine;
+using DaldeRio.Core;
+
+public delegate void OnAdFinished(bool success);

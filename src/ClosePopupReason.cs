@@ -1,0 +1,8 @@
+public enum ClosePopupReason
+{
+
+    Unknown = 0,
+    X = 1,
+    Button = 2,
+    Back = 3,
+}

@@ -1,0 +1,121 @@
+using System;
+using Boomlagoon.JSON;
+
+public class RegisterGCMRequest : AbstractRequest {
+	public string clientId;
+	public string platform;
+	public string type;
+	public static string CloudMessagingType = "GCM";
+	public RegisterGCMRequest() {}
+	public RegisterGCMRequest(string clientId) {
+		this.clientId = clientId;
+		switch(UnityEngine.Application.platform) {
+		case UnityEngine.RuntimePlatform.IPhonePlayer:
+			platform = "APPLEIOS";
+			break;
+		case UnityEngine.RuntimePlatform.Android:
+			platform = "ANDROID";
+			break;
+		default:
+			platform = "UNKNOWN";
+			break;
+		}
+		type = CloudMessagingType;
+	}
+	public static RegisterGCMRequest Deserialize(String s) {
+		return DeserializeJson(JsonObject.Parse(s));
+	}
+	public static RegisterGCMRequest DeserializeJson(JsonObject source) {
+		if (source == null) {
+			return null;
+		}
+		var o = new RegisterGCMRequest();
+		o.clientId = (source.GetString("clientId"));
+		o.platform = (source.GetString("platform"));
+		o.type = (source.GetString("type"));
+		return o;
+	}
+	public override string Serialize() {
+		return SerializeJson().ToString();
+	}
+	public JsonObject SerializeJson() {
+		var sb = new JsonObject();
+		sb.Add("_t", "RegisterGCMRequest");
+		if (clientId != null) {
+			sb.Add("clientId", (string)clientId);
+		}
+		if (platform != null) {
+			sb.Add("platform", (string)platform);
+		}
+		if (type != null) {
+			sb.Add("type", (string)type);
+		}
+		return sb;
+	}
+	public override string url { get { return "gcm/registerv3"; }}
+	public static AbstractRequest CreateRequest(string clientId) {
+		if (Auth.currentAuth == null) {
+			return null;
+		}
+		return Server.WrapRequest(new RegisterGCMRequest(clientId));
+	}
+}
+public class RegisterFCMRequest : AbstractRequest {
+	public string clientId;
+	public string platform;
+	public string type;
+	public static string CloudMessagingType = "FCM";
+	public RegisterFCMRequest() {}
+	public RegisterFCMRequest(string clientId) {
+		this.clientId = clientId;
+		switch(UnityEngine.Application.platform) {
+		case UnityEngine.RuntimePlatform.IPhonePlayer:
+			platform = "APPLEIOS";
+			break;
+		case UnityEngine.RuntimePlatform.Android:
+			platform = "ANDROID";
+			break;
+		default:
+			platform = "UNKNOWN";
+			break;
+		}
+		type = CloudMessagingType;
+	}
+	public static RegisterFCMRequest Deserialize(String s) {
+		return DeserializeJson(JsonObject.Parse(s));
+	}
+	public static RegisterFCMRequest DeserializeJson(JsonObject source) {
+		if (source == null) {
+			return null;
+		}
+		var o = new RegisterFCMRequest();
+		o.clientId = (source.GetString("clientId"));
+		o.platform = (source.GetString("platform"));
+		o.type = (source.GetString("type"));
+		return o;
+	}
+	public override string Serialize() {
+		return SerializeJson().ToString();
+	}
+	public JsonObject SerializeJson() {
+		var sb = new JsonObject();
+		sb.Add("_t", "RegisterFCMRequest");
+		if (clientId != null) {
+			sb.Add("clientId", (string)clientId);
+		}
+		if (platform != null) {
+			sb.Add("platform", (string)platform);
+		}
+		if (type != null) {
+			sb.Add("type", (string)type);
+		}
+		return sb;
+	}
+	public override string url { get { return "gcm/registerv3"; }}
+	public static AbstractRequest CreateRequest(string clientId) {
+		if (Auth.currentAuth == null) {
+			return null;
+		}
+		return Server.WrapRequest(new RegisterFCMRequest(clientId));
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ComixPage : MonoBehaviour
+{
+	public GameObject Baloon;
+}

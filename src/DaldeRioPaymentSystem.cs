@@ -1,0 +1,6 @@
+public enum DaldeRioPaymentSystem
+{
+
+    Paypal = 0,
+    Xsolla = 1,
+}

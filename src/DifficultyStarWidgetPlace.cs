@@ -1,0 +1,6 @@
+public enum DifficultyStarWidgetPlace
+{
+
+    DifficultyPopup = 0,
+    WinLevelPopup = 1,
+}

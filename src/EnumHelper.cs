@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+
+public static class EnumHelper
+{
+	public static bool Stackable(this SpellKind spellKind)
+	{
+		switch (spellKind)
+		{
+			case SpellKind.AddMoves:
+			case SpellKind.AddTime:
+				return false;
+		}
+		return true;
+	}
+
+	public static int CampaignToInt(Campaign c)
+	{
+		int i = 0;
+		foreach (Campaign j in Enum.GetValues(typeof(Campaign)))
+		{
+			if (c == j)
+				return i;
+			++i;
+		}
+		return 0;
+	}
+
+	public static Dictionary<Race, MonsterKind> RaceMonsterKinds = new Dictionary<Race, MonsterKind>();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum Ferr2D_LoopMode
+{
+    Stop,
+    Loop,
+    Next
+}

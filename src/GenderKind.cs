@@ -1,0 +1,7 @@
+public enum GenderKind
+{
+
+    None = 0,
+    Male = 1,
+    Female = 2,
+}

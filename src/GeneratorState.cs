@@ -1,0 +1,6 @@
+public enum GeneratorState
+{
+    Default = 0,
+    ForceEnabled = 1,
+    ForceDisabled = 2
+}

@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+using LitJson;
+
+public class GetFriendsRequest : AbstractRequest
+{
+
+    public GetFriendsRequest() { }
+    public override string url { get { return "integration/getFriends"; } }
+
+    public override string Serialize()
+    {
+        return "{}";
+    }
+}

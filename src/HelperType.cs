@@ -1,0 +1,13 @@
+public enum HelperType
+{
+    Cube,
+    Sphere,
+    WireCube,
+    WireSphere,
+    Dot,
+    Cross,
+    X,
+    Circle,
+    Polygon,
+    None
+}

@@ -1,0 +1,7 @@
+public enum IconSize
+{
+    Normal,
+    Big,
+    Small,
+    Font,
+}

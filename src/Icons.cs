@@ -1,0 +1,21 @@
+public enum Icons
+{
+    VIP,
+    Life,
+    AddLife,
+    Gold,
+    Ruby,
+    Gift,
+    Key,
+    Time,
+    LifeBroken,
+    LifeUnlimited,
+    Star,
+    Mail,
+    Accept,
+    Reject,
+    Warning,
+    Friend,
+    RubyBig,
+    NoAds
+}

@@ -1,0 +1,42 @@
+public enum ItemKind
+{
+
+    None = 0,
+    Normal = 1,
+    LineCandy = 2, // computed
+    Mega = 3,
+    Cake = 4,
+    Fantik = 5, // computed
+    Joker = 6, // computed
+    Harvest = 7,
+    LineHorizontal = 8,
+    LineVertical = 9,
+    BonusTime = 10,
+    BonusTurn = 11,
+    BonusBooster = 12,
+    Dummy = 13,
+    Score = 14,
+    Jelly = 15,
+    Chocolate = 16,
+    MovingJelly = 17,
+    Creme1 = 18,
+    Creme2 = 19,
+    Creme3 = 20,
+    Creme4 = 21,
+    NormalWithChangeling = 22,
+    Bomb = 23,
+    BombDefused = 24,
+    ChocolateGenerator = 25,
+    AnyChangeling = 26,
+    Gold = 27,
+    Negative = 28,
+    NonEmpty_OnlyFollow = 29,
+    Special_OnlyFollow = 30,
+    Water_OnlyFollow = 31,
+    WaterSource = 32,
+    LastRow_OnlyFollow = 33,
+    HarvestWater = 34,
+    FlowerDry = 35,
+    FlowerFlooded = 36,
+    Tornado = 37,
+};

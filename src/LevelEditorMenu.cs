@@ -1,0 +1,10 @@
+internal enum LevelEditorMenu
+{
+    Help,
+    Quit,
+    Create,
+    Load,
+    Edit,
+	Play,
+    Publish,
+}

@@ -1,0 +1,5 @@
+public enum LineCandyOrientation
+{
+    Vertical = 0,
+    Horizontal = 1,
+}

@@ -1,0 +1,8 @@
+using DaldeRio.UI;
+using DaldeRio.Core;
+
+public enum LogPrefixKind
+{
+	None = 0,
+	CityBuilder = 1
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class PanelBackground : MonoBehaviour
+{
+	private UIWidget uiWidget;
+}

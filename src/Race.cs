@@ -1,0 +1,5 @@
+public enum Race
+{
+
+    None = 0,
+}

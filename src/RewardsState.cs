@@ -1,0 +1,6 @@
+public enum RewardsState
+{
+
+    None = 0,
+    Received = 1,
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Text;
+using Boomlagoon.JSON;
+using UnityEngine;
+
+public class ScheduledTaskStatusRequest : AbstractRequest {
+	public long taskId;	
+	public string data;
+	public ScheduledTaskStatusRequest() {}
+	ScheduledTaskStatusRequest(long taskId, string data) {
+		this.taskId = taskId;
+		this.data = data;
+	}
+	public static ScheduledTaskStatusRequest Deserialize(String s) {
+		return DeserializeJson(JsonObject.Parse(s));
+	}
+	public static ScheduledTaskStatusRequest DeserializeJson(JsonObject source) {
+		if (source == null) {
+			return null;
+		}
+		var o = new ScheduledTaskStatusRequest();
+		o.taskId = (source.GetLong("taskId"));
+		o.data = (source.GetString("data"));
+		return o;
+	}
+	public override string Serialize() {
+		return SerializeJson().ToString();
+	}
+	public JsonObject SerializeJson() {
+		var sb = new JsonObject();
+		sb.Add("_t", "ScheduledTaskStatusRequest");
+		if (taskId != 0) {
+			sb.Add("taskId", (long)taskId);
+		}
+		if (data != null) {
+			sb.Add("data", (string)data);
+		}
+		return sb;
+	}
+	public override string url { get { return "task/updateStatus"; }}
+	public static AbstractRequest CreateRequest(long taskId, string data) {
+		if (Auth.currentAuth == null) {
+			return null;
+		}
+		return Server.WrapRequest(new ScheduledTaskStatusRequest(taskId, data));
+	}
+}

@@ -1,0 +1,6 @@
+public enum ShareImageSize
+{
+
+    Standart = 0,
+    Small = 1,
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+
+public class ShopButtonWorldMap : MonoBehaviour {
+    public int levelIndex;
+
+    void Awake()
+    {
+        var maxLevelSolved = ProgressLogic.GetMaxUnlockedLevelAndCampaign();
+        Debug.Log(maxLevelSolved);
+        if (maxLevelSolved != null)
+        {
+            if (maxLevelSolved.GetTotalIndex() < levelIndex)
+            {
+                DisableButton();
+            }
+            else
+            {
+                EnableButton();
+            }
+        }
+    }
+
+
+
+    void OnBecameVisible()
+    {
+        NGUITools.SetActiveSelf(gameObject, true);
+    }
+
+    void OnBecameInvisible()
+    {
+        NGUITools.SetActiveSelf(gameObject, false);
+    }
+
+    void OnMouseDown()
+    {
+        if (IngamePopupGeneral.PopupsShown()) {
+            return;
+        }
+
+        Debug.Log("Showing shop?");
+        PopupManager.OpenShop(ShopFocusType.Ruby, null);
+    }
+
+    void EnableButton()
+    {
+        UIUtils.SetEnabled(transform, true);
+
+        var collider = transform.GetComponent<Collider>();
+        if (collider != null)
+        {
+            collider.enabled = true;
+            collider.isTrigger = true;
+        }
+    }
+
+    void DisableButton()
+    {
+        UIUtils.SetEnabled(transform, false);
+
+        var collider = transform.GetComponent<Collider>();
+        if (collider != null)
+        {
+            collider.enabled = false;
+            collider.isTrigger = false;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Sprite2DColorState {
+  public Sprite sprite;
+  public WidgetState state;
+  public Color color = Color.white;
+}

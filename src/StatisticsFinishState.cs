@@ -1,0 +1,8 @@
+public enum StatisticsFinishState
+{
+	PreLose = 0,
+	WinCampaign = 1,
+	WinSkirmish = 2,
+	LoseCampaign = 3,
+	WinOrLoseSkirmish = 4
+}

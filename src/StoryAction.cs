@@ -1,0 +1,5 @@
+public enum StoryAction
+{
+	ShowPopup = 0,
+	SpawnObjects = 1
+}

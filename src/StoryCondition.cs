@@ -1,0 +1,6 @@
+public enum StoryCondition
+{
+
+	None = 0,
+	OnEnterScene = 1
+}

@@ -1,0 +1,7 @@
+public enum StoryZone
+{
+	None = 0,
+	Worldmap = 1,
+	Mainmenu = 2,
+	Ingame = 3
+}

@@ -1,0 +1,218 @@
+using UnityEngine;
+using System.Linq.Expressions;
+using System.Linq;
+
+[ExecuteInEditMode]
+public class StretchToFill : ScreenSizeListener 
+{
+    public SpriteRenderer background;
+    public MeshRenderer backgroundMesh;
+    public UIWidget backgroundWidget;
+
+	public bool absolute = false;
+
+    private UIRoot uiRoot;
+    private Transform resizedTransform;
+    void Awake()
+    {
+        base.Awake();
+    }
+
+    void Resize()
+    {
+        ResizeSpriteToScreen();
+        ResizeMeshToScreen();
+        ResizeWidgetToScreen();
+    }
+
+    protected override void OnResize()
+    {
+        Resize();
+    }
+
+    void ResizeSpriteToScreen()
+    {
+        if (Camera.main == null)
+        {
+            Debug.Log("No main camera!");
+            return;
+        }
+        if (background == null)
+        {
+            background = GetComponent<SpriteRenderer>();
+        }
+        if (background != null)
+        {
+            resizedTransform = background.transform;
+        }
+        if (resizedTransform == null)
+        {
+            resizedTransform = transform;
+        }
+        if (background != null && background.sprite != null)
+        {
+            resizedTransform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            
+            float width = background.sprite.bounds.size.x;
+            float height = background.sprite.bounds.size.y;
+            float cameraHeight = UIUtils.GetCameraHeight();
+            float cameraWidth = UIUtils.GetCameraWidth();
+            float worldScreenHeight = cameraHeight;
+            float worldScreenWidth = cameraWidth;
+            float geriauKoefX = worldScreenWidth / width;
+            float geriauKoefY = worldScreenHeight / height;
+            if (float.IsNaN(geriauKoefX))
+            {
+                geriauKoefX = 1.0f;
+            }
+            if (float.IsNaN(geriauKoefY))
+            {
+                geriauKoefY = 1.0f;
+            }
+
+            Vector3 global = Vector3.one;
+			if (absolute)
+			{
+				global = resizedTransform.lossyScale;
+			}
+
+            resizedTransform.localScale = new Vector3(geriauKoefX / global.x, geriauKoefY / global.y, 1.0f);
+        }
+    }
+
+    void ResizeMeshToScreen()
+    {
+        if (Camera.main == null)
+        {
+            return;
+        }
+        if (backgroundMesh == null)
+        {
+            backgroundMesh = GetComponent<MeshRenderer>();
+        }
+        if (backgroundMesh != null)
+        {
+            resizedTransform = backgroundMesh.transform;
+        }
+        if (resizedTransform == null)
+        {
+            resizedTransform = transform;
+        }
+        if (backgroundMesh != null && backgroundMesh.sharedMaterial != null && backgroundMesh.sharedMaterial.mainTexture != null)
+        {
+            resizedTransform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            
+            int textureWidth = backgroundMesh.sharedMaterial.mainTexture.width;
+            int textureHeight = backgroundMesh.sharedMaterial.mainTexture.height;
+
+            float resizeFromX = 1.0f;
+            float resizeFromY = 1.0f;
+
+            if (textureWidth > textureHeight)
+            {
+                resizeFromY = (float)textureHeight / (float)textureWidth;
+            }
+            else
+            {
+                resizeFromX = (float)textureWidth / (float)textureHeight;
+            }
+
+            float cameraHeight = UIUtils.GetCameraHeight();
+            float cameraWidth = UIUtils.GetCameraWidth();
+            float worldScreenHeight = Mathf.Ceil(cameraHeight / resizeFromY);
+            float worldScreenWidth = Mathf.Ceil(cameraWidth / resizeFromX);
+
+            float geriauKoefX = worldScreenWidth;
+            float geriauKoefY = worldScreenHeight;
+            
+			Vector3 global = Vector3.one;
+			if (absolute)
+			{
+				global = resizedTransform.lossyScale;
+			}
+            resizedTransform.localScale = new Vector3(geriauKoefX * resizeFromX / global.x, geriauKoefY * resizeFromY / global.y, 1.0f);
+        }
+    }
+
+    void ResizeWidgetToScreen()
+    {
+
+        if (backgroundWidget == null)
+        {
+            backgroundWidget = GetComponent<UIWidget>();
+        }
+        if (backgroundWidget != null)
+        {
+			Vector3 global = Vector3.one;
+			if (absolute)
+			{
+				global = resizedTransform.lossyScale;
+				Debug.Log("Lossy scale not counted!:" + global);
+			}
+            if (uiRoot == null)
+            {
+                uiRoot = NGUITools.FindInParents<UIRoot>(this.transform);
+            }
+            float resizeFrom = 1;
+            switch (uiRoot.scalingStyle)
+            {
+                case UIRoot.Scaling.Flexible:
+                    {
+                        float minimumHeight = uiRoot.minimumHeight;
+                        float maximumHeight = uiRoot.maximumHeight;
+                        float resizeMin = Mathf.Min(Screen.height / minimumHeight, Screen.height / maximumHeight);
+                        resizeFrom = resizeMin;
+                        break;
+                    }
+                case UIRoot.Scaling.Constrained:
+                    {
+                        float manualWidth = uiRoot.manualWidth;
+                        float manualHeight = uiRoot.manualHeight;
+                        float resizeMin = Mathf.Min((float)Screen.width / manualWidth, Screen.height / manualHeight);
+                        resizeFrom = resizeMin;
+                        break;
+                    }
+                case UIRoot.Scaling.ConstrainedOnMobiles:
+                    {
+                        float manualWidth = uiRoot.manualWidth;
+                        float manualHeight = uiRoot.manualHeight;
+                        float resizeMin = Mathf.Min(Screen.width / manualWidth, Screen.height / manualHeight);
+                        resizeFrom = resizeMin;
+                        break;
+                    }
+            }
+            float initialAspect = backgroundWidget.aspectRatio;
+            float currentAspect = 1.0f;
+            float resizeTo = ScreenSizeListener.GetScreenKoef();
+            switch (backgroundWidget.keepAspectRatio)
+            {
+                case UIWidget.AspectRatioSource.Free:
+                    {
+                        backgroundWidget.width = (int)Mathf.Ceil(Screen.width / resizeFrom);
+                        backgroundWidget.height = (int)Mathf.Ceil(Screen.height / resizeFrom);
+                        break;
+                    }
+                case UIWidget.AspectRatioSource.BasedOnWidth:
+                    {
+                        if (initialAspect > resizeTo)
+                        {
+                            currentAspect = initialAspect / resizeTo;
+                        }
+
+                        backgroundWidget.width = (int)Mathf.Ceil(Screen.width / resizeFrom * currentAspect);
+                        break;
+                    }
+                case UIWidget.AspectRatioSource.BasedOnHeight:
+                    {
+                        if (initialAspect < resizeTo)
+                        {
+                            currentAspect = resizeTo / initialAspect;
+                        }
+                        backgroundWidget.height = (int)Mathf.Ceil(Screen.height / resizeFrom * currentAspect);
+                        break;
+                    }
+            }
+            
+        }
+    }
+}

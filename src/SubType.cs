@@ -1,0 +1,6 @@
+public enum SubType
+{
+
+	Weekly = 0,
+	Monthly = 1,
+}

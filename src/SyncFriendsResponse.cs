@@ -1,0 +1,14 @@
+using LitJson;
+
+public class SyncFriendsResponse
+{
+
+    public string uid;
+    public string name;
+    public string photo;
+
+    public SyncFriendsResponse()
+    {
+
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public class TargetItemsPanel : MonoBehaviour
+{
+    internal List<TargetItem> items;
+    internal List<ItemCount> targetItems;
+
+    internal TargetItem targetItemPrefab;
+
+    internal LevelConfig currentLevel;
+
+    public void SetTargetItemPrefab(TargetItem newTargetItemPrefab)
+    {
+        this.targetItemPrefab = newTargetItemPrefab;
+    }
+
+    public void SetLevel(List<ItemCount> targetItems1)
+    {
+        targetItems = targetItems1;
+    }
+
+    public void SyncPanel()
+    {
+        if (targetItemPrefab == null)
+        {
+            Debug.LogError("No rpefab found!:", gameObject);
+        }
+
+        if (items == null)
+        {
+            this.items = new List<TargetItem>();
+            Int32 total = targetItems.Count;
+            Int32 i = 0;
+            foreach (ItemCount targetItem in targetItems)
+            {
+                TargetItem targetPrefab = NGUITools.AddChild(this.gameObject, targetItemPrefab.gameObject)
+                    .GetComponent<TargetItem>();
+                targetPrefab.SetItemCount(targetItem, this.gameObject);
+                targetPrefab.SetPosition(i, total);
+                this.items.Add(targetPrefab);
+                i++;
+            }
+        }
+        else
+        {
+            foreach (TargetItem item in items)
+            {
+                item.Sync();
+            }
+        }
+    }
+
+    public void Animate(TargetItemsPanel target, System.Action close = null)
+    {
+        foreach (TargetItem targetItem in this.items)
+        {
+            foreach (TargetItem targetItemTarget in target.items)
+            {
+                if (targetItem.itemCount.ItemKind == targetItemTarget.itemCount.ItemKind &&
+                    targetItem.itemCount.Color == targetItemTarget.itemCount.Color)
+                {
+                    targetItem.Animate(targetItemTarget.GetGameObject(), close);
+                }
+            }
+        }
+    }
+}

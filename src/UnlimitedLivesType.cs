@@ -1,0 +1,8 @@
+public enum UnlimitedLivesType
+{
+
+	None = 0,
+	Hour1 = 100,
+	Day1 = 101,
+	Day3 = 103,
+}

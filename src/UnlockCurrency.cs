@@ -1,0 +1,6 @@
+public enum UnlockCurrency
+{
+
+	Ruby = 0,
+	Gold = 1
+}

@@ -1,0 +1,6 @@
+public enum UpdateKind
+{
+
+    Complete = 0,
+    Patch = 1,
+}

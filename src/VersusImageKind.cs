@@ -1,0 +1,7 @@
+public enum VersusImageKind
+{
+
+    Small = 0,
+    Big = 1,
+    Max = 2
+}

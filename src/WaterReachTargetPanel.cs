@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class WaterReachTargetPanel : TargetItem
+{
+    public GameObject optionalIcon;
+
+    public override void Sync()
+    {
+        if (The.gameLogic.gameStarted)
+        {
+            CheckOtherConditions();
+            if (The.gameLogic.GetReachedGateByWater() != null && !The.gameLogic.gameEnded)
+            {
+                CollectedAnimation();
+            }
+        }
+    }
+
+    public void CheckOtherConditions()
+    {
+        if (The.level.WinCondition == WinCondition.WaterReachFinish)
+        {
+            NGUITools.SetActive(optionalIcon, true);
+        }
+    }
+}
