@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Unibill.Impl;
 using System.Collections.Generic;
 using System.Collections;
 

@@ -1,5 +1,4 @@
 using System;
-using Unibill.Impl;
 using UnityEngine;
 
 public class AndroidPlayStoreLegacy : UnibillPurchaseService

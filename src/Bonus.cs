@@ -1,3 +1,4 @@
+using GameSpace;
 public abstract class Bonus
 {
     public string bonusId;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
-using Firebase;
 using Boomlagoon.JSON;
 
 [System.Serializable]

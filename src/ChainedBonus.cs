@@ -1,3 +1,4 @@
+using GameSpace;
 using System.Collections.Generic;
 
 public class ChainedBonus : Bonus

@@ -1,3 +1,4 @@
+using GameSpace;
 using UnityEngine;
 using System;
 using Boomlagoon.JSON;

@@ -1,3 +1,4 @@
+using GameSpace;
 using UnityEngine;
 
 public class FriendEventConfig

@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using LitJson;
 
 public class GetFriendsRequest : AbstractRequest
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson;
 using UnityEngine.SocialPlatforms;
 
 public abstract class LeaderboardAchievementAbstract

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using System;
 
 public class LoaderLogic : MonoBehaviour

@@ -1,4 +1,3 @@
-using DaldeRio.UI;
 using DaldeRio.Core;
 
 public enum LogPrefixKind

@@ -1,3 +1,4 @@
+using GameSpace;
 public class OneTimeBonus : Bonus
 {
 

@@ -1,3 +1,4 @@
+using GameSpace;
 using Boomlagoon.JSON;
 
 public class OpenPopup : GameStat

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using LitJson;
 
 public class OpponentInfoResponse
 {

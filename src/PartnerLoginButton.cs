@@ -1,3 +1,4 @@
+using DaldeRio.Core;
 using UnityEngine;
 
 [ExecuteInEditMode]

@@ -1,4 +1,3 @@
-using LitJson;
 
 public class SaveInfoRequest : AbstractRequest {
 	public override string url { get { return "save/info"; } }

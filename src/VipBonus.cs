@@ -1,3 +1,4 @@
+using GameSpace;
 public class VipBonus : Bonus
 {
     public Reward reward;

@@ -1,0 +1,9 @@
+using System;
+
+[AttributeUsage(AttributeTargets.Field)]
+public class RequiredAttribute : Attribute
+{
+    public RequiredAttribute()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+// Stands in for NGUI's UISprite (a widget showing a sprite of an atlas by name; nothing is drawn).
+using UnityEngine;
+
+public class UISprite : UIWidget
+{
+    [SerializeField] string mSpriteName;
+
+    public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+}
