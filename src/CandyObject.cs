@@ -865,7 +865,7 @@ public abstract class CandyObject : MonoBehaviour
         OnCandyKilled(comboId, killNeighbours, true, true);
     }
 
-    public virtual void KillSilent(bool stopCoroutines, bool effect)
+    public virtual void KillSilent(bool stopCoroutines = false, bool effect = false)
     {
         ClearSelection();
         willBeKilled = true;

@@ -187,7 +187,12 @@ public class Cell
         return new Vector3(x, y, z);
     }
 
-    public void FillCandy(int? offsetX, int? offsetY, ItemKind kind, ColorKind? color, bool silent, CellConfig initialConfig = null)
+    public void FillCandy(ItemKind startItem, ColorKind? startColor, bool useBestGeneration = false, CellConfig config = null)
+    {
+        FillCandy(null, null, startItem, startColor, false, config);
+    }
+
+    public void FillCandy(int? offsetX, int? offsetY, ItemKind kind, ColorKind? color, bool silent = false, CellConfig initialConfig = null)
     {
         Vector3? newPosition = null;
         if (offsetX != null || offsetY != null)
@@ -327,7 +332,7 @@ public class Cell
         }
     }
 
-    public void AddMegaCandy(Vector3? newPosition, bool silent) {
+    public void AddMegaCandy(Vector3? newPosition = null, bool silent = false) {
 
         var newCandy = The.gameLogic.AddChild(GamePrefabs.instance.universalPlayingObjectPrefab, newPosition != null ? newPosition.Value : localPosition);
         MegaCandy megaCandy = newCandy.GetComponent<MegaCandy>();
@@ -374,7 +379,7 @@ public class Cell
         }
     }
 
-    public void AddLineCandy(ColorKind? color, LineCandyOrientation? orientation, Vector3? newPosition, bool silent) {
+    public void AddLineCandy(ColorKind? color, LineCandyOrientation? orientation, Vector3? newPosition = null, bool silent = false) {
         if (color == null) {
             color = The.gameLogic.GetRandomColor(null);
         }
@@ -432,7 +437,7 @@ public class Cell
         }
     }
 
-    public NormalCandy AddNormalCandy(ColorKind? color, Vector3? newPosition, CellConfig initialConfig, CandyObject.MovementKind? custoMovementKind = null) {
+    public NormalCandy AddNormalCandy(ColorKind? color = null, Vector3? position = null, CellConfig initialConfig = null, CandyObject.MovementKind? movementKind = null) {
         if (color == null) {
             color = The.gameLogic.GetRandomColor(null);
         }
@@ -444,14 +449,14 @@ public class Cell
            return null;
         }
 
-        var newPlayingObject =  The.gameLogic.AddChild(prefab, newPosition != null ? newPosition.Value : localPosition );
+        var newPlayingObject =  The.gameLogic.AddChild(prefab, position != null ? position.Value : localPosition );
 
         if (newPlayingObject != null) {
             NormalCandy normalCandy = newPlayingObject.GetComponent<NormalCandy>();
             if (normalCandy == null) {
                 normalCandy = newPlayingObject.AddComponent<NormalCandy>();
             }
-            normalCandy.customMovementKind = custoMovementKind;
+            normalCandy.customMovementKind = movementKind;
             normalCandy.ManualStart(this, color.Value, initialConfig);
             return normalCandy;
         }

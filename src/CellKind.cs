@@ -1,5 +1,6 @@
 public enum CellKind
 {
+    None = -1,
     Normal = 0,
     Jelly1 = 1,
     Jelly2 = 2,

@@ -15,5 +15,7 @@ public enum ColorKind
     ResourceCoal = 9,
     ResourceStone = 10,
 
+    Black = 11,
+
     Special = 100,
 }

@@ -1906,7 +1906,7 @@ public partial class GameLogic : GameLogicAbstract
         {
           if (candy.CanExplode() && candy.Cell.CanExplode())
           {
-            candy.BurnCoroutine(true, ignoreHeight: false, comboId: The.gameLogic.GenerateComboId());
+            candy.BurnCoroutine(true, lineBurn: false, comboId: The.gameLogic.GenerateComboId());
             any = true;
             break;
           }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BoardScaler : MonoBehaviour
+{
+	public float GetFittingScale()
+	{
+		return transform.lossyScale.x;
+	}
+}
