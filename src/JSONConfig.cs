@@ -683,29 +683,29 @@ public class Gate
 
 
 [System.Serializable]
-public class Checkpoint
+public class CheckPoint
 {
 
 	public int setMoves;
 
-	public Checkpoint()
+	public CheckPoint()
 	{
 
 	}
 
-	public static Checkpoint Deserialize(string s)
+	public static CheckPoint Deserialize(string s)
 	{
 		return DeserializeJson(Boomlagoon.JSON.JsonObject.Parse(s));
 	}
 
-	public static Checkpoint DeserializeJson(Boomlagoon.JSON.JsonObject source)
+	public static CheckPoint DeserializeJson(Boomlagoon.JSON.JsonObject source)
 	{
 		if (source == null)
 		{
 			return null;
 		}
 
-		var result = new Checkpoint();
+		var result = new CheckPoint();
 		result.setMoves = (int)source.GetLong("setMoves");
 		return result;
 	}
@@ -1256,6 +1256,102 @@ public class WinTarget
 				}
 			}
 			result.Add("TargetCandies", jsonArray_57);
+		}
+
+		return result;
+	}
+
+}
+[System.Serializable]
+public class LevelParameters
+{
+
+	public Campaign campaign;
+	public int index;
+	public int indexTotal;
+	public LevelType levelType;
+
+	public LevelParameters()
+	{
+
+	}
+
+	public static LevelParameters Deserialize(string s)
+	{
+		return DeserializeJson(Boomlagoon.JSON.JsonObject.Parse(s));
+	}
+
+	public static LevelParameters DeserializeJson(Boomlagoon.JSON.JsonObject source)
+	{
+		if (source == null)
+		{
+			return null;
+		}
+
+		var result = new LevelParameters();
+		{
+			result.campaign = Campaign.None;
+			try
+			{
+				var value_58 = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("campaign"));
+				if (value_58 != string.Empty)
+				{
+					result.campaign = (Campaign)Enum.Parse(typeof(Campaign), value_58);
+				}
+			}
+
+			catch (Exception exception_59)
+			{
+				UnityEngine.Debug.LogError("Enum parse error " + exception_59);
+			}
+		}
+		result.index = (int)source.GetLong("index");
+		result.indexTotal = (int)source.GetLong("indexTotal");
+		{
+			result.levelType = LevelType.Normal;
+			try
+			{
+				var value_60 = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("levelType"));
+				if (value_60 != string.Empty)
+				{
+					result.levelType = (LevelType)Enum.Parse(typeof(LevelType), value_60);
+				}
+			}
+
+			catch (Exception exception_61)
+			{
+				UnityEngine.Debug.LogError("Enum parse error " + exception_61);
+			}
+		}
+		return result;
+	}
+
+	public string Serialize()
+	{
+		return SerializeJson().ToString();
+	}
+
+	public Boomlagoon.JSON.JsonObject SerializeJson()
+	{
+		var result = new Boomlagoon.JSON.JsonObject();
+		if (campaign != 0)
+		{
+			result.Add("campaign", Utils.EncodeNonAsciiCharacters(campaign.ToString()));
+		}
+
+		if (index != 0)
+		{
+			result.Add("index", index);
+		}
+
+		if (indexTotal != 0)
+		{
+			result.Add("indexTotal", indexTotal);
+		}
+
+		if (levelType != 0)
+		{
+			result.Add("levelType", Utils.EncodeNonAsciiCharacters(levelType.ToString()));
 		}
 
 		return result;
