@@ -382,7 +382,7 @@ public abstract class BaseColorCandy : CandyObject
 		var flyTo = Cell;
 		foreach (var candy in allCandies)
 		{
-			candy.PreKillCandy(comboId);
+			candy.PreKillCandy(comboId, true);
 			candy.Lock();
 		}
 
@@ -466,10 +466,10 @@ public abstract class BaseColorCandy : CandyObject
 			}
 		}
 
-		PreKillCandy(comboId);
+		PreKillCandy(comboId, true);
 		foreach (var candy in candies)
 		{
-			candy.PreKillCandy(comboId);
+			candy.PreKillCandy(comboId, true);
 		}
 
 		The.gameLogic.KillNeighbours();

@@ -66,7 +66,7 @@ public class BombCandy : BombAbstractCandy
 				cell.candy.BurnCoroutine(true, false, comboId);
 		}
 
-		CandyKill(false, true, true, comboId);
+		CandyKill(false, true, true, comboId, false);
 		The.gameLogic.AddScoreNoMult(ScoresSetup.bombStateDefused, gameObject, GetColor());
 	}
 

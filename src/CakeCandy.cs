@@ -76,7 +76,7 @@ public class CakeCandy : Obstacle
 		else
 		{
 			SetSecondaryCells(null);
-			CandyKill(true, false, true, comboId);
+			CandyKill(true, false, true, comboId, false);
 			The.gameLogic.AddScoreNoMult(ScoresSetup.cakeCandyKill, gameObject, GetColor());
 		}
 	}

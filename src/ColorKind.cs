@@ -14,6 +14,7 @@ public enum ColorKind
     ResourceIron = 8,
     ResourceCoal = 9,
     ResourceStone = 10,
+    Black = 11,
 
     Special = 100,
 }

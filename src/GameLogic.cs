@@ -3410,7 +3410,7 @@ public partial class GameLogic : GameLogicAbstract
       if (checkpoint > 0 && The.section.checkpoints.Count > checkpoint && !checkpointUsed[checkpoint])
       {
         checkpointUsed[checkpoint] = true;
-        CheckPoint cp = The.section.checkpoints[checkpoint];
+        Checkpoint cp = The.section.checkpoints[checkpoint];
         int set = cp.setMoves;
         if (set > 0)
         {

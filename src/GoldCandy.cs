@@ -1,0 +1,4 @@
+// gold on the field: it stays in its cell and goes when a match beside it or a special candy hits it (see Obstacle)
+public class GoldCandy : Obstacle
+{
+}
