@@ -12,7 +12,7 @@ public class CandySprite : MonoBehaviour {
 
 	internal void CheckComponents()
 	{
-		if (colorKind == ColorKind.none)
+		if (colorKind == ColorKind.None)
 		{
 			if (sprite == null)
 			{
@@ -44,7 +44,7 @@ public class CandySprite : MonoBehaviour {
 	{
 		if (parentCandy == null)
 		{
-			if (itemKind == ItemKind.none)
+			if (itemKind == ItemKind.None)
 			{
 				Debug.Log("Unknown color or item kind", gameObject);
 			}
@@ -59,7 +59,7 @@ public class CandySprite : MonoBehaviour {
 		}
 		else
 		{
-			if (itemKind == ItemKind.none)
+			if (itemKind == ItemKind.None)
 			{
 				Debug.Log("Unknown color or item kind", gameObject);
 			}

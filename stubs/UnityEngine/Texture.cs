@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        readonly Color[] pixels;
+        Color[] pixels;
 
         public Texture2D(int width, int height)
         {
@@ -32,6 +32,19 @@ namespace UnityEngine
         public void SetPixels(Color[] colors) { colors.CopyTo(pixels, 0); }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
+
+        // Takes the size of a PNG image (its pixels are not decoded: nothing is drawn); false for other data.
+        public bool LoadImage(byte[] data)
+        {
+            byte[] signature = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
+            if (data == null || data.Length < 24) return false;
+            for (int i = 0; i < signature.Length; i++)
+                if (data[i] != signature[i]) return false;
+            width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+            height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            pixels = new Color[width * height];
+            return true;
+        }
     }
 
     public enum TextureWrapMode

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public static class Logger
+{
+	// An error.
+	public static void e(string message)
+	{
+		Debug.LogError(message);
+	}
+}

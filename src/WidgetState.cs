@@ -1,0 +1,7 @@
+public enum WidgetState
+{
+  Normal = 0,
+  Hover = 1,
+  Pressed = 2,
+  Disabled = 3,
+}
