@@ -1,7 +1,7 @@
 public enum ClosePopupReason
 {
 
-    Unknown = 0,
+    NONE = 0,
     X = 1,
     Button = 2,
     Back = 3,

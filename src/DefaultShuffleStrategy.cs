@@ -30,7 +30,7 @@ public class DefaultShuffleStrategy : ShuffleStrategy
 			{
 				candy.TriggerAnimation("ShuffleEnd");
 				shuffleFinished = true;
-			}, useAnimations ? CandyObject.MovementKind.Fall | CandyObject.MovementKind.Animate : CandyObject.MovementKind.Ignore);
+			}, useAnimations ? CandyObject.MovementKind.Fly : CandyObject.MovementKind.Ignore);
 		}
 		yield break;
 	}

@@ -152,7 +152,7 @@ public abstract class ShuffleStrategy : MonoBehaviour
 				}
 
 				positionsInitial[candy] = candy.transform.localPosition;
-				candy.SetCell(cell, movement: CandyObject.MovementKind.Ignore);
+				candy.SetCell(cell, null, CandyObject.MovementKind.Ignore);
 				i++;
 			}
 

@@ -9,7 +9,7 @@ public class WaterReachTargetPanel : TargetItem
         if (The.gameLogic.gameStarted)
         {
             CheckOtherConditions();
-            if (The.gameLogic.GetReachedGateByWater() != null && !The.gameLogic.gameEnded)
+            if (The.gameLogic.GetReachedGateByWater(false) != null && !The.gameLogic.gameEnded)
             {
                 CollectedAnimation();
             }
