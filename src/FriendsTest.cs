@@ -135,7 +135,7 @@ public static class FriendsTest
                     levels = new Dictionary<Campaign, CampaignInfo>()
                     {
                         {
-                            Campaign.FRUIT,
+                            Campaign.FirstCampaign,
                             new CampaignInfo()
                             {
                                 lastLevel = 5,

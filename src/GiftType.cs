@@ -9,4 +9,5 @@ public enum GiftType
     MESSAGE,
     ITEM_REQUEST,
     ITEM_RESPONSE,
+    SEND,
 }

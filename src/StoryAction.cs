@@ -1,5 +1,5 @@
 public enum StoryAction
 {
-	ShowPopup = 0,
+	PopUp = 0,
 	SpawnObjects = 1
 }
