@@ -77,8 +77,8 @@ public class LevelButtonNew : MonoBehaviour
 			case UnlockState.LockedAllMet:
 				return LevelButtonAction.StartLevel;
 			case UnlockState.LockedAutomaticMet:
-			case UnlockState.LockedAutomaticNotMet:
 				return LevelButtonAction.ShowLevelRequirements;
+			case UnlockState.LockedAutomaticNotMet:
 			case UnlockState.Locked:
 				return LevelButtonAction.ShowLevelUnlock;
 		}
