@@ -35,11 +35,11 @@ public class Reward
 			case RewardType.LIFE:
 				Wealth.AddLocally(WealthType.LIVES, amount, TransactionType.LifeGift, DateTime.UtcNow);
 				break;
-			case RewardType.ITEM:
-				ProgressLogic.AddArtifact(artifactKind, 0, amount);
-				break;
 			case RewardType.BOOSTER:
 				GlobalLogic.AddBoosterCount(boosterType, amount);
+				break;
+			case RewardType.UNLIMITED_LIVES:
+				Wealth.AddUnlimitedLives(TimeSpan.FromHours(amount));
 				break;
 			default:
 				Debug.LogError("Reward " + rewardType + " can't be given");
