@@ -16,7 +16,5 @@ public enum ColorKind
     ResourceStone = 10,
     Black = 11,
 
-    Black = 11,
-
     Special = 100,
 }

@@ -683,29 +683,29 @@ public class Gate
 
 
 [System.Serializable]
-public class CheckPoint
+public class Checkpoint
 {
 
 	public int setMoves;
 
-	public CheckPoint()
+	public Checkpoint()
 	{
 
 	}
 
-	public static CheckPoint Deserialize(string s)
+	public static Checkpoint Deserialize(string s)
 	{
 		return DeserializeJson(Boomlagoon.JSON.JsonObject.Parse(s));
 	}
 
-	public static CheckPoint DeserializeJson(Boomlagoon.JSON.JsonObject source)
+	public static Checkpoint DeserializeJson(Boomlagoon.JSON.JsonObject source)
 	{
 		if (source == null)
 		{
 			return null;
 		}
 
-		var result = new CheckPoint();
+		var result = new Checkpoint();
 		result.setMoves = (int)source.GetLong("setMoves");
 		return result;
 	}

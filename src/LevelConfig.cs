@@ -25,7 +25,7 @@ public class LevelConfig : LevelConfigBoard
 	public List<BoosterCount> freeBoosters = new List<BoosterCount>();
 
 	public List<Gate> gate = new List<Gate>();
-	public List<CheckPoint> checkpoints = new List<CheckPoint>();
+	public List<Checkpoint> checkpoints = new List<Checkpoint>();
 
 	public float addTimeForEveryMove;
 	public float ChocolateSpawnDelay;
@@ -353,10 +353,10 @@ public class LevelConfig : LevelConfigBoard
 			var jsonArray_26 = source.GetArray("checkpoints");
 			if (jsonArray_26 != null)
 			{
-				checkpoints = new List<CheckPoint>();
+				checkpoints = new List<Checkpoint>();
 				foreach (var jsonValue_27 in jsonArray_26)
 				{
-					checkpoints.Add(CheckPoint.DeserializeJson(jsonValue_27.Obj));
+					checkpoints.Add(Checkpoint.DeserializeJson(jsonValue_27.Obj));
 				}
 			}
 		}
