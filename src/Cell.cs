@@ -529,7 +529,7 @@ public class Cell
         dryCandy.ManualStart(this);
     }
 
-    public void AddFantikCandy(ColorKind? color, Vector3? newPosition, bool silent) {
+    public void AddFantikCandy(ColorKind? color, Vector3? newPosition = null, bool silent = false) {
         if (color == null) {
             color = The.gameLogic.GetRandomColor(null);
         }
