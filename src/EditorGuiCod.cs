@@ -315,7 +315,7 @@ public class EditorGuiCod : EditorGui
             if (cell.isAvalable)
             {
                 cell.generator = (cell.generator == GeneratorState.ForceEnabled) ?
-                    GeneratorState.None : GeneratorState.ForceEnabled;
+                    GeneratorState.Default : GeneratorState.ForceEnabled;
             }
         }
         else if (brush == BrushKind.GeneratorOff)
@@ -323,7 +323,7 @@ public class EditorGuiCod : EditorGui
             if (cell.isAvalable)
             {
                 cell.generator = (cell.generator == GeneratorState.ForceDisabled) ?
-                    GeneratorState.None : GeneratorState.ForceDisabled;
+                    GeneratorState.Default : GeneratorState.ForceDisabled;
             }
         }
         else

@@ -26,7 +26,7 @@ namespace UnityEngine
         static double fixedClock;
         internal static bool inFrame;
 
-        // One frame: mouse events, Starts, FixedUpdate, Update, Invokes, coroutines, LateUpdate, end of frame, destroys, scene load; then time moves on.
+        // One frame: mouse events, Starts, FixedUpdate, Update, Invokes, coroutines, LateUpdate, OnGUI, end of frame, destroys, scene load; then time moves on.
         public static void Frame()
         {
             inFrame = true;
@@ -56,6 +56,9 @@ namespace UnityEngine
             }
             StepCoroutines(false);
             CallAll(current, "LateUpdate");
+            GUI.BeginFrame();
+            CallAll(current, "OnGUI");
+            GUI.EndFrame();
             StepCoroutines(true);
             foreach (KeyValuePair<Object, double> entry in destroyQueue.ToArray())
             {
