@@ -8,11 +8,14 @@ using UnityEngine.SceneManagement;
 // the brushes and their palette, the options of a level, undo, and the level's local and published copies. The game's own editor draws the board.
 public abstract class EditorGui : MonoBehaviour
 {
+	// Seconds an edit waits before the local copy is written, unless saved at once.
+	const float SaveDelay = 1f;
+
 	static EditorGui instance;
 
+	// The prefabs whose pictures the editor shows; the scene's GamePrefabs when none is set.
 	public GamePrefabs prefabs;
 	public float cellScale = 1f;
-	public float saveDelay = 1f;
 
 	public LevelConfigAbstract level;
 
@@ -116,20 +119,20 @@ public abstract class EditorGui : MonoBehaviour
 	{
 		if (instance != null && instance != this)
 		{
-			Destroy(gameObject);
+			DestroyImmediate(gameObject);
 			return;
 		}
 		instance = this;
 		DontDestroyOnLoad(gameObject);
-		if (prefabs == null)
-		{
-			prefabs = GamePrefabs.instance;
-		}
 	}
 
 	void Update()
 	{
-		if (changed && Time.realtimeSinceStartup - lastSaveTime >= saveDelay)
+		if (prefabs == null)
+		{
+			prefabs = GamePrefabs.instance;
+		}
+		if (changed && Time.realtimeSinceStartup - lastSaveTime >= SaveDelay)
 		{
 			SaveLocal();
 		}
@@ -186,7 +189,7 @@ public abstract class EditorGui : MonoBehaviour
 		GUILayout.BeginHorizontal();
 		foreach (LevelEditorMenu menu in Enum.GetValues(typeof(LevelEditorMenu)))
 		{
-			if (GUILayout.Button(menu == currentMenu ? "> " + menu : menu.ToString()))
+			if (GUILayout.Button(menu.ToString()))
 			{
 				OnMenu(menu);
 			}
@@ -219,12 +222,6 @@ public abstract class EditorGui : MonoBehaviour
 				status = "Created " + level.name;
 				menu = LevelEditorMenu.Edit;
 				break;
-			case LevelEditorMenu.Edit:
-				if (currentMenu == LevelEditorMenu.Play)
-				{
-					SceneManager.LoadScene((int)Scenes.Editor);
-				}
-				break;
 			case LevelEditorMenu.Play:
 				if (level == null)
 				{
@@ -240,9 +237,9 @@ public abstract class EditorGui : MonoBehaviour
 				Publish();
 				return;
 		}
-		if (currentMenu == LevelEditorMenu.Play && menu != LevelEditorMenu.Play && playing != null)
+		if (currentMenu == LevelEditorMenu.Play && menu != LevelEditorMenu.Play)
 		{
-			Destroy(playing.gameObject);
+			SceneManager.LoadScene((int)Scenes.Editor);
 		}
 		currentMenu = menu;
 	}
@@ -607,7 +604,7 @@ public abstract class EditorGui : MonoBehaviour
 
 	#region Saving, undo, play, publish
 
-	// The level was changed: its local copy is written now, or within saveDelay seconds.
+	// The level was changed: its local copy is written now, or within SaveDelay seconds.
 	public void save(bool immediately = false)
 	{
 		changed = true;

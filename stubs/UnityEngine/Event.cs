@@ -4,7 +4,6 @@ namespace UnityEngine
     public enum EventType
     {
         MouseDown = 0,
-        MouseUp = 1,
         Repaint = 7,
         Layout = 8,
         Used = 12

@@ -165,21 +165,11 @@ namespace UnityEngine
             return result;
         }
 
-        public static int Toolbar(Rect position, int selected, string[] texts)
-        {
-            return SelectionGrid(position, selected, texts, texts.Length);
-        }
-
-        // Controls up to EndScrollView are placed in viewRect, shown scrolled by scrollPosition inside position.
+        // Controls up to EndScrollView are placed in viewRect, whose corner shows at position's, scrolled by scrollPosition.
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
         {
-            PushSpace(ToScreen(position), scrollPosition);
+            PushSpace(ToScreen(position), scrollPosition + viewRect.position);
             return scrollPosition;
-        }
-
-        public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
-        {
-            return BeginScrollView(position, scrollPosition, viewRect, false, false);
         }
 
         public static void EndScrollView() { PopSpace(); }

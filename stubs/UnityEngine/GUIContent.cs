@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public string text = string.Empty;
         public Texture image;
-        public string tooltip = string.Empty;
 
         public GUIContent() { }
         public GUIContent(string text) { this.text = text; }

@@ -41,7 +41,7 @@ namespace UnityEngine
             return (text == null ? 0 : text.Length) * charWidth + 12f;
         }
 
-        // The next rect of the layout: the width asked (or the text's), a line or more high; full width when stacked.
+        // The next rect of the layout: the width asked, else the text's; a line or more high.
         static Rect Next(float width, float height, GUILayoutOption[] options)
         {
             foreach (GUILayoutOption option in options)
@@ -58,7 +58,7 @@ namespace UnityEngine
             }
             else
             {
-                rect = new Rect(g.area.x, g.y, options.Length > 0 ? width : g.area.width, height);
+                rect = new Rect(g.area.x, g.y, width, height);
                 g.y += height + spacing;
             }
             lastRect = rect;
@@ -100,11 +100,6 @@ namespace UnityEngine
 
         public static void FlexibleSpace() { }
 
-        public static void Space(float pixels)
-        {
-            if (current.horizontal) current.x += pixels; else current.y += pixels;
-        }
-
         public static void Label(string text, params GUILayoutOption[] options)
         {
             GUI.Label(Next(TextWidth(text), lineHeight, options), text);
@@ -123,10 +118,11 @@ namespace UnityEngine
         // A grid of xCount cells a row, each as wide as the widest text.
         public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options)
         {
+            if (texts.Length == 0) return selected;
             float cell = 0f;
             foreach (string text in texts) cell = Mathf.Max(cell, TextWidth(text));
-            int rows = Mathf.Max(1, (texts.Length + xCount - 1) / xCount);
-            return GUI.SelectionGrid(Next(cell * Mathf.Max(1, xCount), rows * lineHeight, options), selected, texts, Mathf.Max(1, xCount));
+            int rows = (texts.Length + xCount - 1) / xCount;
+            return GUI.SelectionGrid(Next(cell * xCount, rows * lineHeight, options), selected, texts, xCount);
         }
     }
 
