@@ -1,0 +1,125 @@
+// Unity's part of a run: starts the Loader scene as the player would, answers each scene load by building it, and carries out the player's commands.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Object = UnityEngine.Object;
+
+public static class Host
+{
+	// Frames a command lets pass after it, so that what it started has played out (30 frames a second).
+	public const int SettleFrames = 90;
+
+	public static void Start(params string[] args)
+	{
+		PlayerLoop.Reset();
+		SceneManager.sceneLoaded += SceneBuilder.Build;
+		SceneBuilder.Build(SceneManager.GetActiveScene(), LoadSceneMode.Single);
+		PlayerLoop.Frame();
+
+		int level = Array.IndexOf(args, "--level");
+		if (level >= 0 && level + 1 < args.Length)
+		{
+			RunUntil(() => SceneManager.GetActiveScene().buildIndex != (int)Scenes.Loader, 600);
+			Run("level " + args[level + 1]);
+		}
+	}
+
+	// Carries out one command; returns what it has to say, or null.
+	public static string Run(string command)
+	{
+		string[] words = command.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return null;
+		}
+		int[] numbers = words.Skip(1).Select(w => int.TryParse(w, NumberStyles.Integer, CultureInfo.InvariantCulture, out int n) ? n : 0).ToArray();
+		switch (words[0])
+		{
+			case "wait":
+				PlayerLoop.Run(numbers.Length > 0 ? numbers[0] : 30);
+				return null;
+			case "show":
+				return null;
+			case "quit":
+				Application.Quit();
+				return null;
+			case "tap":
+				if (numbers.Length < 2) return "tap COLUMN ROW";
+				return Touch(numbers[0], numbers[1], numbers[0], numbers[1]);
+			case "drag":
+				if (numbers.Length < 4) return "drag COLUMN ROW COLUMN ROW";
+				return Touch(numbers[0], numbers[1], numbers[2], numbers[3]);
+			case "click":
+				if (words.Length < 2) return "click NAME";
+				return Click(string.Join(" ", words.Skip(1)));
+			case "level":
+				if (numbers.Length < 1) return "level NUMBER";
+				return StartLevel(numbers[0]);
+			case "screen":
+				if (numbers.Length < 2) return "screen WIDTH HEIGHT";
+				Screen.SetResolution(numbers[0], numbers[1], true);
+				PlayerLoop.Run(2);
+				return null;
+			default:
+				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, level N, screen W H, show, quit)";
+		}
+	}
+
+	public static void RunUntil(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+		{
+			PlayerLoop.Frame();
+		}
+	}
+
+	// A finger on one board cell, moved to another (or lifted where it went down).
+	static string Touch(int column, int row, int toColumn, int toRow)
+	{
+		GameObject from = GameObject.Find(column + "x" + row);
+		GameObject to = GameObject.Find(toColumn + "x" + toRow);
+		if (from == null || to == null || Camera.main == null)
+		{
+			return "no board cell there";
+		}
+		Input.mousePosition = Camera.main.WorldToScreenPoint(from.transform.position);
+		Input.SetMouseButton(0, true);
+		PlayerLoop.Frame();
+		Input.mousePosition = Camera.main.WorldToScreenPoint(to.transform.position);
+		PlayerLoop.Frame();
+		Input.SetMouseButton(0, false);
+		PlayerLoop.Run(SettleFrames);
+		return null;
+	}
+
+	// A tap on the named object that can be pressed, the topmost (latest) one where there are several.
+	static string Click(string name)
+	{
+		GameObject target = Object.FindObjectsOfType<Transform>()
+			.Select(t => t.gameObject)
+			.Where(go => go.name == name && go.activeInHierarchy && (go.GetComponent<Collider>() != null || go.GetComponent<UIButton>() != null))
+			.LastOrDefault();
+		if (target == null)
+		{
+			return "nothing to click named " + name;
+		}
+		UICamera.Click(target);
+		PlayerLoop.Run(SettleFrames);
+		return null;
+	}
+
+	// The game's own way of starting a level, as a level button on the world map does.
+	static string StartLevel(int number)
+	{
+		LevelConfigAbstract level = The.campaigns != null ? The.campaigns.GetLevel(Campaign.FirstCampaign, number) : null;
+		if (level == null)
+		{
+			return "no level " + number;
+		}
+		WorldMapLogic.StartLevel(level);
+		PlayerLoop.Run(SettleFrames);
+		return null;
+	}
+}

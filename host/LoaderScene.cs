@@ -1,0 +1,21 @@
+// The Loader scene (Scenes.Loader, the first one the player loads) and the Menu scene that it loads next.
+using UnityEngine;
+
+public static partial class SceneBuilder
+{
+	static void Loader()
+	{
+		GameObject ui = Cameras();
+		LoaderLogic loader = Root("Loader", typeof(LoaderLogic)).GetComponent<LoaderLogic>();
+		loader.loadingObject = Child(ui, "Loading", typeof(UILabel));
+		loader.loadingObject.GetComponent<UILabel>().text = "Loading...";
+		Services();
+	}
+
+	static void Menu()
+	{
+		GameObject ui = Cameras();
+		SimplePreloadScreen preload = Child(ui, "PreloadScreen", typeof(UIPanel), typeof(SimplePreloadScreen)).GetComponent<SimplePreloadScreen>();
+		Button(ui, "Play", () => preload.StartAnimation(Scenes.WorldMap));
+	}
+}
