@@ -1,4 +1,5 @@
-// The objects that live through the whole run, made once in the Loader scene: the GUI settings with the popups' prefabs, the global setup.
+// The objects that live through the whole run, made once in the Loader scene: the GUI settings with the popups' prefabs, the global setup,
+// and the services that each part of the game adds (see the scene files).
 using UnityEngine;
 
 public static partial class SceneBuilder
@@ -6,9 +7,10 @@ public static partial class SceneBuilder
 	static void Services()
 	{
 		GameObject services = Root("GuiSettings", typeof(GuiSettings), typeof(GlobalSetup));
+		GuiSettings settings = services.GetComponent<GuiSettings>();
+		GamePopups(settings);
+		MapPopups(settings);
+		AccountServices(services);
+		SettingsServices(services);
 	}
-
-	static void Game() { Cameras(); }
-	static void WorldMap() { Cameras(); }
-	static void Editor() { Cameras(); }
 }

@@ -1,0 +1,10 @@
+// The Editor scene: the level editor.
+using UnityEngine;
+
+public static partial class SceneBuilder
+{
+	static void Editor()
+	{
+		Cameras();
+	}
+}
