@@ -90,9 +90,16 @@ public class WorldMapLogic : MonoBehaviour
 		CampaignsMap.SetScrollAbsolute(to);
 	}
 
+	/// <summary>
+	/// Opens the requirements panel on a locked level: the board of the level and what it asks for.
+	/// </summary>
 	public void ShowLevelRequirements(LevelConfigAbstract level)
 	{
 		NGUITools.SetActive(levelRequirementsPanel, true);
+		foreach (MinimapAbstract minimap in levelRequirementsPanel.GetComponentsInChildren<MinimapAbstract>(true))
+		{
+			minimap.SetLevelConfig(level);
+		}
 		foreach (LevelRequirementsButton requirementsButton in levelRequirementsPanel.GetComponentsInChildren<LevelRequirementsButton>(true))
 		{
 			requirementsButton.Sync(level);
