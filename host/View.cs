@@ -45,8 +45,8 @@ public static class View
 
 	static void Board(StringBuilder sb, Cell[,] cells)
 	{
-		int columns = cells.GetLength(0);
-		int rows = cells.GetLength(1);
+		int columns = cells.GetLength(1);
+		int rows = cells.GetLength(0);
 		sb.Append("   ");
 		for (int x = 0; x < columns; x++)
 		{
@@ -58,7 +58,7 @@ public static class View
 			sb.Append(y.ToString().PadLeft(3));
 			for (int x = 0; x < columns; x++)
 			{
-				sb.Append(Code(cells[x, y]));
+				sb.Append(Code(cells[y, x]));
 			}
 			sb.AppendLine();
 		}
