@@ -55,15 +55,15 @@ public static class Host
 				if (words.Length < 2) return "click NAME";
 				return Click(string.Join(" ", words.Skip(1)));
 			case "level":
-				if (numbers.Length < 1) return "level NUMBER";
-				return StartLevel(numbers[0]);
+				if (numbers.Length < 1) return "level NUMBER [CAMPAIGN]";
+				return StartLevel(numbers[0], words.Length > 2 ? words[2] : Campaign.FirstCampaign.ToString());
 			case "screen":
 				if (numbers.Length < 2) return "screen WIDTH HEIGHT";
 				Screen.SetResolution(numbers[0], numbers[1], true);
 				PlayerLoop.Run(2);
 				return null;
 			default:
-				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, level N, screen W H, show, quit)";
+				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, level N [CAMPAIGN], screen W H, show, quit)";
 		}
 	}
 
@@ -111,12 +111,13 @@ public static class Host
 	}
 
 	// The game's own way of starting a level, as a level button on the world map does.
-	static string StartLevel(int number)
+	static string StartLevel(int number, string campaignName)
 	{
-		LevelConfigAbstract level = The.campaigns != null ? The.campaigns.GetLevel(Campaign.FirstCampaign, number) : null;
+		Campaign campaign;
+		LevelConfigAbstract level = The.campaigns != null && Enum.TryParse(campaignName, out campaign) ? The.campaigns.GetLevel(campaign, number) : null;
 		if (level == null)
 		{
-			return "no level " + number;
+			return "no level " + number + " in " + campaignName;
 		}
 		WorldMapLogic.StartLevel(level);
 		PlayerLoop.Run(SettleFrames);

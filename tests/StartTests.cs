@@ -12,6 +12,7 @@ public class StartTests
 		Host.RunUntil(() => SceneManager.GetActiveScene().name != "Loader", 600);
 
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
-		Assert.Equal(4, The.campaigns.GetLevelCount(Campaign.FirstCampaign));
+		Assert.Equal(System.IO.Directory.GetFiles(System.IO.Path.Combine(UnityEngine.Application.dataPath, "Resources", "Levels"), "FirstCampaign_*.json").Length,
+			The.campaigns.GetLevelCount(Campaign.FirstCampaign));
 	}
 }
