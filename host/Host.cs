@@ -62,8 +62,27 @@ public static class Host
 				Screen.SetResolution(numbers[0], numbers[1], true);
 				PlayerLoop.Run(2);
 				return null;
+			case "slide":
+				UIProgressBar slider = Object.FindObjectsOfType<UIProgressBar>().LastOrDefault(b => words.Length > 2 && b.name == words[1] && b.gameObject.activeInHierarchy);
+				float value;
+				if (slider == null || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) return "slide NAME VALUE (a slider shown, 0 to 1)";
+				slider.value = value;
+				PlayerLoop.Run(SettleFrames);
+				return null;
+			case "key":
+				KeyCode key;
+				if (words.Length < 2 || !Enum.TryParse(words[1], out key)) return "key NAME (F5, Escape...)";
+				Input.SetKey(key, true);
+				PlayerLoop.Frame();
+				Input.SetKey(key, false);
+				PlayerLoop.Run(SettleFrames);
+				return null;
+			case "screenshot":
+				foreach (ScreenshotEditor editor in Object.FindObjectsOfType<ScreenshotEditor>()) editor.start = true;
+				PlayerLoop.Frame();
+				return null;
 			default:
-				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, level N, screen W H, show, quit)";
+				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, slide NAME V, key NAME, level N, screen W H, screenshot, show, quit)";
 		}
 	}
 

@@ -17,5 +17,6 @@ public static partial class SceneBuilder
 		GameObject ui = Cameras();
 		SimplePreloadScreen preload = Child(ui, "PreloadScreen", typeof(UIPanel), typeof(SimplePreloadScreen)).GetComponent<SimplePreloadScreen>();
 		Button(ui, "Play", () => preload.StartAnimation(Scenes.WorldMap));
+		SettingsPanel(ui);
 	}
 }

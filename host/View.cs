@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
 
-public static class View
+public static partial class View
 {
 	public const string Legend = "cells: background (j jelly, m moving jelly, c cage, . no cell) then candy: colour letter G R Y V O B with - | (striped), + (wrapped), b (bomb), h (harvest); ** mega, ?? joker, ## chocolate, other kinds by their first letters";
 
@@ -20,6 +20,7 @@ public static class View
 		{
 			Board(sb, logic.cells);
 		}
+		Settings(sb);
 		List<string> labels = Active<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text.Replace("\n", " ")).ToList();
 		if (labels.Count > 0)
 		{

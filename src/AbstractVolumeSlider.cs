@@ -14,6 +14,8 @@ public abstract class AbstractVolumeSlider : MonoBehaviour
 
 	protected abstract void SetVolume(float volume);
 
+	protected abstract float GetVolume();
+
 	internal virtual void DefaultFill()
 	{
 		if (GetSlider() == null)
@@ -60,7 +62,7 @@ public abstract class AbstractVolumeSlider : MonoBehaviour
 	{
 		if (GetSlider() != null)
 		{
-			GetSlider().value = SoundUtils.GetMusicVolume();
+			GetSlider().value = GetVolume();
             if (VolumeSettings.Instance)
             {
                 GetSlider().value *= VolumeSettings.Instance.GetMusicVolume();

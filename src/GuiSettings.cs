@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 // The settings of the game's GUI, one object kept across scenes: the popup prefabs, the prefabs the GUI spawns
 // and how the screen's tiles move aside while popups are shown.
@@ -26,6 +27,12 @@ public class GuiSettings : MonoBehaviour
 		{
 			instance = this;
 			DontDestroyOnLoad(gameObject);
+			MusicManager musicManager = GetComponent<MusicManager>();
+			if (musicManager != null)
+			{
+				musicManager.ManualAwake();
+				SceneManager.sceneLoaded += Music.OnSceneLoaded;
+			}
 		}
 		else if (instance != this)
 		{

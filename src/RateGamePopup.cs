@@ -8,26 +8,22 @@ public class RateGamePopup : IngamePopupGeneral
   public UIButton laterButton;
   public string storeUrl;
 
-  private Action onClose;
-
   public static bool PopupExists()
   {
-    return PrefabConfig.FindPopup<RateGamePopup>() != null && PlayerPrefs.GetInt(PrefsKind.rated.ToString(), 0) == 0;
+    return GetPrefab<RateGamePopup>() != null && PlayerPrefs.GetInt(PrefsKind.rated.ToString(), 0) == 0;
   }
 
   public static void ShowPopup(Action onClose)
   {
-    RateGamePopup popup = PrefabConfig.InstantiatePopup<RateGamePopup>();
+    RateGamePopup popup = CreatePopup<RateGamePopup>(onClose);
     if (popup == null)
     {
-      Debug.LogWarning("No RateGamePopup");
       return;
     }
-    popup.onClose = onClose;
     EventDelegate.Set(popup.rateButton.onClick, popup.Rate);
     if (popup.laterButton != null)
     {
-      EventDelegate.Set(popup.laterButton.onClick, popup.Later);
+      EventDelegate.Set(popup.laterButton.onClick, popup.Close);
     }
   }
 
@@ -36,15 +32,6 @@ public class RateGamePopup : IngamePopupGeneral
     PlayerPrefs.SetInt(PrefsKind.rated.ToString(), 1);
     PlayerPrefs.Save();
     Utils.OpenURL(storeUrl);
-    Later();
-  }
-
-  private void Later()
-  {
     Close();
-    if (onClose != null)
-    {
-      onClose();
-    }
   }
 }

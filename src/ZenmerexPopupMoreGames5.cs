@@ -9,10 +9,9 @@ public class ZenmerexPopupMoreGames5 : IngamePopupGeneral
 
     public static void ShowPopup()
     {
-        ZenmerexPopupMoreGames5 popup = PrefabConfig.InstantiatePopup<ZenmerexPopupMoreGames5>();
+        ZenmerexPopupMoreGames5 popup = CreatePopup<ZenmerexPopupMoreGames5>(null);
         if (popup == null)
         {
-            Debug.LogWarning("No ZenmerexPopupMoreGames5");
             return;
         }
         for (int i = 0; i < popup.gameButtons.Length && i < popup.gameUrls.Length; i++)

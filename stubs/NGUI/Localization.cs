@@ -1,4 +1,5 @@
-// Stands in for NGUI's Localization (texts by key from the game's text table Resources/Localization.csv beside the program: a KEY,English header, then a key and its text per line).
+// Stands in for NGUI's Localization (texts by key from the game's text table Resources/Localization.csv beside the program: a KEY,English,... header naming a column per language, then a key and its texts per line; the language chosen is kept in PlayerPrefs "Language").
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -6,21 +7,41 @@ using UnityEngine;
 
 public static class Localization
 {
-    static Dictionary<string, string> texts;
+    static Dictionary<string, string[]> texts;
+    static string[] languages = new string[0];
 
-    // The text of key; a key the table lacks stands for itself.
+    // The language chosen (kept in PlayerPrefs), else the table's first one; choosing one has every GUI localize itself again (OnLocalize).
+    public static string language
+    {
+        get
+        {
+            if (texts == null) Load();
+            return PlayerPrefs.GetString("Language", languages.Length > 0 ? languages[0] : "English");
+        }
+        set
+        {
+            PlayerPrefs.SetString("Language", value);
+            PlayerPrefs.Save();
+            foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
+                root.BroadcastMessage("OnLocalize", SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    // The text of key in the chosen language (in the first language where it has none); a key the table lacks stands for itself.
     public static string Get(string key)
     {
         if (texts == null) Load();
-        string text;
-        return key != null && texts.TryGetValue(key, out text) ? text : key;
+        string[] row;
+        if (key == null || !texts.TryGetValue(key, out row)) return key;
+        int column = Array.IndexOf(languages, language);
+        return column >= 0 && column < row.Length && row[column].Length > 0 ? row[column] : row[0];
     }
 
     public static string Format(string key, params object[] parameters) { return string.Format(Get(key), parameters); }
 
     static void Load()
     {
-        texts = new Dictionary<string, string>();
+        texts = new Dictionary<string, string[]>();
         string path = Path.Combine(Application.dataPath, "Resources", "Localization.csv");
         if (!File.Exists(path))
         {
@@ -28,10 +49,11 @@ public static class Localization
             return;
         }
         string[] lines = File.ReadAllLines(path, Encoding.UTF8);
+        if (lines.Length > 0) languages = Split(lines[0])[1..];
         for (int i = 1; i < lines.Length; i++)
         {
             string[] fields = Split(lines[i]);
-            if (fields.Length > 1) texts[fields[0]] = fields[1];
+            if (fields.Length > 1) texts[fields[0]] = fields[1..];
         }
     }
 

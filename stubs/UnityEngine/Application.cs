@@ -1,6 +1,7 @@
-// Stands in for Unity's engine part Application (an Android player: paths, platform, URLs, quitting, log events).
+// Stands in for Unity's engine part Application (an Android player: paths, platform, URLs, quitting, log events, screenshots).
 using System;
 using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -44,7 +45,55 @@ namespace UnityEngine
         public static void Quit() { quitRequested = true; }
 
         public static void CaptureScreenshot(string filename) { CaptureScreenshot(filename, 1); }
-        public static void CaptureScreenshot(string filename, int superSize) { Debug.Log("CaptureScreenshot: " + filename); }
+        // Writes the screen, superSize times as big, as a PNG file (a blank placeholder picture: nothing is drawn); a relative name lies in persistentDataPath, as on a phone.
+        public static void CaptureScreenshot(string filename, int superSize)
+        {
+            string path = Path.Combine(persistentDataPath, filename);
+            int width = Screen.width * Math.Max(superSize, 1), height = Screen.height * Math.Max(superSize, 1);
+            MemoryStream pixels = new MemoryStream();
+            using (ZLibStream zlib = new ZLibStream(pixels, CompressionLevel.Optimal, true))
+            {
+                byte[] row = new byte[1 + width * 4];
+                for (int y = 0; y < height; y++) zlib.Write(row, 0, row.Length);
+            }
+            byte[] header = new byte[13];
+            WriteInt(header, 0, width);
+            WriteInt(header, 4, height);
+            header[8] = 8;
+            header[9] = 6;
+            using (FileStream file = File.Create(path))
+            {
+                file.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+                WriteChunk(file, "IHDR", header);
+                WriteChunk(file, "IDAT", pixels.ToArray());
+                WriteChunk(file, "IEND", new byte[0]);
+            }
+            Debug.Log("CaptureScreenshot: " + path);
+        }
+
+        static void WriteChunk(Stream stream, string type, byte[] data)
+        {
+            byte[] chunk = new byte[12 + data.Length];
+            WriteInt(chunk, 0, data.Length);
+            for (int i = 0; i < 4; i++) chunk[4 + i] = (byte)type[i];
+            data.CopyTo(chunk, 8);
+            uint crc = 0xFFFFFFFF;
+            for (int i = 4; i < 8 + data.Length; i++)
+            {
+                crc ^= chunk[i];
+                for (int bit = 0; bit < 8; bit++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+            }
+            WriteInt(chunk, 8 + data.Length, (int)~crc);
+            stream.Write(chunk, 0, chunk.Length);
+        }
+
+        static void WriteInt(byte[] buffer, int offset, int value)
+        {
+            buffer[offset] = (byte)(value >> 24);
+            buffer[offset + 1] = (byte)(value >> 16);
+            buffer[offset + 2] = (byte)(value >> 8);
+            buffer[offset + 3] = (byte)value;
+        }
 
         internal static void RaiseLog(string condition, LogType type)
         {

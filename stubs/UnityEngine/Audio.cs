@@ -23,8 +23,9 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
-        // The clips PlayOneShot was asked for, latest last.
+        // The clips PlayOneShot was asked for, latest last, and the volume of each.
         public System.Collections.Generic.List<AudioClip> oneShots = new System.Collections.Generic.List<AudioClip>();
+        public System.Collections.Generic.List<float> oneShotVolumes = new System.Collections.Generic.List<float>();
 
         public void Play() { isPlaying = clip != null; time = 0f; }
         public void Play(ulong delay) { Play(); }
@@ -32,8 +33,8 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; time = 0f; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
+        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); oneShotVolumes.Add(volume * volumeScale); }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
