@@ -11,9 +11,13 @@ public static class Host
 	// Frames a command lets pass after it, so that what it started has played out (30 frames a second).
 	public const int SettleFrames = 90;
 
+	// --test: the Game scene's GameLogic runs the level's recorded test (its test flag, set in the scene as a developer ticks it).
+	public static bool test;
+
 	public static void Start(params string[] args)
 	{
 		PlayerLoop.Reset();
+		test = Array.IndexOf(args, "--test") >= 0;
 		SceneManager.sceneLoaded += SceneBuilder.Build;
 		SceneBuilder.Build(SceneManager.GetActiveScene(), LoadSceneMode.Single);
 		PlayerLoop.Frame();
@@ -62,8 +66,24 @@ public static class Host
 				Screen.SetResolution(numbers[0], numbers[1], true);
 				PlayerLoop.Run(2);
 				return null;
+			case "editor":
+				ServerLevels.admin = words.Contains("admin");
+				RunUntil(() => SceneManager.GetActiveScene().buildIndex != (int)Scenes.Loader, 600);
+				SceneManager.LoadScene((int)Scenes.Editor);
+				PlayerLoop.Run(2);
+				return null;
+			case "gui":
+				if (numbers.Length < 2) return "gui X Y [right]";
+				GUI.Click(new Vector2(numbers[0], numbers[1]), words.Contains("right") ? 1 : 0);
+				PlayerLoop.Run(SettleFrames);
+				return null;
+			case "type":
+				if (words.Length < 4) return "type X Y TEXT";
+				GUI.Type(new Vector2(numbers[0], numbers[1]), string.Join(" ", words.Skip(3)));
+				PlayerLoop.Run(SettleFrames);
+				return null;
 			default:
-				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, level N, screen W H, show, quit)";
+				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, level N, screen W H, editor [admin], gui X Y [right], type X Y TEXT, show, quit)";
 		}
 	}
 

@@ -20,6 +20,11 @@ public static class View
 		{
 			Board(sb, logic.cells);
 		}
+		// The immediate-mode GUI (the level editor): a line for each row of controls, each as x:text (several drawn at one place joined by +).
+		foreach (IGrouping<int, GUI.Drawn> line in GUI.drawn.GroupBy(d => (int)d.rect.y).OrderBy(g => g.Key))
+		{
+			sb.AppendLine("gui y=" + line.Key + ": " + string.Join("  ", line.GroupBy(d => (int)d.rect.x).OrderBy(g => g.Key).Select(g => g.Key + ":" + string.Join("+", g.Select(d => d.text)))));
+		}
 		List<string> labels = Active<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text.Replace("\n", " ")).ToList();
 		if (labels.Count > 0)
 		{

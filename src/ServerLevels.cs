@@ -5,7 +5,7 @@ using System.Linq;
 
 using UnityEngine;
 
-// The levels made in the level editor: a local copy of each (a JSON file by the level's name), and publishing to the game server.
+// The levels made in the level editor: a local copy of each (a JSON file by the level's name), the ones shipped for it, and publishing to the game server.
 public static class ServerLevels
 {
 	public const string LevelsFolder = "EditorLevels";
@@ -18,19 +18,25 @@ public static class ServerLevels
 		get { return Path.Combine(Application.persistentDataPath, LevelsFolder); }
 	}
 
-	static string PathOf(string levelName)
+	// The levels that ship with the game for the editor (levels with a test among them).
+	static string ShippedFolder
 	{
-		return Path.Combine(Folder, levelName + ".json");
+		get { return Path.Combine(Application.dataPath, "Resources", LevelsFolder); }
 	}
 
-	// The names of the levels kept here, in order.
+	// The level kept here, else the one shipped by that name.
+	static string PathOf(string levelName)
+	{
+		string local = Path.Combine(Folder, levelName + ".json");
+		string shipped = Path.Combine(ShippedFolder, levelName + ".json");
+		return File.Exists(local) || !File.Exists(shipped) ? local : shipped;
+	}
+
+	// The names of the levels kept here and shipped, in order.
 	public static List<string> GetLevelNames()
 	{
-		if (!Directory.Exists(Folder))
-		{
-			return new List<string>();
-		}
-		return Directory.GetFiles(Folder, "*.json").Select(file => Path.GetFileNameWithoutExtension(file)).OrderBy(name => name).ToList();
+		return new[] { Folder, ShippedFolder }.Where(Directory.Exists).SelectMany(folder => Directory.GetFiles(folder, "*.json"))
+			.Select(file => Path.GetFileNameWithoutExtension(file)).Distinct().OrderBy(name => name).ToList();
 	}
 
 	public static bool Exists(string levelName)
@@ -42,7 +48,7 @@ public static class ServerLevels
 	{
 		Directory.CreateDirectory(Folder);
 		level.BeforeSave();
-		File.WriteAllText(PathOf(level.name), level.Serialize());
+		File.WriteAllText(Path.Combine(Folder, level.name + ".json"), level.Serialize());
 	}
 
 	// The level kept under levelName, on a new object of that name; null when there is none.

@@ -1,0 +1,224 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class EditorTests
+{
+	[Fact]
+	public void CellsArePaintedWithTheBrushes()
+	{
+		LevelConfig level = Editor.Open();
+
+		Editor.Click("Chocolate");
+		Editor.Cell(2, 3);
+		Editor.Click("Normal");
+		Editor.Click("NormalRed1");
+		Editor.Cell(4, 0);
+		Editor.Click("jelly2");
+		Editor.Cell(5, 5);
+		Editor.Cell(6, 6);
+		Editor.Cell(6, 6, true);
+		Editor.Click("cage");
+		Editor.Cell(1, 1);
+		Editor.Click("notAvailable");
+		Editor.Cell(0, 8);
+
+		Assert.Equal(ItemKind.Chocolate, level.GetCell(2, 3).startItem);
+		Assert.Equal(ItemKind.Normal, level.GetCell(4, 0).startItem);
+		Assert.Equal(ColorKind.Red1, level.GetCell(4, 0).startColor);
+		Assert.Equal(CellKind.Jelly2, level.GetCell(5, 5).cellKind);
+		Assert.Equal(CellKind.Normal, level.GetCell(6, 6).cellKind);
+		Assert.True(level.GetCell(1, 1).cage);
+		Assert.False(level.GetCell(0, 8).isAvalable);
+		Assert.Equal("cell+Chocolate", Editor.At(2, 3));
+		Assert.Equal("jelly2+Normal", Editor.At(5, 5));
+	}
+
+	[Fact]
+	public void RowsAndColumnsAreAddedAndRemoved()
+	{
+		LevelConfig level = Editor.Open();
+		Editor.Click("Chocolate");
+		Editor.Cell(3, 4);
+
+		Editor.Click("Row+");
+		Editor.Click("Col+");
+		Editor.Click("Col+");
+		Editor.Click("Col-");
+		Assert.Equal(10, level.numberOfRows);
+		Assert.Equal(10, level.numberOfColumns);
+		Assert.True(level.rows.Count == 10 && level.rows.All(row => row.cells.Count == 10));
+
+		// In the Shift mode each row has its x (remove) and + (insert before), each column too, under the board.
+		Editor.Click("Shift");
+		Host.Run("gui " + (10 * 70 + 5) + " " + (Editor.Header + 70 + 17 + 5));
+		Assert.Equal(9, level.numberOfRows);
+		Assert.Equal(ItemKind.Chocolate, level.GetCell(3, 3).startItem);
+		Host.Run("gui " + (3 * 70 - 17 + 5) + " " + (Editor.Header + 9 * 70 + 5));
+		Assert.Equal(11, level.numberOfColumns);
+		Assert.Equal(ItemKind.Chocolate, level.GetCell(4, 3).startItem);
+		Assert.True(level.rows.All(row => row.cells.Count == 11));
+
+		Editor.Click("Row-");
+		Assert.Equal(8, level.numberOfRows);
+		Assert.Equal(8, level.rows.Count);
+	}
+
+	[Fact]
+	public void LevelIsSavedAndLoadedBackAsItWas()
+	{
+		LevelConfig level = Editor.Open();
+		Editor.Click("Creme2");
+		Editor.Cell(0, 0);
+		Editor.Click("jelly3");
+		Editor.Cell(8, 8);
+		Editor.Click("Row-");
+		Host.Run("wait 60");
+		string saved = level.Serialize();
+
+		Editor.Click("Create");
+		Assert.Equal("Level2", The.editorGui.level.name);
+		Editor.Click("Load");
+		Editor.Click("Level1");
+
+		LevelConfig loaded = (LevelConfig)The.editorGui.level;
+		Assert.Equal("Level1", loaded.name);
+		Assert.Equal(saved, loaded.Serialize());
+		Assert.Equal(ItemKind.Creme2, loaded.GetCell(0, 0).startItem);
+	}
+
+	[Fact]
+	public void PlayStartsTheGameWithACopyOfTheLevel()
+	{
+		LevelConfig level = Editor.Open();
+		Editor.Click("Chocolate");
+		Editor.Cell(2, 2);
+
+		Editor.Click("Play");
+
+		Assert.Equal("Game", SceneManager.GetActiveScene().name);
+		Assert.Equal(GameKind.Editor, The.gameKind);
+		Assert.NotSame(level, The.level);
+		Assert.Equal(ItemKind.Chocolate, The.level.GetCell(2, 2).startItem);
+
+		Editor.Click("Edit");
+		Assert.Equal("Editor", SceneManager.GetActiveScene().name);
+		Assert.Same(level, The.editorGui.level);
+	}
+
+	[Fact]
+	public async Task PublishPostsTheLevelToTheServer()
+	{
+		string address = Server.address;
+		using (HttpListener server = new HttpListener())
+		{
+			Server.address = "http://127.0.0.1:" + Editor.FreePort() + "/";
+			server.Prefixes.Add(Server.address);
+			server.Start();
+			try
+			{
+				LevelConfig level = Editor.Open();
+				Editor.Click("Chocolate");
+				Editor.Cell(1, 1);
+				var answered = server.GetContextAsync().ContinueWith(task =>
+				{
+					HttpListenerContext context = task.Result;
+					string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+					context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{}"));
+					context.Response.Close();
+					return context.Request.Url.AbsolutePath + " " + body;
+				});
+
+				Editor.Click("Publish");
+				Host.RunUntil(() => { Thread.Sleep(1); return Editor.Shown().Contains("Published Level1"); }, 5000);
+
+				Assert.Contains("Published Level1", Editor.Shown());
+				string sent = await answered;
+				Assert.StartsWith("/publishLevel ", sent);
+				Boomlagoon.JSON.JsonObject request = Boomlagoon.JSON.JsonObject.Parse(sent.Substring("/publishLevel ".Length));
+				Assert.Equal("Level1", request.GetString("name"));
+				Assert.Equal(level.Serialize(), request.GetString("data"));
+			}
+			finally
+			{
+				Server.address = address;
+			}
+		}
+	}
+
+	[Fact]
+	public void ShippedLevelIsLoadedAndItsEditsKeptHere()
+	{
+		Editor.Open();
+		Editor.Click("Load");
+		Editor.Click("TestSwap");
+		LevelConfig level = (LevelConfig)The.editorGui.level;
+		Assert.Single(level.test.moves);
+
+		Editor.Click("Chocolate");
+		Editor.Cell(0, 0);
+		Editor.Click("Load");
+		Editor.Click("TestSwap");
+
+		Assert.Equal(ItemKind.Chocolate, ((LevelConfig)The.editorGui.level).GetCell(0, 0).startItem);
+		Assert.Equal(new[] { "Level1", "TestSwap" }, ServerLevels.GetLevelNames());
+	}
+}
+
+// The player at the level editor: clicks on what the GUI drew, and on the board's cells.
+static class Editor
+{
+	// Where the board starts under the editor's header (cells are 70 x 70).
+	public const int Header = 72;
+
+	// The Editor scene with a new level of 9 x 9 made with Create; no level is kept from before.
+	public static LevelConfig Open(string mode = "", params string[] args)
+	{
+		string folder = Path.Combine(Application.persistentDataPath, ServerLevels.LevelsFolder);
+		if (Directory.Exists(folder))
+		{
+			Directory.Delete(folder, true);
+		}
+		Host.Start(args);
+		Host.Run("editor " + mode);
+		Click("Create");
+		return (LevelConfig)The.editorGui.level;
+	}
+
+	public static void Click(string text)
+	{
+		GUI.Drawn drawn = GUI.drawn.Last(d => d.text == "[" + text + "]" || d.text == "[*" + text + "]");
+		Host.Run("gui " + (int)drawn.rect.center.x + " " + (int)drawn.rect.center.y);
+	}
+
+	public static void Cell(int column, int row, bool right = false)
+	{
+		Host.Run("gui " + (column * 70 + 35) + " " + (Header + row * 70 + 35) + (right ? " right" : ""));
+	}
+
+	// What is drawn on the board's cell, one picture over the other.
+	public static string At(int column, int row)
+	{
+		return string.Join("+", GUI.drawn.Where(d => d.rect.x == column * 70 && d.rect.y == Header + row * 70).Select(d => d.text));
+	}
+
+	public static string Shown()
+	{
+		return string.Join("\n", GUI.drawn.Select(d => d.ToString()));
+	}
+
+	public static int FreePort()
+	{
+		var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
+	}
+}
