@@ -8,13 +8,16 @@ public static partial class SceneBuilder
 	static void Game()
 	{
 		GameObject ui = Cameras();
-		Root("SoundFxManager", typeof(SoundFxManager)).GetComponent<SoundFxManager>().lineBurn = new List<AudioClip> { new AudioClip() };
-		BoardPrefabs(Root("GamePrefabs", typeof(GamePrefabs)).GetComponent<GamePrefabs>());
+		GamePrefabs prefabs = Root("GamePrefabs", typeof(GamePrefabs)).GetComponent<GamePrefabs>();
+		BoardPrefabs(prefabs);
+		prefabs.cornersPrefab = CornersPrefab();
 		GamePanels(ui);
+		GameLayout(ui);
 
 		GameObject logic = Root("GameLogic");
 		GameObject board = Child(logic, "Board", typeof(BoardScaler), typeof(Board));
 		GameLogic gameLogic = logic.AddComponent<GameLogic>();
+		gameLogic.test = Host.test;
 		gameLogic.Board = board.transform;
 		gameLogic.CandiesHolder = Child(board, "CandiesHolder").transform;
 	}

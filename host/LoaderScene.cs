@@ -15,8 +15,7 @@ public static partial class SceneBuilder
 	static void Menu()
 	{
 		GameObject ui = Cameras();
-		SimplePreloadScreen preload = Child(ui, "PreloadScreen", typeof(UIPanel), typeof(SimplePreloadScreen)).GetComponent<SimplePreloadScreen>();
-		Button(ui, "Play", () => preload.StartAnimation(Scenes.WorldMap));
+		Button(ui, "Play", () => PreloadScreen.LoadScene(Scenes.WorldMap));
 		SettingsPanel(ui);
 	}
 }

@@ -75,6 +75,7 @@ public static partial class SceneBuilder
 		camera.orthographicSize = 6.4f;
 		GameObject uiRoot = Root("UI Root", typeof(UIRoot));
 		Child(uiRoot, "Camera", typeof(Camera)).GetComponent<Camera>().orthographic = true;
+		Wire(Child<ScalePreloadScreen>(uiRoot, "PreloadScreen"));
 		return uiRoot;
 	}
 

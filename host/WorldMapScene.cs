@@ -11,6 +11,7 @@ public static partial class SceneBuilder
 	static void WorldMap()
 	{
 		GameObject ui = Cameras();
+		MapBackground();
 		GameObject world = Root("WorldMap", typeof(WorldMapMilkMonsters), typeof(CampaignMapLevelListener), typeof(StoryManager));
 		WorldMapMilkMonsters worldMap = world.GetComponent<WorldMapMilkMonsters>();
 		worldMap.levelListener = world.GetComponent<CampaignMapLevelListener>();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 // The level editor's frame, drawn with the immediate-mode GUI: the menu (help, quit, create, load, edit, play, publish), the editing modes,
 // the brushes and their palette, the options of a level, undo, and the level's local and published copies. The game's own editor draws the board.
@@ -239,7 +238,7 @@ public abstract class EditorGui : MonoBehaviour
 		}
 		if (currentMenu == LevelEditorMenu.Play && menu != LevelEditorMenu.Play)
 		{
-			SceneManager.LoadScene((int)Scenes.Editor);
+			PreloadScreen.LoadScene(Scenes.Editor);
 		}
 		currentMenu = menu;
 	}
@@ -660,7 +659,7 @@ public abstract class EditorGui : MonoBehaviour
 		The.levelAbstract = playing;
 		The.gameKind = GameKind.Editor;
 		playStarted = false;
-		SceneManager.LoadScene((int)Scenes.Game);
+		PreloadScreen.LoadScene(Scenes.Game);
 	}
 
 	private void Publish()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 // The base of the game's popups: every open popup is counted (the game takes no input while one is shown and the
 // popups waiting in IngamePopupQueue come after); Close destroys the popup and runs its close action.
@@ -85,7 +84,7 @@ public class IngamePopupGeneral : MonoBehaviour
 
 	protected static void LoadWorldMap()
 	{
-		SceneManager.LoadScene((int)Scenes.WorldMap);
+		PreloadScreen.LoadScene(Scenes.WorldMap);
 	}
 
 	public static T GetPrefab<T>() where T : IngamePopupGeneral

@@ -12,6 +12,24 @@ public abstract class PreloadScreen : MonoBehaviour
 
     private int sceneToLoad;
 
+    void Awake()
+    {
+        LoaderPreloadScreen.instance = this;
+    }
+
+    // Moves to the scene under the scene's preload screen, or at once where the scene has none.
+    public static void LoadScene(Scenes scene)
+    {
+        if (LoaderPreloadScreen.instance != null && !IsShown())
+        {
+            LoaderPreloadScreen.instance.StartAnimation(scene);
+        }
+        else
+        {
+            SceneManager.LoadScene((int)scene);
+        }
+    }
+
     // True while a preload screen covers a scene change.
     public static bool IsShown()
     {

@@ -1,4 +1,3 @@
-using UnityEngine.SceneManagement;
 
 // Moves the game between its scenes.
 public class ScenesLogic
@@ -12,6 +11,6 @@ public class ScenesLogic
 		{
 			The.levelAbstract = The.campaigns.CopyForPlay(shipped);
 		}
-		SceneManager.LoadScene((int)Scenes.Game);
+		PreloadScreen.LoadScene(Scenes.Game);
 	}
 }

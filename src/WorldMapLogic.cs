@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The world map scene: scrolls to the level the player is at, starts the levels and shows what a locked level asks for.
@@ -110,6 +109,6 @@ public class WorldMapLogic : MonoBehaviour
 	{
 		The.levelAbstract = The.campaigns.CopyForPlay(level);
 		The.gameKind = GameKind.Campaign;
-		SceneManager.LoadScene((int)Scenes.Game);
+		PreloadScreen.LoadScene(Scenes.Game);
 	}
 }
