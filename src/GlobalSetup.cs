@@ -22,6 +22,7 @@ public class GlobalSetup : MonoBehaviour
 	void Awake()
 	{
 		The.setup = this;
+		UICamera.onClick = go => ButtonClick.CollectButtonClick(go.name, go.transform, go.GetComponent<UIButton>() != null && go.GetComponent<UIButton>().isEnabled);
 	}
 
 	public static float GetTimeScale()

@@ -19,6 +19,7 @@ public class IngamePopupGeneral : MonoBehaviour
 	protected virtual void Awake()
 	{
 		popups.Add(this);
+		OpenPopup.CollectOpenPopup(name);
 		if (The.gameLogicAbstract != null && The.gameLogicAbstract.CanPopupsPauseGame())
 		{
 			pausedGame = true;
@@ -74,6 +75,7 @@ public class IngamePopupGeneral : MonoBehaviour
 			return;
 		}
 		closed = true;
+		ClosePopup.CollectClosePopup(name, ClosePopupReason.NONE);
 		Remove();
 		Destroy(gameObject);
 		if (onClose != null)

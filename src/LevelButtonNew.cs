@@ -96,6 +96,10 @@ public class LevelButtonNew : MonoBehaviour
 		switch (action)
 		{
 			case LevelButtonAction.StartLevel:
+				if (GetUnlockState() == UnlockState.LockedAllMet)
+				{
+					PassGateStat.ReportPassGateStat(campaign + "_" + levelIndex, Wealth.Get(WealthType.RUBIES), 0, Wealth.Get(WealthType.RUBIES));
+				}
 				WorldMapLogic.StartLevel(GetLevelConfig());
 				break;
 			case LevelButtonAction.ShowLevelRequirements:

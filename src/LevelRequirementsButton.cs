@@ -52,6 +52,7 @@ public abstract class LevelRequirementsButton : MonoBehaviour
 
 	private void Unlock()
 	{
+		PassGateStat.ReportPassGateStat(currentLevelConfig.levelParameters.campaign + "_" + currentLevelConfig.levelParameters.index, Wealth.Get(WealthType.RUBIES), 0, Wealth.Get(WealthType.RUBIES));
 		WorldMapLogic.StartLevel(currentLevelConfig);
 	}
 }

@@ -208,5 +208,6 @@ public class ProgressLogic
 		destination.Add("invitedFriends", invitedArray);
 		PlayerPrefs.SetString(PrefsKey, destination.ToString());
 		PlayerPrefs.Save();
+		OnlineSaves.Save(destination.ToString(), "levels " + levels.Count);
 	}
 }

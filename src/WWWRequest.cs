@@ -9,7 +9,7 @@ using UnityEngine;
 // A request on its way to the game server over HTTP, as Unity's WWW: a coroutine that yields it goes on once the answer or the error is in.
 public class WWWRequest : CustomYieldInstruction
 {
-	private static readonly HttpClient client = new HttpClient();
+	private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
 	public readonly string url;
 	public readonly string body;
@@ -51,20 +51,14 @@ public class WWWRequest : CustomYieldInstruction
 		{
 			sending = Task.FromException<HttpResponseMessage>(e);
 		}
-		while (!sending.IsCompleted)
-		{
-			yield return null;
-		}
+		// The answer is taken on the next frame, whatever time it took, so that a run goes the same way each time
+		yield return null;
+		Task.WhenAny(sending).Wait();
 		if (sending.IsCompletedSuccessfully)
 		{
 			HttpResponseMessage response = sending.Result;
 			statusCode = (int)response.StatusCode;
-			Task<string> reading = response.Content.ReadAsStringAsync();
-			while (!reading.IsCompleted)
-			{
-				yield return null;
-			}
-			text = reading.IsCompletedSuccessfully ? reading.Result : null;
+			text = response.Content.ReadAsStringAsync().Result;
 			if (!response.IsSuccessStatusCode)
 			{
 				error = statusCode + " " + response.ReasonPhrase;

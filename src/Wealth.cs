@@ -98,6 +98,7 @@ public static class Wealth
 		TransactionContainer transactions = LoadTransactions();
 		transactions.transactionQueue.Add(new Transaction(type, delta, balance, txType));
 		PlayerPrefs.SetString(TransactionsKey, transactions.Serialize());
+		GuiBase.UpdateAllResourceListeners();
 		ReportTransactions();
 	}
 

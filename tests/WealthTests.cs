@@ -1,0 +1,39 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WealthTests
+{
+	static string Label(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void AShopPurchaseTheStoreDoesNotPayAddsNothing()
+	{
+		ServerTests.StartNewPlayer();
+		PopupManager.OpenShop(ShopFocusType.Life, null);
+		PlayerLoop.Run(1);
+
+		Assert.Null(Host.Run("click BuyUnlimitedLives24h"));
+
+		Assert.False(Wealth.HasUnlimitedLives());
+		Assert.Equal("5", Label("Lives"));
+		Assert.False(IngamePopupGeneral.PopupsShown());
+	}
+
+	[Fact]
+	public void APaidPurchaseAddsItsRubies()
+	{
+		ServerTests.StartNewPlayer();
+		Unibiller.SetPaid("purchase_120_rubies_playstore");
+
+		Payments.Purchase(PurchaseKind.purchase_120_rubies_playstore);
+		PlayerLoop.Run(2);
+
+		Assert.Equal(120, Wealth.Get(WealthType.RUBIES));
+		Assert.Equal("120", Label("Rubies"));
+		Assert.Contains("\"txType\":\"PurchaseRubies\"", GameServer.Received().Last(r => r.url == "wealth").body);
+	}
+}
