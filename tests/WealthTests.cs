@@ -10,6 +10,21 @@ public class WealthTests
 	}
 
 	[Fact]
+	public void StartingALevelTakesALifeShownAndReported()
+	{
+		ServerTests.StartNewPlayer();
+		Host.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Menu", 600);
+		Assert.Equal("5", Label("Lives"));
+
+		Host.Run("level 1");
+
+		Assert.Equal("4", Label("Lives"));
+		GameServer.Request report = GameServer.Received().Last(r => r.url == "wealth");
+		Assert.Contains("\"txType\":\"SpendLife\"", report.body);
+		Assert.Contains("\"balance\":4", report.body);
+	}
+
+	[Fact]
 	public void AShopPurchaseTheStoreDoesNotPayAddsNothing()
 	{
 		ServerTests.StartNewPlayer();
