@@ -144,6 +144,10 @@ public static class Host
 		{
 			return "nothing to click named " + name;
 		}
+		if (target.GetComponent<UIButton>() == null)
+		{
+			target.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+		}
 		UICamera.Click(target);
 		PlayerLoop.Run(SettleFrames);
 		return null;

@@ -1,9 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -113,43 +109,19 @@ public class EditorTests
 	}
 
 	[Fact]
-	public async Task PublishPostsTheLevelToTheServer()
+	public void PublishPostsTheLevelToTheServer()
 	{
-		string address = Server.address;
-		using (HttpListener server = new HttpListener())
-		{
-			Server.address = "http://127.0.0.1:" + Editor.FreePort() + "/";
-			server.Prefixes.Add(Server.address);
-			server.Start();
-			try
-			{
-				LevelConfig level = Editor.Open();
-				Editor.Click("Chocolate");
-				Editor.Cell(1, 1);
-				var answered = server.GetContextAsync().ContinueWith(task =>
-				{
-					HttpListenerContext context = task.Result;
-					string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-					context.Response.OutputStream.Write(Encoding.UTF8.GetBytes("{}"));
-					context.Response.Close();
-					return context.Request.Url.AbsolutePath + " " + body;
-				});
+		LevelConfig level = Editor.Open();
+		Editor.Click("Chocolate");
+		Editor.Cell(1, 1);
 
-				Editor.Click("Publish");
-				Host.RunUntil(() => { Thread.Sleep(1); return Editor.Shown().Contains("Published Level1"); }, 5000);
+		Editor.Click("Publish");
+		Host.RunUntil(() => Editor.Shown().Contains("Published Level1"), 10);
 
-				Assert.Contains("Published Level1", Editor.Shown());
-				string sent = await answered;
-				Assert.StartsWith("/publishLevel ", sent);
-				Boomlagoon.JSON.JsonObject request = Boomlagoon.JSON.JsonObject.Parse(sent.Substring("/publishLevel ".Length));
-				Assert.Equal("Level1", request.GetString("name"));
-				Assert.Equal(level.Serialize(), request.GetString("data"));
-			}
-			finally
-			{
-				Server.address = address;
-			}
-		}
+		Assert.Contains("Published Level1", Editor.Shown());
+		Boomlagoon.JSON.JsonObject request = Boomlagoon.JSON.JsonObject.Parse(GameServer.Received().Last(r => r.url == "publishLevel").body);
+		Assert.Equal("Level1", request.GetString("name"));
+		Assert.Equal(level.Serialize(), request.GetString("data"));
 	}
 
 	[Fact]
@@ -211,14 +183,5 @@ static class Editor
 	public static string Shown()
 	{
 		return string.Join("\n", GUI.drawn.Select(d => d.ToString()));
-	}
-
-	public static int FreePort()
-	{
-		var listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return port;
 	}
 }
