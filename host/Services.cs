@@ -12,5 +12,8 @@ public static partial class SceneBuilder
 		MapPopups(settings);
 		AccountServices(services);
 		SettingsServices(services);
+		FriendsServices(services);
+		BonusServices(services);
+		SocialServices(services);
 	}
 }
