@@ -17,6 +17,7 @@ public static partial class SceneBuilder
 		GameLogic gameLogic = logic.AddComponent<GameLogic>();
 		gameLogic.Board = board.transform;
 		gameLogic.CandiesHolder = Child(board, "CandiesHolder").transform;
+		Mechanics(gameLogic, board);
 	}
 
 	// The GUI of a level: score, moves/time, the target panel of each win condition and the booster panel, under its top panel.

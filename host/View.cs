@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 public static partial class View
 {
-	public const string Legend = "cells: background (j jelly, m moving jelly, c cage, . no cell) then candy: colour letter G R Y V O B with - | (striped), + (wrapped), b (bomb), h (harvest); ** mega, ?? joker, ## chocolate, other kinds by their first letters";
+	public const string Legend = "cells: background (j jelly, m moving jelly, c cage, ~ water, . no cell) then candy: colour letter G R Y V O B with - | (striped), + (wrapped), b (bomb), h (harvest); ** mega, ?? joker, ## chocolate, other kinds by their first letters";
 
 	public static string Show()
 	{
@@ -19,6 +19,10 @@ public static partial class View
 		if (logic != null && logic.cells != null)
 		{
 			Board(sb, logic.cells);
+			if (logic.minVisibleRow > 0 || logic.maxVisibleRow < logic.cells.GetLength(0) - 1)
+			{
+				sb.AppendLine("rows on screen: " + logic.minVisibleRow + "-" + logic.maxVisibleRow);
+			}
 		}
 		LevelButtons(sb);
 		List<string> labels = Active<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text.Replace("\n", " ")).ToList();
@@ -71,7 +75,7 @@ public static partial class View
 		{
 			return "  .";
 		}
-		char back = cell.movingJelly != null ? 'm' : cell.content != null ? 'j' : cell.cage ? 'c' : ' ';
+		char back = cell.movingJelly != null ? 'm' : cell.content != null ? 'j' : cell.cage ? 'c' : The.gameLogic.IsWaterMechanics && The.gameLogic.waterFlow.IsFlooded(cell.column, cell.row) ? '~' : ' ';
 		return back + Candy(cell.candy);
 	}
 

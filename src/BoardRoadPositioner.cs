@@ -58,7 +58,7 @@ public class BoardRoadPositioner : MonoBehaviour
 			botMiddle.SetActive(false);
 			botRight.SetActive(false);
 
-			Gate gate = The.level.gate[1];
+			Gate gate = The.level.gate.Count > 1 ? The.level.gate[1] : null;
 			if (gate != null)
 			{
 				float x = -The.level.numberOfColumns * 0.5f + 0.5f + gate.coord;

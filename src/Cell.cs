@@ -45,6 +45,7 @@ public class Cell
         this.row = row;
         
         cellConfig = The.level.GetCell(column, row);
+        checkpoint = cellConfig.checkpoint;
 
         localPosition = GetTargetPosition(column, row);
 

@@ -227,6 +227,7 @@ public partial class GameLogic : GameLogicAbstract
   {
     inputGate = null;
     outputGate = null;
+    checkpointUsed = new bool[The.section.checkpoints.Count];
     foreach (Gate gate in The.level.gate)
     {
       if (gate.section < initialSectionIndex)

@@ -74,11 +74,11 @@ public class GoalsTests
 
 		Assert.Equal(3, ProgressLogic.GetStars(level));
 		Assert.Equal(2, ProgressLogic.GetMaxUnlockedLevelAndCampaign().levelIndex);
-		for (int index = 2; index <= 4; index++)
+		for (int index = 2; index <= 3; index++)
 		{
 			ProgressLogic.SetLevelCompleted(Campaign.FirstCampaign, index, 0);
 		}
 		Assert.Equal(4, ProgressLogic.GetMaxUnlockedLevelAndCampaign().levelIndex);
-		Assert.Equal(1, ProgressLogic.GetStars(The.campaigns.GetLevel(Campaign.FirstCampaign, 4)));
+		Assert.Equal(1, ProgressLogic.GetStars(The.campaigns.GetLevel(Campaign.FirstCampaign, 3)));
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for Unity's engine part Animator and its controller, clips and parameters (parameter values are kept; nothing moves).
+// Stands in for Unity's engine part Animator and its controller, clips and parameters (parameter values are kept; nothing moves; a trigger raises the events of the clip of its name).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,6 +16,14 @@ namespace UnityEngine
         public float length;
         public float frameRate = 60f;
         public bool legacy;
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
+    // A call that a clip makes, at its time, to a function of the behaviours on the animated object.
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
     }
 
     public class AnimatorControllerParameter
@@ -62,13 +70,24 @@ namespace UnityEngine
         public float GetFloat(string name) { return Get<float>(name); }
         public void SetInteger(string name, int value) { values[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
-        public void SetTrigger(string name) { values[name] = true; }
+        public void SetTrigger(string name) { values[name] = true; PlayClip(name); }
         public void ResetTrigger(string name) { values[name] = false; }
 
         public void Play(string stateName) { currentState = stateName; }
         public void Play(string stateName, int layer) { currentState = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
         public void Rebind() { values.Clear(); }
+
+        // A trigger plays the controller's clip of its name: the clip's events call their functions at their times.
+        void PlayClip(string name)
+        {
+            if (runtimeAnimatorController == null) return;
+            foreach (AnimationClip clip in runtimeAnimatorController.animationClips)
+                if (clip.name == name)
+                    foreach (AnimationEvent e in clip.events)
+                        foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
+                            if (PlayerLoop.FindMethod(b.GetType(), e.functionName, false) != null) b.Invoke(e.functionName, e.time);
+        }
     }
 
     public enum AnimatorUpdateMode
