@@ -15,11 +15,12 @@ public static partial class SceneBuilder
 		GameObject logic = Root("GameLogic");
 		GameObject board = Child(logic, "Board", typeof(BoardScaler), typeof(Board));
 		GameLogic gameLogic = logic.AddComponent<GameLogic>();
+		gameLogic.useBoosterAnimations = true;
 		gameLogic.Board = board.transform;
 		gameLogic.CandiesHolder = Child(board, "CandiesHolder").transform;
 	}
 
-	// The GUI of a level: score, moves/time, the target panel of each win condition and the booster panel, under its top panel.
+	// The GUI of a level: score, moves/time and the target panel of each win condition, under its top panel; the booster panel beside it.
 	static void GamePanels(GameObject ui)
 	{
 		GameGui gui = Child<GameGui>(ui, "GameGui");
@@ -42,7 +43,8 @@ public static partial class SceneBuilder
 		gui.destroyTargetItemsPanel = Child<DestroyTargetItemsPanel>(top, "DestroyTargetItemsPanel");
 		gui.collectTargetItemsPanel = Child<CollectTargetItemsPanel>(top, "CollectTargetItemsPanel");
 		gui.showTargetItemsPanel = Child<ShowTargetItemsPanel>(top, "ShowTargetItemsPanel");
-		gui.boosterPanel = Child<BoosterPanel>(top, "BoosterPanel");
+		gui.boosterPanel = Child<BoosterPanel>(gui.gameObject, "BoosterPanel");
+		BoosterButtons(gui.boosterPanel);
 		gui.targetItemPrefab = Wire(Prefab("TargetItem", typeof(TargetItem)).GetComponent<TargetItem>());
 		Wire(gui);
 	}
@@ -85,6 +87,7 @@ public static partial class SceneBuilder
 		prefabs.candySelection = Prefab("CandySelection", typeof(SelectionObject));
 		prefabs.candySelectMe = Prefab("CandySelectMe");
 		prefabs.tutorialFade = Prefab("TutorialFade");
+		TutorialPrefabs(prefabs);
 		prefabs.jellyParticles = Prefab("JellyParticles");
 	}
 
@@ -124,5 +127,6 @@ public static partial class SceneBuilder
 		settings.popups.Add(Wire(Prefab("LiveLostPopup", typeof(LiveLostPopup)).GetComponent<LiveLostPopup>()));
 		settings.popups.Add(Wire(Prefab("SpellPopup", typeof(SpellPopup)).GetComponent<SpellPopup>()));
 		settings.popups.Add(Wire(Prefab("BuySpellPopup", typeof(BuySpellPopup)).GetComponent<BuySpellPopup>()));
+		TutorialPopups(settings);
 	}
 }

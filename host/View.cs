@@ -20,6 +20,7 @@ public static partial class View
 		{
 			Board(sb, logic.cells);
 		}
+		Hints(sb);
 		LevelButtons(sb);
 		List<string> labels = Active<UILabel>().Where(l => !string.IsNullOrEmpty(l.text)).Select(l => l.name + ": " + l.text.Replace("\n", " ")).ToList();
 		if (labels.Count > 0)

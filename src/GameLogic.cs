@@ -1272,7 +1272,7 @@ public partial class GameLogic : GameLogicAbstract
     if (!hintShow)
     {
       hintShow = true;
-      hintTimer = (pfloat)0f;
+      hintTimer = (pfloat)(-GetDelayBeforeHint());
       CheckPossibleMoves();
     }
   }
@@ -1302,6 +1302,7 @@ public partial class GameLogic : GameLogicAbstract
     {
       return;
     }
+    List<CandyObject> shownHint = hint;
     CancelHint();
 
     CheckBurn();
@@ -1334,6 +1335,7 @@ public partial class GameLogic : GameLogicAbstract
       }
       else
       {
+        hint = shownHint;
         bool hitFound = false;
         foreach (List<CandyObject> h in hints)
         {
@@ -2887,6 +2889,7 @@ public partial class GameLogic : GameLogicAbstract
     }
     else
     {
+      BlockInput();
       BoosterButton b = BoosterPanel.GetBoosterButton(SpellKind.Killer);
       b.animating = new List<bool>();
       b.animating.Add(true);

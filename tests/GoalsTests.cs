@@ -55,7 +55,7 @@ public class GoalsTests
 	}
 
 	// Stars come at the target score and at its second and third star factors; a completed level keeps its best score,
-	// and the first level not completed is the highest one unlocked.
+	// and the first level not completed is the highest one unlocked (after the first campaign, the first level of the next one shipped).
 	[Fact]
 	public void StarsFollowTheScoreAndProgressKeepsTheBestAndUnlocksTheNextLevel()
 	{
@@ -78,7 +78,7 @@ public class GoalsTests
 		{
 			ProgressLogic.SetLevelCompleted(Campaign.FirstCampaign, index, 0);
 		}
-		Assert.Equal(4, ProgressLogic.GetMaxUnlockedLevelAndCampaign().levelIndex);
+		Assert.Equal(1, ProgressLogic.GetMaxUnlockedLevelAndCampaign().levelIndex);
 		Assert.Equal(1, ProgressLogic.GetStars(The.campaigns.GetLevel(Campaign.FirstCampaign, 4)));
 	}
 }
