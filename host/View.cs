@@ -24,6 +24,7 @@ public static partial class View
 				sb.AppendLine("rows on screen: " + logic.minVisibleRow + "-" + logic.maxVisibleRow);
 			}
 		}
+		Hints(sb);
 		LevelButtons(sb);
 		Settings(sb);
 		// The immediate-mode GUI (the level editor): a line for each row of controls, each as x:text (several drawn at one place joined by +).

@@ -1273,7 +1273,7 @@ public partial class GameLogic : GameLogicAbstract
     if (!hintShow)
     {
       hintShow = true;
-      hintTimer = (pfloat)0f;
+      hintTimer = (pfloat)(-GetDelayBeforeHint());
       CheckPossibleMoves();
     }
   }
@@ -1303,6 +1303,7 @@ public partial class GameLogic : GameLogicAbstract
     {
       return;
     }
+    List<CandyObject> shownHint = hint;
     CancelHint();
 
     CheckBurn();
@@ -1335,6 +1336,7 @@ public partial class GameLogic : GameLogicAbstract
       }
       else
       {
+        hint = shownHint;
         bool hitFound = false;
         foreach (List<CandyObject> h in hints)
         {
@@ -2888,6 +2890,7 @@ public partial class GameLogic : GameLogicAbstract
     }
     else
     {
+      BlockInput();
       BoosterButton b = BoosterPanel.GetBoosterButton(SpellKind.Killer);
       b.animating = new List<bool>();
       b.animating.Add(true);
