@@ -13,6 +13,7 @@ public static partial class SceneBuilder
 		prefabs.cornersPrefab = CornersPrefab();
 		GamePanels(ui);
 		GameLayout(ui);
+		FriendScoresPanel(ui);
 
 		GameObject logic = Root("GameLogic");
 		GameObject board = Child(logic, "Board", typeof(BoardScaler), typeof(Board));

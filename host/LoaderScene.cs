@@ -17,5 +17,6 @@ public static partial class SceneBuilder
 		GameObject ui = Cameras();
 		Button(ui, "Play", () => PreloadScreen.LoadScene(Scenes.WorldMap));
 		SettingsPanel(ui);
+		NameSelector(ui);
 	}
 }

@@ -35,6 +35,10 @@ public class AndroidPlayStore : UnibillPurchaseService
             if(!global::Auth.HasLogedInWithPartner()){
                 StartCoroutine(GoogleAdIdAuthCoroutine(userId));
             }
+            else
+            {
+                StartCoroutine(PartnerAuthCoroutine());
+            }
         }
         else
         {
@@ -50,6 +54,14 @@ public class AndroidPlayStore : UnibillPurchaseService
     private IEnumerator GoogleAdIdAuthCoroutine(string googleAdId)
     {
         yield return StartCoroutine(RequestAuthCoroutine(new AuthRequest(googleAdId, "googleadid")));
+        OnlineSaves.Reinit();
+    }
+
+    // A partner login made before (its AuthorizationInfo kept under auth_info): the player is authorized as the partner knows them
+    private IEnumerator PartnerAuthCoroutine()
+    {
+        AuthorizationInfo partner = AuthorizationInfo.Deserialize(PlayerPrefs.GetString(PrefsKind.auth_info.ToString()));
+        yield return StartCoroutine(RequestAuthCoroutine(new AuthRequest(partner.uid, partner.source)));
         OnlineSaves.Reinit();
     }
 

@@ -40,15 +40,20 @@ public static class Friends
 	}
 
 	/// <summary>
-	/// Asks the server for the player's friends who play the game.
+	/// Once the player is authorized with a partner login: the partner's friends are synced with the server, which answers
+	/// with them, whether they play and are online (the partner's list is the game's own test friends here: no partner SDK runs).
 	/// </summary>
 	public static void LoadFriends()
 	{
-		Server.SendPostRequest(Server.WrapRequest(new GetFriendsRequest()), (WWWRequest request) =>
+		if (IsFriendsSupported())
 		{
-			GetFriendsResponse response = WWWRequestEncoder.DecodeResponse<GetFriendsResponse>(request, GetFriendsResponse.Deserialize);
-			UpdateFriends(response != null ? response.friends : null);
-		});
+			FriendsTest.SyncTestFriends();
+		}
+	}
+
+	public static FriendInfo GetFriend(string uid)
+	{
+		return friends.Find(friend => friend.uid == uid);
 	}
 
 	public static void SetPlayerInfo(PrefsString playerName)

@@ -26,9 +26,14 @@ public class InviteFriendsPopup : IngamePopup
 		EventDelegate.Set(inviteButton.onClick, Invite);
 	}
 
+	// The social network's invitation (no partner SDK runs here: the friend invited is one of the game's own test friends);
+	// the invitation is kept in the progress, where the invite events count it
 	private void Invite()
 	{
-		Debug.Log("Invite friends with the social network");
+		FriendInfo invited = FriendsTest.GetRandomFriendInfo();
+		Debug.Log("Invite friends with the social network: " + invited.GetFullName());
+		ProgressLogic.AddInvitedFriend(new FriendInvitation(DateTime.Now.Ticks, invited.uid));
+		InviteEventButton.SyncAll();
 		Close();
 	}
 }

@@ -38,6 +38,17 @@ public class ProgressLogic
 		return invitedFriends.Count;
 	}
 
+	// A friend invited to the game: counted once, however often invited
+	public static void AddInvitedFriend(FriendInvitation invitation)
+	{
+		if (Current.invitedFriends.Exists(friend => friend.uid == invitation.uid))
+		{
+			return;
+		}
+		Current.invitedFriends.Add(invitation);
+		Current.Save();
+	}
+
 	public static LevelProgress GetLevelProgress(Campaign campaign, int index)
 	{
 		foreach (LevelProgress level in Current.levels)

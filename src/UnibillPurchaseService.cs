@@ -65,6 +65,7 @@ public class UnibillPurchaseService : MonoBehaviour
 		global::Auth.SetLoginToken(token);
 		Wealth.ReportTransactions();
 		StatisticCollector.Flush();
+		Friends.LoadFriends();
 	}
 
 	private void OnAuthFailed(WWWRequest www)
