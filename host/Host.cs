@@ -101,8 +101,13 @@ public static class Host
 				GUI.Type(new Vector2(numbers[0], numbers[1]), string.Join(" ", words.Skip(3)));
 				PlayerLoop.Run(SettleFrames);
 				return null;
+			case "push":
+				if (words.Length < 2) return "push MESSAGE (a push message's data, as JSON)";
+				FCMBridge.OnMessageReceived(command.Trim().Substring(words[0].Length).Trim());
+				PlayerLoop.Run(SettleFrames);
+				return null;
 			default:
-				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, slide NAME V, key NAME, level N [CAMPAIGN], screen W H, screenshot, editor [admin], gui X Y [right], type X Y TEXT, show, quit)";
+				return "unknown command: " + words[0] + " (wait N, tap C R, drag C R C R, click NAME, slide NAME V, key NAME, level N [CAMPAIGN], screen W H, screenshot, editor [admin], gui X Y [right], type X Y TEXT, push MESSAGE, show, quit)";
 		}
 	}
 

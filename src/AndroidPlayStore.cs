@@ -19,9 +19,9 @@ public class AndroidPlayStore : UnibillPurchaseService
         }
         else
         {
-            Integration.OnAuthorizationSuccessSaveReady();
             OnAuthorized();
             AuthorizeWithGoogleAdId();
+            Integration.OnAuthorizationSuccessSaveReady();
         }
     }
 

@@ -23,12 +23,16 @@ public abstract class BonusSetupAbstract : MonoBehaviour
 		}
 	}
 
-	// The bonuses given on start: the registration bonus once, the chained bonus once a day
+	// The bonuses given on start: the registration bonus once, the chained bonus once a day, and to a VIP (the premium account) the VIP bonus once a day
 	public void ProcessBonuses(DateTime now)
 	{
 		BonusHistoryHolder historyHolder = new BonusHistoryHolder(now);
 		ProcessBonus(GetBonus(BonusKind.RegistrationBonus), historyHolder);
 		ProcessBonus(GetBonus(BonusKind.ChainedBonus), historyHolder);
+		if (Wealth.HasEnchant(WealthType.PREMIUM))
+		{
+			ProcessBonus(GetBonus(BonusKind.VipBonusRubies), historyHolder);
+		}
 	}
 
 	public bool ProcessBonus(Bonus bonus, BonusHistoryHolder historyHolder)

@@ -6,4 +6,10 @@ public static class FCMBridge
 	{
 		return DeviceUniqueIdentifier.Get();
 	}
+
+	// A push message has come (its data as JSON): the server's scheduled tasks come this way
+	public static void OnMessageReceived(string message)
+	{
+		ScheduledTasks.TryProcessTasks(message);
+	}
 }

@@ -8,6 +8,8 @@ public class StatsTests
 	public void ClicksAndPopupsAreKeptUntilAFlushSendsThemAsOneBatch()
 	{
 		ServerTests.StartNewPlayer();
+		StatisticCollector.Flush();
+		PlayerLoop.Run(2);
 		int before = GameServer.Received().Count;
 
 		PopupManager.OpenShop(ShopFocusType.Ruby, null);

@@ -42,13 +42,14 @@ public class WealthTests
 	public void APaidPurchaseAddsItsRubies()
 	{
 		ServerTests.StartNewPlayer();
+		int before = Wealth.Get(WealthType.RUBIES);
 		Unibiller.SetPaid("purchase_120_rubies_playstore");
 
 		Payments.Purchase(PurchaseKind.purchase_120_rubies_playstore);
 		PlayerLoop.Run(2);
 
-		Assert.Equal(120, Wealth.Get(WealthType.RUBIES));
-		Assert.Equal("120", Label("Rubies"));
+		Assert.Equal(before + 120, Wealth.Get(WealthType.RUBIES));
+		Assert.Equal((before + 120).ToString(), Label("Rubies"));
 		Assert.Contains("\"txType\":\"PurchaseRubies\"", GameServer.Received().Last(r => r.url == "wealth").body);
 	}
 }

@@ -26,9 +26,10 @@ namespace Heyzap
             }
         }
 
+        // a fetched ad, while the SDK is started
         public static bool IsAvailable()
         {
-            return available;
+            return available && HeyzapAds.publisherId != null;
         }
 
         public static void SetDisplayListener(AdDisplayListener displayListener)
