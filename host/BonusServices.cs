@@ -18,15 +18,4 @@ public static partial class SceneBuilder
 		services.AddComponent<BonusSetup>();
 		services.AddComponent<UnityAdManager>();
 	}
-
-	// What an invite event gives, shown on its button: an object for each kind of reward, the one of the event's kind shown.
-	public static void EventObjects(InviteEventButton invite)
-	{
-		invite.eventGoldObject = Wire(Child<EventGoldObject>(invite.gameObject, "eventGoldObject"));
-		invite.eventRubyObject = Wire(Child<EventRubyObject>(invite.gameObject, "eventRubyObject"));
-		invite.eventArtifactObject = Wire(Child<EventArtifactObject>(invite.gameObject, "eventArtifactObject"));
-		invite.eventSpellObject = Wire(Child<EventSpellObject>(invite.gameObject, "eventSpellObject"));
-		invite.eventStarObject = Wire(Child<EventStarObject>(invite.gameObject, "eventStarObject"));
-		invite.eventUnlimitedLivesObject = Wire(Child<EventUnlimitedLivesObject>(invite.gameObject, "eventUnlimitedLivesObject"));
-	}
 }

@@ -104,8 +104,9 @@ public class BoostersTests
 		Dictionary<CandyObject, Cell> before = Candies(candy => true).ToDictionary(candy => candy, candy => candy.Cell);
 
 		GlobalLogic.AddBoosterCount(SpellKind.Shuffle, 1);
+		int owned = GlobalLogic.GetBoosterCount(SpellKind.Shuffle);
 		UICamera.Click(GameObject.Find("BoosterShuffle"));
-		Host.RunUntil(() => GlobalLogic.GetBoosterCount(SpellKind.Shuffle) == 0, 600);
+		Host.RunUntil(() => GlobalLogic.GetBoosterCount(SpellKind.Shuffle) == owned - 1, 600);
 
 		List<CandyObject> kept = before.Keys.Where(candy => candy != null).ToList();
 		Assert.True(kept.Count(candy => candy.Cell != before[candy]) > before.Count / 2);
@@ -173,11 +174,12 @@ public class BoostersTests
 		Assert.Contains(Object.FindObjectsOfType<IngamePopupGeneral>(), popup => popup.name == "ShopPopup(Clone)");
 		Host.Run("click CloseShop");
 
+		int rubies = Wealth.Get(WealthType.RUBIES);
 		Wealth.AddLocally(WealthType.RUBIES, 40, TransactionType.AdminRubies, DateTime.UtcNow);
 		Host.Run("click buyButton");
 
 		Assert.Null(Object.FindObjectOfType<BuySpellPopup>());
-		Assert.Equal(10, Wealth.Get(WealthType.RUBIES));
+		Assert.Equal(rubies + 40 - 30, Wealth.Get(WealthType.RUBIES));
 		Assert.Equal(2, GlobalLogic.GetBoosterCount(SpellKind.Mega));
 		Assert.Single(Candies(candy => candy.GetPreciseKind() == ItemKind.Mega));
 	}

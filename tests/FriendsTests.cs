@@ -157,12 +157,13 @@ public class FriendsTests : IDisposable
 		}
 		Assert.Equal(10, The.progress.GetInvitedFriendsCount());
 
+		int rubies = Wealth.Get(WealthType.RUBIES);
 		InviteFriendsPopup.ShowPopup(null, false);
 		Host.Run("wait 1");
 		Host.Run("click ClaimEvent10");
 		Host.Run("click ClaimEvent10");
 
-		Assert.Equal(10, Wealth.Get(WealthType.RUBIES));
+		Assert.Equal(rubies + 10, Wealth.Get(WealthType.RUBIES));
 		Assert.Equal(new List<string> { "Claimed" }, Labels("Event10ClaimLabel"));
 	}
 }
