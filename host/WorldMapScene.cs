@@ -30,6 +30,7 @@ public static partial class SceneBuilder
 			LevelButton(map.gameObject, totalIndex);
 		}
 		Child(map.gameObject, "ShopButton", typeof(BoxCollider), typeof(ShopButtonWorldMap)).GetComponent<ShopButtonWorldMap>().levelIndex = 1;
+		SocialButtons(ui);
 	}
 
 	// A place of a level on the map (named by LevelButtonWithTotalIndex) and its button, named Level1, Level2... to be clicked.

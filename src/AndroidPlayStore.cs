@@ -35,6 +35,10 @@ public class AndroidPlayStore : UnibillPurchaseService
             if(!global::Auth.HasLogedInWithPartner()){
                 StartCoroutine(GoogleAdIdAuthCoroutine(userId));
             }
+            else
+            {
+                LeaderboardAchievementService.Init(OnSocialReady);
+            }
         }
         else
         {
@@ -76,11 +80,12 @@ public class AndroidPlayStore : UnibillPurchaseService
         return false;
     }
 
-    private void OnSocialReady(bool success)
+    public void OnSocialReady(bool success)
     {
         if (success)
         {
             userId = LeaderboardAchievementService.GetUserId();
+            PlayerPrefs.SetString(PrefsKind.auth_info.ToString(), new AuthorizationInfo(userId, "GOOGLE").Serialize());
             StartCoroutine(RequestAuthCoroutine(GetAuthRequest()));
         }
         else

@@ -35,7 +35,8 @@ public class LoginButtons : MonoBehaviour
 	{
 		foreach (PartnerLoginButton button in buttons)
 		{
-			bool canLogin = button.partner == PartnerKind.GooglePlus ? Auth.CanLoginWithGoogle() : Auth.CanLogin();
+			// Google is the sign-in of Google Play Games (LeaderboardAchievementService), offered until the player is signed in
+			bool canLogin = button.partner == PartnerKind.GooglePlus ? !LeaderboardAchievementService.IsAuthenticated() : Auth.CanLogin();
 			NGUITools.SetActiveSelf(button.gameObject, canLogin);
 		}
 	}
@@ -43,10 +44,11 @@ public class LoginButtons : MonoBehaviour
 	private void Login(PartnerKind partner)
 	{
 		Debug.Log("Login with " + partner);
-		if (partner == PartnerKind.GooglePlus && LeaderboardAchievementService.instance != null)
+		AndroidPlayStore store = The.paymentService as AndroidPlayStore;
+		if (partner == PartnerKind.GooglePlus && store != null)
 		{
-			// the result goes through LeaderboardAchievementService.ProcessAuthentication to the authorization
-			LeaderboardAchievementService.instance.Authenticate();
+			// the result goes through LeaderboardAchievementService.ProcessAuthentication to the store's authorization
+			LeaderboardAchievementService.Init(store.OnSocialReady);
 		}
 		else
 		{

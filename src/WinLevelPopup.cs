@@ -35,5 +35,8 @@ public class WinLevelPopup : IngamePopup
 		{
 			NGUITools.SetActive(stars[i], i < starCount);
 		}
+		// the win is published by itself: the level's best score to its leaderboard, and the level's achievement
+		The.paymentService.CallStreamPublish(new ShareObject { type = ShareActionTypes.Win }, true);
+		LeaderboardAchievementService.UnlockAchievement(The.level.levelParameters.campaign.ToString(), The.level.levelParameters.index);
 	}
 }

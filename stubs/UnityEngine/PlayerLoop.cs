@@ -96,6 +96,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Application.quitRequested = false;
             PlayerPrefs.Reload();
+            Social.Restart();
         }
 
         // A prefab as the editor keeps it: never in a scene, never woken, kept across scene loads; Instantiate makes live copies.

@@ -10,7 +10,7 @@ namespace UnityEngine
         // The account the device signs in with; none means sign-in fails
         public static string deviceAccount = Environment.UserName;
 
-        public static readonly LocalUser localUser = new LocalUser();
+        public static LocalUser localUser { get; private set; } = new LocalUser();
 
         // leaderboard id -> best score reported
         public static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
@@ -44,6 +44,12 @@ namespace UnityEngine
                 }
             }
             if (callback != null) callback(success);
+        }
+
+        // A new start of the app (stand-in only, called by PlayerLoop.Reset): nobody is signed in; the scores and achievements stay with the service
+        internal static void Restart()
+        {
+            localUser = new LocalUser();
         }
 
         public static void ShowLeaderboardUI()
