@@ -31,6 +31,7 @@ public static partial class SceneBuilder
 		}
 		Child(map.gameObject, "ShopButton", typeof(BoxCollider), typeof(ShopButtonWorldMap)).GetComponent<ShopButtonWorldMap>().levelIndex = 1;
 		AskLivesButton(ui);
+		SocialButtons(ui);
 	}
 
 	// A place of a level on the map (named by LevelButtonWithTotalIndex) and its button, named Level1, Level2... to be clicked.

@@ -37,7 +37,7 @@ public class AndroidPlayStore : UnibillPurchaseService
             }
             else
             {
-                StartCoroutine(PartnerAuthCoroutine());
+                LeaderboardAchievementService.Init(OnSocialReady);
             }
         }
         else
@@ -54,14 +54,6 @@ public class AndroidPlayStore : UnibillPurchaseService
     private IEnumerator GoogleAdIdAuthCoroutine(string googleAdId)
     {
         yield return StartCoroutine(RequestAuthCoroutine(new AuthRequest(googleAdId, "googleadid")));
-        OnlineSaves.Reinit();
-    }
-
-    // A partner login made before (its AuthorizationInfo kept under auth_info): the player is authorized as the partner knows them
-    private IEnumerator PartnerAuthCoroutine()
-    {
-        AuthorizationInfo partner = AuthorizationInfo.Deserialize(PlayerPrefs.GetString(PrefsKind.auth_info.ToString()));
-        yield return StartCoroutine(RequestAuthCoroutine(new AuthRequest(partner.uid, partner.source)));
         OnlineSaves.Reinit();
     }
 
@@ -88,11 +80,12 @@ public class AndroidPlayStore : UnibillPurchaseService
         return false;
     }
 
-    private void OnSocialReady(bool success)
+    public void OnSocialReady(bool success)
     {
         if (success)
         {
             userId = LeaderboardAchievementService.GetUserId();
+            PlayerPrefs.SetString(PrefsKind.auth_info.ToString(), new AuthorizationInfo(userId, "GOOGLE").Serialize());
             StartCoroutine(RequestAuthCoroutine(GetAuthRequest()));
         }
         else
