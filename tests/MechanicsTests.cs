@@ -162,7 +162,7 @@ public class MechanicsTests
 		PlayLevel(6);
 		Host.Run(LineInRow3);
 
-		Assert.Equal(1, The.gameLogic.changelingCandies.Count);
+		Assert.Single(The.gameLogic.changelingCandies);
 		Assert.Equal("1", Count());
 	}
 
