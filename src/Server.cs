@@ -10,6 +10,8 @@ public class Server : MonoBehaviour
 
 	private static Server instance;
 
+	private readonly List<WWWRequest> sending = new List<WWWRequest>();
+
 	public static AbstractRequest WrapRequest(AbstractRequest request)
 	{
 		if (Auth.currentAuth != null)
@@ -47,7 +49,22 @@ public class Server : MonoBehaviour
 			DontDestroyOnLoad(instance.gameObject);
 		}
 		WWWRequest www = new WWWRequest(address.TrimEnd('/') + "/" + request.url, body, request.headers);
+		instance.sending.RemoveAll(sent => sent.isDone);
+		instance.sending.Add(www);
 		instance.StartCoroutine(www.Send(onDone, onFailed));
 		return www;
+	}
+
+	// A request still on its way when the server's door goes is over, failed and with no answer taken
+	void OnDestroy()
+	{
+		foreach (WWWRequest www in sending)
+		{
+			if (!www.isDone)
+			{
+				www.error = "Cancelled";
+				www.isDone = true;
+			}
+		}
 	}
 }

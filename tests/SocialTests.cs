@@ -4,8 +4,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class SocialTests
+public class SocialTests : System.IDisposable
 {
+	// A Google login syncs the friends the partner knows: the tests after these start without them.
+	public void Dispose()
+	{
+		Friends.UpdateFriends(new List<FriendInfo>());
+	}
+
 	// A new player (authorized by the advertising id) on the world map.
 	static void OpenMap()
 	{
