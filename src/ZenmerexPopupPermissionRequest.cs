@@ -11,11 +11,11 @@ public class ZenmerexPopupPermissionRequest : IngamePopupGeneral
 	// False when there is no such popup to show (the caller asks at once then).
 	public static bool ShowPopup(Action onAccept)
 	{
-		ZenmerexPopupPermissionRequest popup = PrefabConfig.InstantiatePopup<ZenmerexPopupPermissionRequest>();
-		if (popup == null)
+		if (GetPrefab<ZenmerexPopupPermissionRequest>() == null)
 		{
 			return false;
 		}
+		ZenmerexPopupPermissionRequest popup = CreatePopup<ZenmerexPopupPermissionRequest>(null);
 		popup.onAccept = onAccept;
 		EventDelegate.Set(popup.okButton.onClick, popup.Accept);
 		return true;
