@@ -35,10 +35,9 @@ public class GetWWW : IDisposable
 			error = e.Message;
 			yield break;
 		}
-		while (!task.IsCompleted)
-		{
-			yield return null;
-		}
+		// The load is taken on the next frame, whatever time it took, so that a run goes the same way each time
+		yield return null;
+		Task.WhenAny(task).Wait();
 		if (task.IsFaulted || task.IsCanceled)
 		{
 			error = task.Exception != null ? task.Exception.GetBaseException().Message : "Cancelled";
