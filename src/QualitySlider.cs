@@ -107,7 +107,6 @@ public class QualitySlider : MonoBehaviour
     if (currentActualQuality != selectedQualityLevel)
     {
       QualityDetection.SetQuality(selectedQualityLevel, false, true);
-      selectedQualityLevel = currentActualQuality;
     }
   }
 }

@@ -50,7 +50,7 @@ public class GoalsTests
 		Host.Run("click closeButton");
 
 		Assert.NotNull(Object.FindObjectOfType<LiveLostPopup>());
-		Assert.Equal(LostCondition.TimeOut.ToString(), Label("reasonLabel"));
+		Assert.Equal("Time is up", Label("reasonLabel"));
 		Assert.False(ProgressLogic.IsLevelCompleted(The.level));
 	}
 

@@ -77,6 +77,21 @@ public class SettingsTests
 		Assert.Equal((int)Quality.CommonMobile, QualitySettings.GetQualityLevel());
 	}
 
+	[Fact]
+	public void TheChosenQualityIsKeptAfterTheSettingsCloseAndTheSceneChanges()
+	{
+		OpenSettings();
+		Host.Run("click AutoDetect");
+		Host.Run("slide QualitySlider 1");
+		Host.Run("click Settings");
+		Host.Run("click Play");
+		Assert.Equal("WorldMap", SceneManager.GetActiveScene().name);
+		Assert.Equal((int)Quality.TopMobile, QualitySettings.GetQualityLevel());
+
+		OpenSettings(false);
+		Assert.Contains("High", GameObject.Find("QualityLabel").GetComponent<UILabel>().text);
+	}
+
 	[Theory]
 	[InlineData(480, 800, -1, Quality.LegacyMobile)]
 	[InlineData(720, 1280, -1, Quality.CommonMobile)]
