@@ -29,15 +29,6 @@ public class BoosterButton : MonoBehaviour
 		EventDelegate.Set(button.onClick, OnBoosterClick);
 	}
 
-	// The count shown follows the player's boosters, whatever gives or takes them.
-	void Update()
-	{
-		if (count != null)
-		{
-			count.text = GlobalLogic.GetBoosterCount(spellKind).ToString();
-		}
-	}
-
 	private void OnBoosterClick()
 	{
 		if (The.gameLogic.IsInputLocked() || IngamePopupGeneral.PopupsShown())
