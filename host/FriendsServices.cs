@@ -18,9 +18,7 @@ public static partial class SceneBuilder
 
 		LoginPopup login = Prefab("LoginPopup", typeof(UIPanel), typeof(LoginPopup)).GetComponent<LoginPopup>();
 		login.closeButton = Button(login.gameObject, "CloseLogin");
-		GameObject loginButtons = Child(login.gameObject, "LoginButtons");
-		Button(loginButtons, "ConnectWithGoogleButton").gameObject.AddComponent<PartnerLoginButton>();
-		loginButtons.AddComponent<LoginButtons>();
+		LoginButtons(login.gameObject);
 		settings.popups.Add(login);
 
 		InviteFriendsPopup invite = Prefab("InviteFriendsPopup", typeof(UIPanel), typeof(InviteFriendsPopup)).GetComponent<InviteFriendsPopup>();

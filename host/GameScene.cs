@@ -22,7 +22,7 @@ public static partial class SceneBuilder
 		gameLogic.useBoosterAnimations = true;
 		gameLogic.Board = board.transform;
 		gameLogic.CandiesHolder = Child(board, "CandiesHolder").transform;
-		Mechanics(gameLogic, board);
+		Mechanics(gameLogic, board, prefabs);
 	}
 
 	// The GUI of a level: score, moves/time and the target panel of each win condition, under its top panel; the booster panel beside it.

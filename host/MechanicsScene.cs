@@ -5,10 +5,8 @@ using UnityEngine;
 
 public static partial class SceneBuilder
 {
-	static void Mechanics(GameLogic gameLogic, GameObject board)
+	static void Mechanics(GameLogic gameLogic, GameObject board, GamePrefabs prefabs)
 	{
-		GamePrefabs prefabs = roots.Find(root => root.name == "GamePrefabs").GetComponent<GamePrefabs>();
-
 		// The water: a plane whose texture the flow paints, its surface animated.
 		WaterFlowShader water = Child<WaterFlowShader>(gameLogic.gameObject, "WaterFlow");
 		water.waterColor = new Color(0.2f, 0.5f, 1f);

@@ -17,11 +17,17 @@ public static partial class SceneBuilder
 	// buttons (shown once signed in) and the Google Play icon (kept hidden by its own Sync).
 	static void SocialButtons(GameObject ui)
 	{
-		GameObject loginButtons = Child(ui, "LoginButtons");
-		Button(loginButtons, "ConnectWithGoogleButton").gameObject.AddComponent<PartnerLoginButton>();
-		loginButtons.AddComponent<LoginButtons>();
+		LoginButtons(ui);
 		Child(ui, "LeaderboardsButton", typeof(LeaderboardsButton));
 		Child(ui, "AchievementsButton", typeof(AchievementsButton));
 		Child(ui, "GooglePlayIcon", typeof(GooglePlayIcon));
+	}
+
+	// The partner login buttons, of the map and of the login popup.
+	static void LoginButtons(GameObject parent)
+	{
+		GameObject loginButtons = Child(parent, "LoginButtons");
+		Button(loginButtons, "ConnectWithGoogleButton").gameObject.AddComponent<PartnerLoginButton>();
+		loginButtons.AddComponent<LoginButtons>();
 	}
 }
