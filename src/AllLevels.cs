@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 using UnityEngine;
@@ -23,24 +22,24 @@ public class AllLevels : MonoBehaviour
 		GameObject allLevelsObject = new GameObject("AllLevels");
 		DontDestroyOnLoad(allLevelsObject);
 		AllLevels allLevels = allLevelsObject.AddComponent<AllLevels>();
-		allLevels.LoadLevels(Path.Combine(Application.dataPath, "Resources", LevelsFolder));
+		allLevels.LoadLevels(Resources.LoadAll<TextAsset>(LevelsFolder));
 		The.campaigns = allLevels;
 	}
 
-	void LoadLevels(string folder)
+	void LoadLevels(TextAsset[] files)
 	{
-		if (!Directory.Exists(folder))
+		if (files.Length == 0)
 		{
-			Debug.LogError("No levels found in " + folder);
+			Debug.LogError("No levels found in Resources/" + LevelsFolder);
 			return;
 		}
 
-		foreach (string file in Directory.GetFiles(folder, "*.json"))
+		foreach (TextAsset file in files)
 		{
-			GameObject levelObject = new GameObject(Path.GetFileNameWithoutExtension(file));
+			GameObject levelObject = new GameObject(file.name);
 			levelObject.transform.parent = transform;
 			LevelConfig level = levelObject.AddComponent<LevelConfig>();
-			level.Deserialize(File.ReadAllText(file));
+			level.Deserialize(file.text);
 			level.CheckAndFix();
 			levels.Add(level);
 		}

@@ -164,7 +164,7 @@ public abstract class CandyObject : MonoBehaviour
         initialScale = transform.localScale;
         if (sprites != null && sprites.Count > 0 && render != null)
         {
-            render.sprite = sprites[UnityEngine.Random.Range(0, sprites.Count - 1)];
+            render.sprite = sprites[UnityEngine.Random.Range(0, sprites.Count)];
         }
         SetCell(cell, null, customMovementKind != null ? customMovementKind.Value : MovementKind.DropWithBounce);
 

@@ -427,7 +427,7 @@ public class Cell
 
             addCandy(color);
             The.gameLogic.Unlock();
-            if (candy.CanBurn() == false)
+            if (candy.CanBurn() == false || i == 19)
             {
                 break;
             }

@@ -94,13 +94,14 @@ class DebugOnce
 		case LogType.Exception:
 			try
 			{
-				Debug.LogException (message as Exception, context);
+				Debug.LogException (message as Exception ?? new Exception (message.ToString ()), context);
 			} catch (Exception)
 			{
 			}
 			break;
 		
 		case LogType.Assert:
+			Debug.LogAssertion (message, context);
 			break;
 		}
 

@@ -22,7 +22,7 @@ public class DictionaryParser : MonoBehaviour {
             string[] fields = row.Split(new char[] { ',' });
             if (fields.Length == 2)
             {
-                dict.Add(fields[0].Trim(), fields[1].Trim());
+                dict[fields[0].Trim()] = fields[1].Trim();
             }
             else
             {

@@ -72,6 +72,10 @@ public class GetWWW : IDisposable
 					loaded.name = Path.GetFileNameWithoutExtension(url);
 					loadedTexture = loaded;
 				}
+				else
+				{
+					UnityEngine.Object.Destroy(loaded);
+				}
 			}
 			return loadedTexture;
 		}

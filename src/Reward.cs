@@ -23,8 +23,8 @@ public class Reward
 		this.boosterType = boosterType;
 	}
 
-	// Gives the player what the reward names
-	public void Process()
+	// Gives the player what the reward names; false when this reward can't be given
+	public bool Process()
 	{
 		Debug.Log("Giving reward " + this);
 		switch (rewardType)
@@ -43,9 +43,10 @@ public class Reward
 				break;
 			default:
 				Debug.LogError("Reward " + rewardType + " can't be given");
-				return;
+				return false;
 		}
 		GuiBase.UpdateAllResourceListeners();
+		return true;
 	}
 
 	public override string ToString()

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Boomlagoon.JSON;
 using UnityEngine;
 
@@ -35,7 +36,7 @@ public class SaveTransaction
         {
             try
             {
-                saveTransaction.Date = DateTime.Parse(source.GetString("Date"));
+                saveTransaction.Date = DateTime.Parse(source.GetString("Date"), CultureInfo.InvariantCulture);
             }
             catch (FormatException)
             {
@@ -67,7 +68,7 @@ public class SaveTransaction
         }
         if (this.Date != default(DateTime))
         {
-            jsonObject.Add("Date", this.Date.ToString());
+            jsonObject.Add("Date", this.Date.ToString(CultureInfo.InvariantCulture));
         }
         return jsonObject;
     }

@@ -20,8 +20,10 @@ public static class Saves
 		Reward reward = new Reward(eventConfig.eventRewardType, eventConfig.eventRewardType == RewardType.UNLIMITED_LIVES ? eventConfig.hours : eventConfig.rewardAmount);
 		reward.artifactKind = eventConfig.artifactKind;
 		reward.boosterType = eventConfig.spellKind;
-		reward.Process();
-		savedState.SetValue((int)RewardsState.Received);
+		if (reward.Process())
+		{
+			savedState.SetValue((int)RewardsState.Received);
+		}
 	}
 
 	private static PrefsInt GetSavedState(BonusKind eventType)

@@ -165,5 +165,9 @@ public class FriendsTests : IDisposable
 
 		Assert.Equal(rubies + 10, Wealth.Get(WealthType.RUBIES));
 		Assert.Equal(new List<string> { "Claimed" }, Labels("Event10ClaimLabel"));
+
+		// a reward the game can't give (an item) leaves its event to be claimed
+		Saves.ReceiveReward(new FriendEventConfig { friendCount = 10, eventRewardType = RewardType.ITEM, artifactKind = GameSpace.ArtifactKind.Crown }, GameSpace.BonusKind.Event20);
+		Assert.False(Saves.GetRewardStatus(GameSpace.BonusKind.Event20).IsReceived());
 	}
 }
