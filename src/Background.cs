@@ -169,9 +169,7 @@ public class Background : MonoBehaviour
             Vector3 v = Input.mousePosition - new Vector3(Screen.width / 2.0f,Screen.height / 2.0f);
             Debug.Log(v);
 
-            cameraAbsPosition = cam.ScreenToWorldPoint(v);
-
-            cameraAbsPosition = v;
+            cameraAbsPosition = cam.ScreenToWorldPoint(Input.mousePosition);
 
         }
         

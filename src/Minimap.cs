@@ -87,8 +87,8 @@ public class Minimap : MinimapAbstract {
         }
         cells.Clear();
 
-        foreach (Transform child in GetMapPanel().transform) {
-            NGUITools.DestroyImmediate(child.gameObject);
+        for (int i = GetMapPanel().transform.childCount - 1; i >= 0; i--) {
+            NGUITools.DestroyImmediate(GetMapPanel().transform.GetChild(i).gameObject);
 
         }
     }

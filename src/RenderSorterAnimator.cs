@@ -46,7 +46,7 @@ public class RenderSorterAnimator : MonoBehaviour
 
     void Update ()
     {
-        if(!ExecuteInEditMode)
+        if(!Application.isPlaying && !ExecuteInEditMode)
         {
             return;
         }
@@ -87,7 +87,7 @@ public class RenderSorterAnimator : MonoBehaviour
             return;
         }
 
-        LayerId = Sorter.LayerId;
+        LayerId = SortingLayerExposer.UniqueIds.IndexOf(Sorter.LayerId);
         OrderInLayer = Sorter.OrderInLayer;
     }
 }

@@ -62,7 +62,7 @@ public class ScalePreloadScreen : PreloadScreen
         TweenAlpha alpha = TweenAlpha.Begin(this.Loader.gameObject, OpenAnimationTime, 0);
         TweenAlpha scaleAlpha = TweenAlpha.Begin(ScaledBackground.gameObject, OpenAnimationTime, 0);
         TweenScale scaleBackground = TweenScale.Begin(ScaledBackground.gameObject, OpenAnimationTime, Vector3.one*21);
-        scaleBackground.from = Vector3.one * 21;
+        scaleBackground.from = Vector3.one;
         scaleBackground.method = UITweener.Method.EaseIn;
         EventDelegate.Set(scaleBackground.onFinished, delegate()
         {

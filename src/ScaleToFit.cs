@@ -128,11 +128,11 @@ public class ScaleToFit : ScreenSizeListener
             
             float outX = geriauKoefX;
             float outY = geriauKoefY;
-            if (geriauKoefX > geriauKoefY)
+            if (geriauKoefX < geriauKoefY)
             {
                 outY = geriauKoefX;
             }
-            if (geriauKoefX < geriauKoefY)
+            if (geriauKoefX > geriauKoefY)
             {
                 outX = geriauKoefY;
             }
@@ -165,7 +165,7 @@ public class ScaleToFit : ScreenSizeListener
                     {
                         float minimumHeight = uiRoot.minimumHeight;
                         float maximumHeight = uiRoot.maximumHeight;
-                        float resizeMin = Mathf.Min(Screen.height / minimumHeight, Screen.height / maximumHeight);
+                        float resizeMin = Mathf.Clamp(1f, Screen.height / maximumHeight, Screen.height / minimumHeight);
                         resizeFrom = resizeMin;
                         break;
                     }

@@ -80,7 +80,7 @@ public class ScrollToggleList : MonoBehaviour
         NGUITools.SetActiveSelf(current_script_new, true);
 
         enabledCallbacks = false;
-        float part = (float)current / (float)(count - 1);
+        float part = count > 1 ? (float)current / (float)(count - 1) : 0f;
         progress.value = part;
         enabledCallbacks = true;
     }

@@ -24,12 +24,12 @@ public class ShopButtonWorldMap : MonoBehaviour {
 
     void OnBecameVisible()
     {
-        NGUITools.SetActiveSelf(gameObject, true);
+        NGUITools.SetActiveChildren(gameObject, true);
     }
 
     void OnBecameInvisible()
     {
-        NGUITools.SetActiveSelf(gameObject, false);
+        NGUITools.SetActiveChildren(gameObject, false);
     }
 
     void OnMouseDown()

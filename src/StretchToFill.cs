@@ -143,6 +143,10 @@ public class StretchToFill : ScreenSizeListener
         }
         if (backgroundWidget != null)
         {
+			if (resizedTransform == null)
+			{
+				resizedTransform = transform;
+			}
 			Vector3 global = Vector3.one;
 			if (absolute)
 			{
@@ -160,7 +164,7 @@ public class StretchToFill : ScreenSizeListener
                     {
                         float minimumHeight = uiRoot.minimumHeight;
                         float maximumHeight = uiRoot.maximumHeight;
-                        float resizeMin = Mathf.Min(Screen.height / minimumHeight, Screen.height / maximumHeight);
+                        float resizeMin = Mathf.Clamp(1f, Screen.height / maximumHeight, Screen.height / minimumHeight);
                         resizeFrom = resizeMin;
                         break;
                     }

@@ -76,15 +76,11 @@ public class TextLabel : MonoBehaviour {
 
     public void SetColor(Color newColor)
     {
-        if (!Application.isPlaying)
+        foreach (var textMesh in TextMeshes)
         {
-
-            foreach (var textMesh in TextMeshes)
+            if (textMesh != null)
             {
-                if (textMesh != null)
-                {
-                    textMesh.color = newColor;
-                }
+                textMesh.color = newColor;
             }
         }
     }

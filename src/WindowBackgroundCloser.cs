@@ -52,9 +52,9 @@ public class WindowBackgroundCloser : WindowBackgroundCloserGeneral
     protected internal override void DestroyColliderClones()
     {
         base.DestroyColliderClones();
-        while (gameObject.GetComponentsInChildren<BoxCollider>().Length > 1)
+        while (gameObject.GetComponents<BoxCollider>().Length > 1)
         {
-            DestroyImmediate(gameObject.GetComponentInChildren<BoxCollider>());
+            DestroyImmediate(gameObject.GetComponent<BoxCollider>());
         }
     }
    

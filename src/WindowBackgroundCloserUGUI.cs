@@ -42,9 +42,9 @@ public class WindowBackgroundCloserUGUI : WindowBackgroundCloserGeneral
     protected internal override void DestroyColliderClones()
     {
         base.DestroyColliderClones();
-        while (gameObject.GetComponentsInChildren<Button>().Length > 1)
+        while (gameObject.GetComponents<Button>().Length > 1)
         {
-            DestroyImmediate(gameObject.GetComponentInChildren<Button>());
+            DestroyImmediate(gameObject.GetComponent<Button>());
         }
     }
    

@@ -13,8 +13,8 @@ public class LayoutTests
 	// The Menu's camera keeps 7.2 x 12.8 units in view; the background (10.8 x 19.2) fills the view, the logo (6 x 3) fits in it,
 	// the clouds (7 x 3 together) fill it in whole steps, and the settings' back (a GUI 1536 pixels high at most) stretches over the screen.
 	[Theory]
-	[InlineData(720, 1280, 6.4f, 0.667f, 0.667f, 1.2f, 5f, 864, 1536)]
-	[InlineData(1280, 720, 6.4f, 2.107f, 2.107f, 3.793f, 5f, 2731, 1536)]
+	[InlineData(720, 1280, 6.4f, 0.667f, 0.667f, 1.2f, 5f, 720, 1280)]
+	[InlineData(1280, 720, 6.4f, 2.107f, 2.107f, 3.793f, 5f, 1280, 720)]
 	[InlineData(720, 1600, 8f, 0.833f, 0.833f, 1.2f, 6f, 692, 1536)]
 	public void TheScreenCommandRefitsEachObjectByItsRule(int width, int height, float cameraSize, float backgroundX, float backgroundY, float logo, float clouds, int backWidth, int backHeight)
 	{
@@ -29,6 +29,104 @@ public class LayoutTests
 		Assert.Equal(clouds, Scale("Clouds").x);
 		Assert.Equal(backWidth, GameObject.Find("Back").GetComponent<UIWidget>().width);
 		Assert.Equal(backHeight, GameObject.Find("Back").GetComponent<UIWidget>().height);
+	}
+
+	// A mesh fitted to the screen takes the smaller of its two scales (in whole units), as a fitted sprite does.
+	[Fact]
+	public void AFittedMeshTakesTheSmallerScale()
+	{
+		SettingsTests.OpenSettings();
+		GameObject logo = new GameObject("MeshLogo", typeof(MeshRenderer));
+		logo.GetComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null) { mainTexture = new Texture2D(600, 300) };
+		logo.AddComponent<ScaleToFit>();
+
+		Assert.Equal(new Vector3(8f, 4f, 1f), logo.transform.localScale);
+	}
+
+	// Without a camera, a widget stretched in absolute measure still takes the screen's size when it changes.
+	[Fact]
+	public void AnAbsoluteStretchWithoutACameraFollowsTheScreen()
+	{
+		PlayerLoop.Reset();
+		GameObject back = new GameObject("Back", typeof(UIWidget));
+		back.transform.SetParent(new GameObject("UI Root", typeof(UIRoot)).transform, false);
+		back.AddComponent<StretchToFill>().absolute = true;
+
+		Screen.SetResolution(1280, 720, true);
+		PlayerLoop.Frame();
+		Assert.Equal(1280, back.GetComponent<UIWidget>().width);
+		Assert.Equal(720, back.GetComponent<UIWidget>().height);
+	}
+
+	// The logo's sorter animator, once enabled, keeps the logo on its layer until an animation sets another (by its place among the layers).
+	[Fact]
+	public void TheLogosSorterAnimatorKeepsItsLayerAndAppliesTheAnimatedOne()
+	{
+		SettingsTests.OpenSettings();
+		RenderSorterAnimator animator = GameObject.Find("Logo").GetComponent<RenderSorterAnimator>();
+		animator.Enabled = true;
+		Host.Run("wait 1");
+		Assert.Equal(0, animator.Sorter.LayerId);
+
+		animator.LayerId = 6;
+		Host.Run("wait 1");
+		Assert.Equal(SortingLayerExposer.UniqueIds[6], animator.Sorter.LayerId);
+	}
+
+	// A map background reacting to the mouse follows the point the mouse is over at its pace (half): 100 pixels off the centre are a unit.
+	[Fact]
+	public void AMouseReactingBackgroundFollowsThePointUnderTheMouse()
+	{
+		PlayerPrefs.DeleteAll();
+		Host.Start();
+		Host.RunUntil(() => SceneManager.GetActiveScene().name == "Menu", 600);
+		Host.Run("click Play");
+		Transform tile = GameObject.Find("BackgroundTile0").transform;
+		tile.GetComponent<Background>().MouseReact = true;
+
+		Input.mousePosition = new Vector3(460f, 740f);
+		Host.Run("wait 1");
+		Assert.Equal(0.5f, tile.position.x, 3);
+		Assert.Equal(0.5f, tile.position.y, 3);
+	}
+
+	// Clearing a shade's duplicate colliders (buttons in uGUI) leaves those of the buttons on the shade alone.
+	[Fact]
+	public void AShadesCleanUpLeavesItsButtonsColliders()
+	{
+		PlayerLoop.Reset();
+		foreach (GameObject button in Shade(typeof(WindowBackgroundCloser), typeof(UIWidget), typeof(BoxCollider)))
+		{
+			Assert.NotNull(button.GetComponent<BoxCollider>());
+		}
+		foreach (GameObject button in Shade(typeof(WindowBackgroundCloserUGUI), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)))
+		{
+			Assert.NotNull(button.GetComponent<UnityEngine.UI.Button>());
+		}
+	}
+
+	static GameObject[] Shade(System.Type closer, System.Type widget, System.Type collider)
+	{
+		GameObject shade = new GameObject("Shade", widget, collider);
+		GameObject[] buttons = { new GameObject("Yes", collider), new GameObject("No", collider) };
+		foreach (GameObject button in buttons)
+		{
+			button.transform.SetParent(shade.transform, false);
+		}
+		shade.AddComponent(closer);
+		return buttons;
+	}
+
+	// A text label's colour set while the game runs colours its texts.
+	[Fact]
+	public void ALabelTakesTheColourSetWhileTheGameRuns()
+	{
+		PlayerLoop.Reset();
+		GameObject label = new GameObject("Label");
+		new GameObject("Text", typeof(TextMesh)).transform.SetParent(label.transform, false);
+		label.AddComponent<TextLabel>().SetColor(Color.red);
+
+		Assert.Equal(Color.red, label.GetComponentInChildren<TextMesh>().color);
 	}
 
 	[Fact]

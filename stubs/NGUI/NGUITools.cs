@@ -27,6 +27,12 @@ public static class NGUITools
         if (go != null && go.activeSelf != state) go.SetActive(state);
     }
 
+    // Activates or deactivates every child of the object, leaving the object itself as it is.
+    public static void SetActiveChildren(GameObject go, bool state)
+    {
+        foreach (Transform child in go.transform) child.gameObject.SetActive(state);
+    }
+
     public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
 
     // Destroys at the end of the frame; an object leaves its parent at once.
