@@ -164,7 +164,7 @@ public class ScaleToFill : ScreenSizeListener
                     {
                         float minimumHeight = uiRoot.minimumHeight;
                         float maximumHeight = uiRoot.maximumHeight;
-                        float resizeMin = Mathf.Min(Screen.height / minimumHeight, Screen.height / maximumHeight);
+                        float resizeMin = Mathf.Clamp(1f, Screen.height / maximumHeight, Screen.height / minimumHeight);
                         resizeFrom = resizeMin;
                         break;
                     }
