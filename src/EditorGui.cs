@@ -99,11 +99,15 @@ public abstract class EditorGui : MonoBehaviour
 		return false;
 	}
 
-	// The editor now edits level1: it is kept with the editor across scenes, the one edited before is let go.
+	// The editor now edits level1: it is kept with the editor across scenes, the one edited before is let go, its edits written first.
 	public virtual void OnLevelChanged(LevelConfigAbstract level1)
 	{
 		if (level != null && level != level1)
 		{
+			if (changed)
+			{
+				SaveLocal();
+			}
 			Destroy(level.gameObject);
 		}
 		level = level1;

@@ -440,6 +440,10 @@ public class EditorGuiCod : EditorGui
                             if (gateConfig.side == gateSide)
                             {
                                 gateConfig.coord = gateCord;
+                                if ((gateConfig.section > 0) != (brush == BrushKind.OutputGate))
+                                {
+                                    gateConfig.section = brush == BrushKind.OutputGate ? 1 : -1;
+                                }
                                 found = true;
                                 if (!left)
                                 {
@@ -537,6 +541,10 @@ public class EditorGuiCod : EditorGui
     }
     private void SetTutorialCellsVisible(bool setVisible)
     {
+        if (tutorialStep >= level2.tutorial.Count)
+        {
+            return;
+        }
         foreach (TutorialRow cells in level2.tutorial[tutorialStep].rows)
         {
             foreach(TutorialCell cell in cells.cells)
@@ -645,7 +653,10 @@ public class EditorGuiCod : EditorGui
                     {
                         cell.teleport = new TeleportConfig();
                     }
-                    cell.teleport.Enable();
+                    if (cell.teleport != null)
+                    {
+                        cell.teleport.Enable();
+                    }
                 }
                 save();
             }

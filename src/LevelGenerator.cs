@@ -156,7 +156,7 @@ public class LevelGenerator
 		string backup = The.editorGui.CreateBackup();
 
 		int moveCount = 0;
-		ColorKind color = (ColorKind)Random.Range(1, level.numberOfColours);
+		ColorKind color = (ColorKind)Random.Range(1, level.numberOfColours + 1);
 		List<IntPair> pairs = new List<IntPair>(GenerateLine().OrderBy(pair => -pair.y));
 
 		foreach (var pair in pairs)

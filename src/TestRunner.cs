@@ -54,6 +54,7 @@ public class TestRunner : MonoBehaviour
 			Coords coords1 = The.level.test.moves[testMove].combo1;
 			Coords coords2 = The.level.test.moves[testMove].combo2;
 			waitAfter = The.level.test.moves[testMove].waitAfter;
+			waitAfterTimer = null;
 			CandyObject c1 = The.gameLogic.GetCandy(coords1);
 			CandyObject c2 = The.gameLogic.GetCandy(coords2);
 			if (!The.gameLogic.Swap(c1, c2))

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -141,6 +142,72 @@ public class EditorTests
 		Assert.Equal(ItemKind.Chocolate, ((LevelConfig)The.editorGui.level).GetCell(0, 0).startItem);
 		Assert.Equal(new[] { "Level1", "TestSwap" }, ServerLevels.GetLevelNames());
 	}
+
+	[Fact]
+	public void LevelLetGoAtOnceAfterAnEditKeepsItInItsSavedCopy()
+	{
+		Editor.Open();
+		Editor.Click("Teleport");
+		// Two teleports a frame apart: the first is saved at once, the second waits for the save delay; Create comes before it.
+		foreach (int column in new[] { 3, 4 })
+		{
+			GUI.Click(new Vector2(column * 70 + 35, Editor.Header + 35));
+			PlayerLoop.Run(1);
+		}
+		Editor.Click("Create");
+
+		Assert.Equal("Level2", The.editorGui.level.name);
+		Assert.True(ServerLevels.Load("Level1").GetCell(4, 0).TeleportEnabled());
+	}
+
+	[Fact]
+	public void TeleportRightClickedWhereThereIsNoneStaysOff()
+	{
+		LevelConfig level = Editor.Open();
+		Editor.Click("Teleport");
+
+		Assert.Empty(Editor.Thrown(() => Editor.Cell(2, 0, true)));
+		Assert.Null(level.GetCell(2, 0).teleport);
+	}
+
+	[Fact]
+	public void TutorialCellsAreShownWithNoStepOrTheSelectedOneRemoved()
+	{
+		LevelConfig level = Editor.Open("admin");
+		Editor.Click("Tutorial");
+
+		Assert.Empty(Editor.Thrown(() =>
+		{
+			Editor.Click("All visible");
+			Editor.Click("+");
+			Editor.Click("+");
+			Editor.Click("2");
+			Editor.Click("-");
+			Editor.Click("All invisible");
+		}));
+		Editor.Click("1");
+		Editor.Click("All invisible");
+		Assert.Single(level.tutorial);
+		Assert.All(level.tutorial[0].rows.SelectMany(row => row.cells), cell => Assert.False(cell.isVisible));
+	}
+
+	[Fact]
+	public void LevelTestWaitsAfterEachOfItsMoves()
+	{
+		Editor.Open("", "--test");
+		Editor.Click("Load");
+		Editor.Click("TestSwap");
+		// A wait of 1 s after its move, then a second move with a wait of 10 s.
+		LevelConfig level = (LevelConfig)The.editorGui.level;
+		level.test.moves[0].waitAfter = 1;
+		level.test.moves.Add(new TestMove { combo1 = level.test.moves[0].combo1, combo2 = level.test.moves[0].combo2, waitAfter = 10 });
+		float started = Time.time;
+		Editor.Click("Play");
+		Host.RunUntil(() => Object.FindObjectOfType<TestRunner>() is TestRunner runner && runner.Finished, 3000);
+
+		Assert.True(Object.FindObjectOfType<TestRunner>().Finished);
+		Assert.True(Time.time - started > 11, "finished after " + (Time.time - started) + " s");
+	}
 }
 
 // The player at the level editor: clicks on what the GUI drew, and on the board's cells.
@@ -183,5 +250,16 @@ static class Editor
 	public static string Shown()
 	{
 		return string.Join("\n", GUI.drawn.Select(d => d.ToString()));
+	}
+
+	// The exceptions logged while act ran.
+	public static List<string> Thrown(System.Action act)
+	{
+		List<string> thrown = new List<string>();
+		Application.LogCallback log = (condition, stackTrace, type) => { if (type == LogType.Exception) thrown.Add(condition); };
+		Application.logMessageReceived += log;
+		act();
+		Application.logMessageReceived -= log;
+		return thrown;
 	}
 }
