@@ -63,10 +63,6 @@ public abstract class AbstractVolumeSlider : MonoBehaviour
 		if (GetSlider() != null)
 		{
 			GetSlider().value = GetVolume();
-            if (VolumeSettings.Instance)
-            {
-                GetSlider().value *= VolumeSettings.Instance.GetMusicVolume();
-            }
 		}
 	}
 

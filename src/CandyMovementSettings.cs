@@ -83,6 +83,7 @@ public class CandyMovementSettings : MonoBehaviour
 
         if (uiMovementTargetParent == null)
         {
+            Destroy(movementObject.gameObject);
             return null;
         }
 

@@ -828,7 +828,7 @@ public class Cell
 
     public bool CanProtectorOrCandyBeRemovedByKillerBooster()
     {
-        return IsVisible() && IsAvailable() && (IsCandyProtected() || (candy.GetKind() != ItemKind.Harvest && candy.GetKind() != ItemKind.ChocolateGenerator));
+        return IsVisible() && IsAvailable() && (IsCandyProtected() || (candy != null && candy.GetKind() != ItemKind.Harvest && candy.GetKind() != ItemKind.ChocolateGenerator));
     }
 
     public void PostInitialize() {

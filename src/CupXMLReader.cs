@@ -113,6 +113,7 @@ public class qfloat : lfloat, IEnumerable<Curve>
         this.a = lf.a;
         this.b = lf.b;
         this.c = lf.c;
+        this.curves = new List<Curve>(lf.curves);
     }
 
     /// <summary>

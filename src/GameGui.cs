@@ -314,7 +314,7 @@ public class GameGui : MonoBehaviour {
                 }
 
                 if (CounterComboNow < ComboMidStart) {
-                    if (!CombosMid[0].gameObject.activeSelf) {
+                    if (!Combos[0].gameObject.activeSelf) {
                         Combos.ForEach(x => NGUITools.SetActive(x.gameObject, true));
                         CombosMid.ForEach(x => NGUITools.SetActive(x.gameObject, false));
                         CombosHigh.ForEach(x => NGUITools.SetActive(x.gameObject, false));
@@ -382,11 +382,11 @@ public class GameGui : MonoBehaviour {
     #region Animator
 
     private bool ComboPanelAnimatorCheck() {
-        if (CombosPanel.GetComponent<Animator>() != null && CombosPanel.GetComponent<Animator>().runtimeAnimatorController.animationClips != null) {
+        if (CombosPanel != null && CombosPanel.GetComponent<Animator>() != null && CombosPanel.GetComponent<Animator>().runtimeAnimatorController != null && CombosPanel.GetComponent<Animator>().runtimeAnimatorController.animationClips != null) {
             combosPanelAnimator = CombosPanel.GetComponent<Animator>();
             return true;
         } else {
-            Debug.LogError("useCombosPanelAnimator is activated in " + base.name + ". Please, setup animator for " + CombosPanel.name + " object. Animators controller should contain bool parametr.");
+            Debug.LogError("useCombosPanelAnimator is activated in " + base.name + ". Please, setup animator for " + (CombosPanel != null ? CombosPanel.name : "CombosPanel") + " object. Animators controller should contain bool parametr.");
             return false;
         };
     }

@@ -2958,7 +2958,7 @@ public partial class GameLogic : GameLogicAbstract
     {
       yield return new WaitForSeconds(2f);
     }
-    b.animatedHideShowObject.SetActive(true);
+    b.animatedHideShowObject.SetActive(false);
     TweenAlpha ta = TweenAlpha.Begin(b.icon.gameObject, 0.5f, 1f);
   }
 

@@ -18,7 +18,12 @@ public class LevelsStatus
 		LevelsStatus result = new LevelsStatus();
 		foreach (KeyValuePair<string, JSONValue> campaign in source)
 		{
-			result.levels[(Campaign)Enum.Parse(typeof(Campaign), campaign.Key)] = CampaignInfo.DeserializeJson(campaign.Value.Obj);
+			// a campaign this client doesn't know (added later) is left out
+			Campaign known;
+			if (Enum.TryParse(campaign.Key, out known))
+			{
+				result.levels[known] = CampaignInfo.DeserializeJson(campaign.Value.Obj);
+			}
 		}
 		return result;
 	}

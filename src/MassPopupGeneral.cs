@@ -117,6 +117,11 @@ public class MassPopupGeneral : IngamePopup
         if (friendButtonsList != null && friendButtonsList.Count  > 0)
         {
             Debug.Log("friend list not empty!");
+            // the friends shown before are unchecked first, so that one drawn again for another button stays checked
+            foreach (var f in friendButtonsList)
+            {
+                f.SetFriendInfo(null, MonsterKind.None, 100, 100);
+            }
             foreach (var f in friendButtonsList)
             {
                 f.SetFriendInfo(GetRandomFriend(), MonsterKind.None, 100, 100);

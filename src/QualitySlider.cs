@@ -98,7 +98,7 @@ public class QualitySlider : MonoBehaviour
   private void UpdateQualityLevelName()
   {
     var qualityName = qualityNames[selectedQualityLevel];
-    QualityLabel.text = qualityName;
+    QualityLabel.text = string.Format(Localization.Get("QualityName"), qualityName);
   }
 
   private void ApplyQualityLevel()

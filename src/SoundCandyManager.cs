@@ -37,7 +37,7 @@ public class SoundCandyManager : MonoBehaviour
     
     private CandySoundMap GetSoundSetting(ItemKind itemKind, ColorKind colorKind) {
         foreach (CandySoundMap c in candySounds) {
-	    	if (itemKind == c.itemKind || itemKind == ItemKind.None) {
+	    	if (itemKind == c.itemKind || c.itemKind == ItemKind.None) {
 	    		if (colorKind == c.colorKind || colorKind == ColorKind.None || c.colorKind == ColorKind.None) {
 	    			return c;
 	    		}

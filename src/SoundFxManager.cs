@@ -51,7 +51,7 @@ public class SoundFxManager: SoundFxManagerAbstract
             return;
         }
         i = Mathf.Min(i, lineBurn.Count - 1);
-        if (lineBurn[i] == null) {
+        if (i < 0 || lineBurn[i] == null) {
             Debug.LogWarning("No line burn sound for step " + i);
             return;
         }

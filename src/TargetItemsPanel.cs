@@ -27,6 +27,7 @@ public class TargetItemsPanel : MonoBehaviour
         if (targetItemPrefab == null)
         {
             Debug.LogError("No rpefab found!:", gameObject);
+            return;
         }
 
         if (items == null)
@@ -55,6 +56,8 @@ public class TargetItemsPanel : MonoBehaviour
 
     public void Animate(TargetItemsPanel target, System.Action close = null)
     {
+        // close is called once, when the last item has landed
+        int flying = 0;
         foreach (TargetItem targetItem in this.items)
         {
             foreach (TargetItem targetItemTarget in target.items)
@@ -62,7 +65,15 @@ public class TargetItemsPanel : MonoBehaviour
                 if (targetItem.itemCount.ItemKind == targetItemTarget.itemCount.ItemKind &&
                     targetItem.itemCount.Color == targetItemTarget.itemCount.Color)
                 {
-                    targetItem.Animate(targetItemTarget.GetGameObject(), close);
+                    flying++;
+                    targetItem.Animate(targetItemTarget.GetGameObject(), () =>
+                    {
+                        flying--;
+                        if (flying == 0 && close != null)
+                        {
+                            close();
+                        }
+                    });
                 }
             }
         }

@@ -129,6 +129,24 @@ public class BoostersTests
 		Assert.Equal(20, The.gameLogic.LeftMoves);
 	}
 
+	// A cell left without a candy for a moment (its candy killed, the next not yet come in) has nothing for the Killer:
+	// tapped, it puts the Killer back unused.
+	[Fact]
+	public void KillerTappedOnACellWithoutACandyIsPutBackUnused()
+	{
+		BoardTests.PlayLevel(1);
+		Cast(SpellKind.Killer);
+		GameObject.Find("0x0").SendMessage("OnMouseDown");
+		Host.RunUntil(() => BoardTests.CandyAt(0, 0) == null && !The.gameLogic.IsInputLocked(), 300);
+
+		GlobalLogic.AddBoosterCount(SpellKind.Killer, 1);
+		UICamera.Click(GameObject.Find("BoosterKiller"));
+		GameObject.Find("0x0").SendMessage("OnMouseDown");
+
+		Assert.False(GameObject.Find("BoosterKiller").GetComponent<BoosterButton>().activeState.activeSelf);
+		Assert.Equal(1, GlobalLogic.GetBoosterCount(SpellKind.Killer));
+	}
+
 	// The Killer's flight used to unblock the input once more than it blocked it, so a swap went through while the next booster flew.
 	[Fact]
 	public void AfterTheKillerNoSwapGoesThroughWhileTheMegaFlies()

@@ -106,6 +106,23 @@ public class FriendsTests : IDisposable
 		Assert.Single(Friends.GetFriendsCanRequest(GiftType.SEND, false));
 	}
 
+	// Reloaded, the popup draws the friends again, each for any button: all those shown are asked.
+	[Fact]
+	public void AfterAReloadTheGiftRequestGoesToEveryFriendShown()
+	{
+		StartWithPartner();
+		OpenMap();
+		Friends.UpdateFriends(new List<FriendInfo> { new FriendInfo { uid = "x1" }, new FriendInfo { uid = "y2" }, new FriendInfo { uid = "z3" } });
+		UnityEngine.Random.InitState(1);
+
+		Host.Run("click AskLifeButton");
+		Host.Run("click reloadButton");
+		Host.Run("click sendGiftsButton");
+
+		string uids = GameServer.Received().Last(r => r.url == "integration/gift").body;
+		Assert.All(new[] { "x1", "y2", "z3" }, uid => Assert.Contains("\"" + uid + "\"", uids));
+	}
+
 	[Fact]
 	public void AnUncheckedFriendIsLeftOutAndWithNoFriendToAskTheInvitePopupShows()
 	{

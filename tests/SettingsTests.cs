@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -43,6 +44,38 @@ public class SettingsTests
 		Assert.Equal(0.25f, GameObject.Find("SoundVolume").GetComponent<UISlider>().value);
 	}
 
+	// The designer's master factor for the music lowers what plays, not the level the player chose on the slider.
+	[Fact]
+	public void TheMusicMasterFactorLowersWhatPlaysAndTheSliderKeepsTheChosenLevel()
+	{
+		PlayerPrefs.DeleteAll();
+		Host.Start();
+		Host.RunUntil(() => SceneManager.GetActiveScene().name == "Menu", 600);
+		VolumeSettings.Instance.musicVolumeModifier = 0.5f;
+		Host.Run("click Settings");
+
+		Host.Run("slide MusicVolume 0.8");
+
+		Assert.Equal(0.4f, Volume("Music"));
+		Assert.Equal(0.8f, GameObject.Find("MusicVolume").GetComponent<UISlider>().value);
+	}
+
+	// A candy sound of no kind (ItemKind.None) is for a candy of any kind.
+	[Fact]
+	public void ACandySoundForAnyKindPlaysWhenACandyIsKilled()
+	{
+		BoardTests.PlayLevel(1);
+		AudioClip kill = new AudioClip { name = "AnyCandyKill" };
+		SoundCandyManager.instance.candySounds = new List<CandySoundMap>
+		{
+			new CandySoundMap { itemKind = ItemKind.None, colorKind = ColorKind.None, uiSoundSettingKill = new SoundSettings { clips = new[] { kill } } }
+		};
+
+		Host.Run("drag 4 0 4 1");
+
+		Assert.Contains(kill, GameObject.Find("SoundUtils").GetComponent<AudioSource>().oneShots);
+	}
+
 	[Fact]
 	public void TheVolumeButtonTurnsItsKindOffAndOnAgain()
 	{
@@ -66,7 +99,7 @@ public class SettingsTests
 		Assert.True(GameObject.Find("AutoDetect").GetComponent<UIToggle>().value);
 
 		Host.Run("slide QualitySlider 0");
-		Assert.Equal("Low", GameObject.Find("QualityLabel").GetComponent<UILabel>().text);
+		Assert.Equal("Quality: Low", GameObject.Find("QualityLabel").GetComponent<UILabel>().text);
 		Host.Run("click Settings");
 		Assert.Equal((int)Quality.LegacyMobile, QualitySettings.GetQualityLevel());
 
