@@ -362,8 +362,8 @@ public abstract class CandyObject : MonoBehaviour
                 onReady();
             }
         };
-        float num = Vector3.Distance(Cell.localPosition, transform.localPosition);
-        if (num > 0.01f && movementKind != MovementKind.None && movementKind != MovementKind.Ignore)
+        float distance = Vector3.Distance(Cell.localPosition, transform.localPosition);
+        if (distance > 0.01f && movementKind != MovementKind.None && movementKind != MovementKind.Ignore)
         {
             SetReadyFalse();
             switch (movementKind)
@@ -412,8 +412,8 @@ public abstract class CandyObject : MonoBehaviour
                 onReady();
             }
         };
-        float num = Vector3.Distance(Cell.localPosition, transform.localPosition);
-        if (num > 0.01f)
+        float distance = Vector3.Distance(Cell.localPosition, transform.localPosition);
+        if (distance > 0.01f)
         {
             SetReadyFalse();
             StartCoroutine(Fly(callback_Normalize_Raw, Cell.localPosition - transform.localPosition));
