@@ -970,15 +970,15 @@ public abstract class CandyObject : MonoBehaviour
 
     public void RemoveSpriteRenderer()
     {
-        SpriteRenderer componentInChildren = GetComponentInChildren<SpriteRenderer>();
-        if (componentInChildren != null && componentInChildren.gameObject != gameObject)
+        SpriteRenderer spriteRenderer = GetComponentInChildren<SpriteRenderer>();
+        if (spriteRenderer != null && spriteRenderer.gameObject != gameObject)
         {
-            componentInChildren.gameObject.SetActive(false);
+            spriteRenderer.gameObject.SetActive(false);
         }
-        LensFlare componentInChildren2 = GetComponentInChildren<LensFlare>();
-        if (componentInChildren2 != null && componentInChildren2.gameObject != gameObject)
+        LensFlare lensFlare = GetComponentInChildren<LensFlare>();
+        if (lensFlare != null && lensFlare.gameObject != gameObject)
         {
-            TweenColor.Begin(componentInChildren2.gameObject, 1f, Color.black);
+            TweenColor.Begin(lensFlare.gameObject, 1f, Color.black);
         }
     }
 
@@ -1277,18 +1277,18 @@ public abstract class CandyObject : MonoBehaviour
             return false;
         }
 
-        Animator componentInChildren = GetComponentInChildren<Animator>();
+        Animator animator = GetComponentInChildren<Animator>();
 
-        if (componentInChildren == null)
+        if (animator == null)
         {
             return false;
         }
 
-        foreach (AnimatorControllerParameter animatorParameter in componentInChildren.parameters)
+        foreach (AnimatorControllerParameter animatorParameter in animator.parameters)
         {
             if (trigger.Equals(animatorParameter.name) && animatorParameter.type == AnimatorControllerParameterType.Trigger)
             {
-                componentInChildren.SetTrigger(trigger);
+                animator.SetTrigger(trigger);
                 return true;
             }
         }
