@@ -89,10 +89,7 @@ public abstract class CandyObject : MonoBehaviour
             return;
         if (The.gameLogic.IsUnlocked() || forced)
         {
-            if (CheckHarvest())
-            {
-            }
-            else
+            if (!CheckHarvest())
             {
                 CheckBurnPrivate(forced);
             }
@@ -312,9 +309,6 @@ public abstract class CandyObject : MonoBehaviour
             }
             Cell.candy = null;
             Cell = null;
-        }
-        else
-        {
         }
     }
 
@@ -991,10 +985,7 @@ public abstract class CandyObject : MonoBehaviour
         if (Cell != null && checkBurnScheduled && !The.gameLogic.shuffling && The.gameLogic.IsReady() && !IsLocked())
         {
             checkBurnScheduled = false;
-            if (CheckHarvest())
-            {
-            }
-            else
+            if (!CheckHarvest())
             {
                 CheckBurnPrivate(false);
             }
@@ -1087,9 +1078,6 @@ public abstract class CandyObject : MonoBehaviour
 
     protected void LockFall()
     {
-        if (killed)
-        {
-        }
         ++lockedFall;
         LockThisSoft();
         The.gameLogic.LockFall();
