@@ -137,18 +137,18 @@ public abstract class BaseColorCandy : CandyObject
 		BaseColorCandy bColor = b as BaseColorCandy;
 		if (bColor != null)
 		{
-			The.gameLogic.SpawnCandyTemp(this, b);
+			The.gameLogic.SwapCandyTemp(this, b);
 			bool canBurnA = CanBurnLine(checkReady);
 			bool canBurnB = bColor.CanBurnLine(checkReady);
-			The.gameLogic.SpawnCandyTemp(this, b);
+			The.gameLogic.SwapCandyTemp(this, b);
 			return canBurnA || canBurnB;
 		}
 
 		if (b.CanMove())
 		{
-			The.gameLogic.SpawnCandyTemp(this, b);
+			The.gameLogic.SwapCandyTemp(this, b);
 			bool canBurn = CanBurnLine(checkReady);
-			The.gameLogic.SpawnCandyTemp(this, b);
+			The.gameLogic.SwapCandyTemp(this, b);
 			return canBurn;
 		}
 
@@ -160,21 +160,21 @@ public abstract class BaseColorCandy : CandyObject
 		BaseColorCandy bColor = b as BaseColorCandy;
 		if (bColor != null)
 		{
-			The.gameLogic.SpawnCandyTemp(this, b);
+			The.gameLogic.SwapCandyTemp(this, b);
 			int maxLineA = GetBurnLineLength(true);
 			int maxLineB = bColor.GetBurnLineLength(true);
 			var candiesListA = GetBurnAffectedCandies();
 			var candiesListB = bColor.GetBurnAffectedCandies();
-			int estA = CanBurnLine(true) ? GetSpawEstimation(maxLineA, candiesListA) : 0;
-			int estB = bColor.CanBurnLine(true) ? GetSpawEstimation(maxLineB, candiesListB) : 0;
-			The.gameLogic.SpawnCandyTemp(this, b);
+			int estA = CanBurnLine(true) ? GetSwapEstimation(maxLineA, candiesListA) : 0;
+			int estB = bColor.CanBurnLine(true) ? GetSwapEstimation(maxLineB, candiesListB) : 0;
+			The.gameLogic.SwapCandyTemp(this, b);
 			return Mathf.Max(estA, estB);
 		}
 
 		return 0;
 	}
 
-	private int GetSpawEstimation(int maxLine, List<CandyObject> a)
+	private int GetSwapEstimation(int maxLine, List<CandyObject> a)
 	{
 		int score = 0;
 		if (maxLine < 3)

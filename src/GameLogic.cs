@@ -1029,7 +1029,7 @@ public partial class GameLogic : GameLogicAbstract
     return first.CanCombo(second, checkReady) || second.CanCombo(first, checkReady);
   }
 
-  public void SpawnCandyTemp(CandyObject first, CandyObject second)
+  public void SwapCandyTemp(CandyObject first, CandyObject second)
   {
     Cell t = first.Cell;
     first.Cell = second.Cell;
