@@ -47,9 +47,9 @@ public partial class GameLogic : GameLogicAbstract
   internal GameObject selection;
   internal bool shuffling;
   private int nextScoreAction;
-  private int streakScireAccumulator;
+  private int streakScoreAccumulator;
   private int totalChangelingWeight;
-  private Action scheduledstreakScireAction;
+  private Action scheduledStreakScoreAction;
   private bool castingBooster;
   private int lastNumberOfChangeling;
   internal bool fixedRandomSeed;
@@ -675,7 +675,7 @@ public partial class GameLogic : GameLogicAbstract
     }
 
     nextScoreAction = 0;
-    streakScireAccumulator = 0;
+    streakScoreAccumulator = 0;
   }
 
   void SyncCombo()
@@ -1193,10 +1193,10 @@ public partial class GameLogic : GameLogicAbstract
 
   void AfterMove()
   {
-    if (scheduledstreakScireAction != null)
+    if (scheduledStreakScoreAction != null)
     {
-      scheduledstreakScireAction();
-      scheduledstreakScireAction = null;
+      scheduledStreakScoreAction();
+      scheduledStreakScoreAction = null;
     }
     KillNeighbours();
     CheckBurn();
@@ -2481,17 +2481,17 @@ public partial class GameLogic : GameLogicAbstract
   {
     if (useInStreak)
     {
-      streakScireAccumulator += scores;
-      if (scheduledstreakScireAction == null)
+      streakScoreAccumulator += scores;
+      if (scheduledStreakScoreAction == null)
       {
         Action action = null;
         while (nextScoreAction < ScoresSetup.ScoreActions.Count &&
-               ScoresSetup.ScoreActions[nextScoreAction].NeededScores < streakScireAccumulator)
+               ScoresSetup.ScoreActions[nextScoreAction].NeededScores < streakScoreAccumulator)
         {
           action = ScoresSetup.ScoreActions[nextScoreAction].action;
           nextScoreAction++;
         }
-        scheduledstreakScireAction = action;
+        scheduledStreakScoreAction = action;
       }
     }
 
