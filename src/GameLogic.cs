@@ -2376,16 +2376,16 @@ public partial class GameLogic : GameLogicAbstract
       return null;
     }
 
-    GameObject j = Instantiate<GameObject>(prefab);
-    if (j == null)
+    GameObject child = Instantiate<GameObject>(prefab);
+    if (child == null)
     {
       Debug.LogError("Adding child failed! Instantiate of " + prefab.name + " is null!");
       return null;
     }
-    j.transform.parent = CandiesHolder;
-    j.transform.localPosition = localPosition;
-    j.transform.localScale = prefab.transform.localScale;
-    return j;
+    child.transform.parent = CandiesHolder;
+    child.transform.localPosition = localPosition;
+    child.transform.localScale = prefab.transform.localScale;
+    return child;
   }
 
   bool NoMovesFound()
