@@ -1440,8 +1440,7 @@ public partial class GameLogic : GameLogicAbstract
 
   private static List<CandyObject> GetRandomMove(List<List<CandyObject>> hints)
   {
-    List<CandyObject> s = hints[UnityEngine.Random.Range(0, hints.Count)];
-    return s;
+    return hints[UnityEngine.Random.Range(0, hints.Count)];
   }
 
   internal static bool LockLog = false;
@@ -2959,7 +2958,7 @@ public partial class GameLogic : GameLogicAbstract
       yield return new WaitForSeconds(2f);
     }
     b.animatedHideShowObject.SetActive(false);
-    TweenAlpha ta = TweenAlpha.Begin(b.icon.gameObject, 0.5f, 1f);
+    TweenAlpha.Begin(b.icon.gameObject, 0.5f, 1f);
   }
 
   private int locked = 0;
@@ -3004,8 +3003,7 @@ public partial class GameLogic : GameLogicAbstract
 
   public bool IsInputLocked()
   {
-    bool r = inputIsBlocked > 0 || !IsReady();
-    return r;
+    return inputIsBlocked > 0 || !IsReady();
   }
 
   int lockedFall = 0;

@@ -12,9 +12,8 @@ public class TutorialRow {
 	
 	public TutorialRow(int rowNumber, int maxColumnCount)
 	{
-		var columnCount = maxColumnCount;
 		cells = new List<TutorialCell>();
-		for (int i = 0; i < columnCount; ++i)
+		for (int i = 0; i < maxColumnCount; ++i)
 			{
 				cells.Add(new TutorialCell());
 			}
