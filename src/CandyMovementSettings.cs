@@ -75,7 +75,7 @@ public class CandyMovementSettings : MonoBehaviour
             return null;
         }
 
-        CandyMovementObject movementObject = (CandyMovementObject)Instantiate(prefabMovementObject);
+        CandyMovementObject movementObject = Instantiate(prefabMovementObject);
         if (movementObject == null)
         {
             return null;

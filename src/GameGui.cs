@@ -154,10 +154,10 @@ public class GameGui : MonoBehaviour {
                     Debug.LogError("No winCondition!");
                     break;
                 case WinCondition.DestroyAllCreme:
-                    NGUITools.SetActive((destroyAllCremePanel as Component).gameObject, true);
+                    NGUITools.SetActive(destroyAllCremePanel.gameObject, true);
                     break;
                 case WinCondition.DestroyAllChangeling:
-                    NGUITools.SetActive((destroyAllChangelingPanel as Component).gameObject, true);
+                    NGUITools.SetActive(destroyAllChangelingPanel.gameObject, true);
                     break;
                 case WinCondition.Scores:
                     NGUITools.SetActive(scoresPanel.gameObject, true);

@@ -145,7 +145,7 @@ public class TargetItem : MonoBehaviour
         this.transform.localPosition = new Vector3(size * i - (total - 1) / 2f * size, 0, 0);
         if (total >= 4)
         {
-            float factor = 4f / (float)(total);
+            float factor = 4f / total;
             this.panel.transform.localScale = Vector3.one * factor;
         }
     }

@@ -105,7 +105,7 @@ public abstract class WaterFlow : MonoBehaviour {
 							var i2 = i * scale + i1;
 							var j2 = j * scale + j1;
 
-							float n2 = (float)Math.Abs(Mathf.Sin(i2 * 0.2f + j2 * 0.3f + Time.time)) + 0.35f;
+							float n2 = Math.Abs(Mathf.Sin(i2 * 0.2f + j2 * 0.3f + Time.time)) + 0.35f;
 							float scaleFlowSpeed = n2 * floodScale * Time.deltaTime;
 
 							float f = flow[j2, i2];
