@@ -218,11 +218,11 @@ public class TargetItem : MonoBehaviour
         GameObject from = gameObject;
         GameObject star = gameObject;
         Vector3 to = target.transform.position;
-        Vector3 v1 = from.transform.position;
+        Vector3 fromPosition = from.transform.position;
 
         TweenRoundedFly track = TweenRoundedFly.Begin(star, duration, to, true);
         track.delay = delay;
-        track.from = v1;
+        track.from = fromPosition;
         track.ignoreTimeScale = true;
         track.side = -(from.transform.localPosition.x / 360) * 1.5f;
         EventDelegate.Set(track.onFinished, () =>
