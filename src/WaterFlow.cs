@@ -105,56 +105,56 @@ public abstract class WaterFlow : MonoBehaviour {
 							var i2 = i * scale + i1;
 							var j2 = j * scale + j1;
 
-							float n2 = Math.Abs(Mathf.Sin(i2 * 0.2f + j2 * 0.3f + Time.time)) + 0.35f;
-							float scaleFlowSpeed = n2 * floodScale * Time.deltaTime;
+							float noise = Math.Abs(Mathf.Sin(i2 * 0.2f + j2 * 0.3f + Time.time)) + 0.35f;
+							float scaleFlowSpeed = noise * floodScale * Time.deltaTime;
 
 							float f = flow[j2, i2];
 
 							var right = The.gameLogic.IsAllowedWaterFlow(x, y, GravityDirection.Right);
 							if (i2 > 0 && right) {
-								float rev = flow[j2, i2 - 1];
-								if (rev >= 0)
-									f += rev * scaleFlowSpeed;
+								float neighbourFlow = flow[j2, i2 - 1];
+								if (neighbourFlow >= 0)
+									f += neighbourFlow * scaleFlowSpeed;
 							}
 							var down = The.gameLogic.IsAllowedWaterFlow(x, y, GravityDirection.Down);
 							if (j2 > 0 && down) {
-								float bev = flow[j2 - 1, i2];
-								if (bev >= 0)
-									f += bev * scaleFlowSpeed;
+								float neighbourFlow = flow[j2 - 1, i2];
+								if (neighbourFlow >= 0)
+									f += neighbourFlow * scaleFlowSpeed;
 							}
 							var left = The.gameLogic.IsAllowedWaterFlow(x, y, GravityDirection.Left);
 							if (i2 + 1 < widthScaled && left) {
-								float fev = flow[j2, i2 + 1];
-								if (fev >= 0)
-									f += fev * scaleFlowSpeed;
+								float neighbourFlow = flow[j2, i2 + 1];
+								if (neighbourFlow >= 0)
+									f += neighbourFlow * scaleFlowSpeed;
 							}
 							var up = The.gameLogic.IsAllowedWaterFlow(x, y, GravityDirection.Up);
 							if (j2 + 1 < heightScaled && up) {
-								float sev = flow[j2 + 1, i2];
-								if (sev > 0)
-									f += sev * scaleFlowSpeed;
+								float neighbourFlow = flow[j2 + 1, i2];
+								if (neighbourFlow > 0)
+									f += neighbourFlow * scaleFlowSpeed;
 							}
 
 							if (The.gameLogic.waterFlowRule == WaterFlowRule.GravityDiagonal) {
 								if (j2 > 0 && i2 + 1 < widthScaled && down != left) {
-									float rev = flow[j2 - 1, i2 + 1];
-									if (rev >= 0)
-										f += rev * scaleFlowSpeed;
+									float neighbourFlow = flow[j2 - 1, i2 + 1];
+									if (neighbourFlow >= 0)
+										f += neighbourFlow * scaleFlowSpeed;
 								}
 								if (j2 > 0 && i2 > 0 && down != right) {
-									float rev = flow[j2 - 1, i2 - 1];
-									if (rev >= 0)
-										f += rev * scaleFlowSpeed;
+									float neighbourFlow = flow[j2 - 1, i2 - 1];
+									if (neighbourFlow >= 0)
+										f += neighbourFlow * scaleFlowSpeed;
 								}
 								if (j2 + 1 < heightScaled && i2 + 1 < widthScaled && up != left) {
-									float rev = flow[j2 + 1, i2 + 1];
-									if (rev >= 0)
-										f += rev * scaleFlowSpeed;
+									float neighbourFlow = flow[j2 + 1, i2 + 1];
+									if (neighbourFlow >= 0)
+										f += neighbourFlow * scaleFlowSpeed;
 								}
 								if (j2 + 1 < heightScaled && i2 > 0 && up != right) {
-									float rev = flow[j2 + 1, i2 - 1];
-									if (rev >= 0)
-										f += rev * scaleFlowSpeed;
+									float neighbourFlow = flow[j2 + 1, i2 - 1];
+									if (neighbourFlow >= 0)
+										f += neighbourFlow * scaleFlowSpeed;
 								}
 							}
 
