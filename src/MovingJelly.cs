@@ -136,13 +136,13 @@ public class MovingJelly : CellContent {
 					continue;
 				}
 				int index = The.gameLogic.RandomRange(0, set.Count);
-				CandyObject ret = new List<CandyObject>(set)[index];
+				CandyObject target = new List<CandyObject>(set)[index];
 
                 if ( SoundCandyManager.instance != null )
 					SoundCandyManager.instance.PlayOnChange(ItemKind.MovingJelly, ColorKind.None);
 
 				dirtyCells.Add(mj.cell);
-				mj.Move(ret.Cell);
+				mj.Move(target.Cell);
 			}
 		}
 		dirtyCells.Clear();
