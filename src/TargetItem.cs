@@ -190,12 +190,12 @@ public class TargetItem : MonoBehaviour
         if (items == null)
         {
             items = new List<TargetItem>();
-            TargetItem targetPrefab = NGUITools.AddChild(this.gameObject, targetItemPrefab.gameObject)
+            TargetItem newItem = NGUITools.AddChild(this.gameObject, targetItemPrefab.gameObject)
                 .GetComponent<TargetItem>();
 
-            targetPrefab.SetItemCount(GetVirtualItemCount(), this.gameObject);
-            targetPrefab.SetPosition(0, 1);
-            items.Add(targetPrefab);
+            newItem.SetItemCount(GetVirtualItemCount(), this.gameObject);
+            newItem.SetPosition(0, 1);
+            items.Add(newItem);
         }
         else
         {

@@ -37,11 +37,11 @@ public class TargetItemsPanel : MonoBehaviour
             Int32 i = 0;
             foreach (ItemCount targetItem in targetItems)
             {
-                TargetItem targetPrefab = NGUITools.AddChild(this.gameObject, targetItemPrefab.gameObject)
+                TargetItem newItem = NGUITools.AddChild(this.gameObject, targetItemPrefab.gameObject)
                     .GetComponent<TargetItem>();
-                targetPrefab.SetItemCount(targetItem, this.gameObject);
-                targetPrefab.SetPosition(i, total);
-                this.items.Add(targetPrefab);
+                newItem.SetItemCount(targetItem, this.gameObject);
+                newItem.SetPosition(i, total);
+                this.items.Add(newItem);
                 i++;
             }
         }
