@@ -1045,9 +1045,8 @@ public class Cell
 
     public ColorKind GetColorWithoutBestCombo()
     {
-        ColorKind getColorForBestMatch = GetColorForBestMatch();
-        ColorKind randomColor = The.gameLogic.GetRandomColor(new[] { getColorForBestMatch });
-        return randomColor;
+        ColorKind bestMatchColor = GetColorForBestMatch();
+        return The.gameLogic.GetRandomColor(new[] { bestMatchColor });
     }
 
     public Cell GetPossibleTargetCellForCandy()
