@@ -72,11 +72,11 @@ public class WinConditionPanel : MonoBehaviour {
   
   public static bool WinConditionPanelExists(WinConditionPanel winConditionPanel, GameObject noWinConditionPanel) {
     
-    bool test = ReferenceEquals(winConditionPanel, null);
+    bool isNull = ReferenceEquals(winConditionPanel, null);
     
-    if (test || winConditionPanel.GetComponent<WinConditionPanel>() == null) {
+    if (isNull || winConditionPanel.GetComponent<WinConditionPanel>() == null) {
       NGUITools.SetActiveSelf(noWinConditionPanel, true);
-      if (!test && winConditionPanel.gameObject != null) {
+      if (!isNull && winConditionPanel.gameObject != null) {
         Debug.LogWarning("WinConditionPanel not exists for this game");
         NGUITools.SetActiveSelf(winConditionPanel.gameObject, false);
       }
