@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,13 +38,13 @@ public class RadialTransformPosition : MonoBehaviour
     {
     }
 
-    public void SetRadialPosition(Transform transform1, float perc)
+    public void SetRadialPosition(Transform target, float perc)
     {
-        float num = 180f / (float)this.radialSize;
-        float num2 = (float)((double)this.radialStart * 3.141592653589793) / 180f;
-        float num3 = perc * (3.14159274f / num) + num2;
-        float x = (float)this.buttonSizeX * Mathf.Sin(num3);
-        float y = (float)this.buttonSizeY * Mathf.Cos(num3);
-        transform1.localPosition = new Vector3(x, y, 0f);
+        float arcsPerHalfTurn = 180f / this.radialSize;
+        float startAngle = (float)(this.radialStart * Math.PI) / 180f;
+        float angle = perc * (Mathf.PI / arcsPerHalfTurn) + startAngle;
+        float x = this.buttonSizeX * Mathf.Sin(angle);
+        float y = this.buttonSizeY * Mathf.Cos(angle);
+        target.localPosition = new Vector3(x, y, 0f);
     }
 }
