@@ -13,18 +13,18 @@ public class RadialTransformPosition : MonoBehaviour
 
     private void RealignButtons()
     {
-        List<Transform> transformList = new List<Transform>();
+        List<Transform> activeTransforms = new List<Transform>();
         foreach (Transform transform in this.transformList)
         {
             if (transform != null && transform.gameObject.activeSelf)
             {
-                transformList.Add(transform);
+                activeTransforms.Add(transform);
             }
         }
         int index = 0;
-        foreach (Transform transform in transformList)
+        foreach (Transform transform in activeTransforms)
         {
-            float perc = (float)index / (float)(transformList.Count - 1);
+            float perc = (float)index / (activeTransforms.Count - 1);
             this.SetRadialPosition(transform, perc);
             index++;
         }
