@@ -232,7 +232,7 @@ public class LoaderLogic : MonoBehaviour
 		
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
 		
-		AsyncOperation async = SceneManager.LoadSceneAsync(1);
+		AsyncOperation async = SceneManager.LoadSceneAsync((int)Scenes.Menu);
 		async.allowSceneActivation = false;
 
 		float displayedProgress = 0f;
