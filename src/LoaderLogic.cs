@@ -269,8 +269,8 @@ public class LoaderLogic : MonoBehaviour
 	void HideProgress()
 	{
 		Debug.Log("Hiding Progress - levles loaded!");
-		TweenScale fadeInTween = TweenScale.Begin(loadingObject, ScaleTime, Vector3.zero);
-		fadeInTween.method = UITweener.Method.EaseIn;
+		TweenScale hideTween = TweenScale.Begin(loadingObject, ScaleTime, Vector3.zero);
+		hideTween.method = UITweener.Method.EaseIn;
 	}
 
 	

@@ -52,10 +52,10 @@ public class LoaderPreloadScreen : PreloadScreen
         GuiBase.ResizeScreen();
         
         TweenAlpha alpha = TweenAlpha.Begin(this.Loader.gameObject, OpenAnimationTime, 0);
-        TweenAlpha scaleBackground = TweenAlpha.Begin(Background.gameObject, OpenAnimationTime, 0);
+        TweenAlpha fadeBackground = TweenAlpha.Begin(Background.gameObject, OpenAnimationTime, 0);
         alpha.delay = 1;
-        scaleBackground.delay = 1;
-        EventDelegate.Set(scaleBackground.onFinished, delegate()
+        fadeBackground.delay = 1;
+        EventDelegate.Set(fadeBackground.onFinished, delegate()
         {
             if(onAnimationFinishCompleted != null)
             {
