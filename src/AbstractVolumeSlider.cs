@@ -37,7 +37,7 @@ public abstract class AbstractVolumeSlider : MonoBehaviour
 		}
 		if (GetSlider() != null)
 		{
-			EventDelegate.Set(GetSlider().onChange, OnMusicVolumeChange);
+			EventDelegate.Set(GetSlider().onChange, OnVolumeChange);
 		}
 		Sync();
 	}
@@ -66,7 +66,7 @@ public abstract class AbstractVolumeSlider : MonoBehaviour
 		}
 	}
 
-	private void OnMusicVolumeChange()
+	private void OnVolumeChange()
 	{
 		float value = UIProgressBar.current.value;
 		SetVolume(value);
