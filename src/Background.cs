@@ -189,10 +189,10 @@ public class Background : MonoBehaviour
             localCameraKoef = 1.0f;
         }
 
-        float yscale = initialTileAbsPosition.y;
+        float positionY = initialTileAbsPosition.y;
         if (VerticalMovement)
         {
-            yscale = ((cameraAbsPosition.y - initialTileAbsPosition.y - GetYOffset()) * (scale * localCameraKoef) + initialTileAbsPosition.y);
+            positionY = ((cameraAbsPosition.y - initialTileAbsPosition.y - GetYOffset()) * (scale * localCameraKoef) + initialTileAbsPosition.y);
         }
 
         if (flare != null)
@@ -200,7 +200,7 @@ public class Background : MonoBehaviour
             flare.brightness = 1- Mathf.Abs(donePercent - 0.5f)*2.0f;
         }
 
-        SetPosition(new Vector3((cameraAbsPosition.x - initialTileAbsPosition.x - GetXOffset()) * (scale * localCameraKoef) + initialTileAbsPosition.x, yscale, initialTileAbsPosition.z));
+        SetPosition(new Vector3((cameraAbsPosition.x - initialTileAbsPosition.x - GetXOffset()) * (scale * localCameraKoef) + initialTileAbsPosition.x, positionY, initialTileAbsPosition.z));
     }
 
     bool IsTileVisible()
