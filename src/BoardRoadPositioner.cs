@@ -20,8 +20,8 @@ public class BoardRoadPositioner : MonoBehaviour
 	{
         if (The.gameLogic.inputGate == null)
         {
-            foreach (var tmp in disableIfNoWater)
-                tmp.SetActive(false);
+            foreach (var waterObject in disableIfNoWater)
+                waterObject.SetActive(false);
         }
 
 		if (left != null && middle != null && right != null)
