@@ -21,8 +21,8 @@ public class CameraHelper : ScreenSizeListener
     {
         if (toBottom)
         {
-            float z = GetComponent<Camera>().orthographicSize;
-            float y = z - cameraHeight;
+            float orthoSize = GetComponent<Camera>().orthographicSize;
+            float y = orthoSize - cameraHeight;
             GetComponent<Camera>().transform.localPosition = new Vector3(0, y, -10);
         }
         else
@@ -50,9 +50,9 @@ public class CameraHelper : ScreenSizeListener
     }
     float GetBannerPixelHeight()
     {
-        float z = GetComponent<Camera>().orthographicSize;
-        float y = z - cameraHeight;
-        float scale = Screen.height / z;
+        float orthoSize = GetComponent<Camera>().orthographicSize;
+        float y = orthoSize - cameraHeight;
+        float scale = Screen.height / orthoSize;
         float result = y * scale;
         return result;
     }
