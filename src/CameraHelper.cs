@@ -38,7 +38,7 @@ public class CameraHelper : ScreenSizeListener
         float orthoSize;
         if (normalKoef > realKoef)
         {
-            orthoSize = ((float)cameraHeight / realKoef) * normalKoef;
+            orthoSize = (cameraHeight / realKoef) * normalKoef;
         }
         else
         {
