@@ -17,10 +17,10 @@ public class RendererSortLayerScript : MonoBehaviour
         SetSorting();
     }
     
-    public void SetSorting(string sortingLayerName1, int sortingOrder1)
+    public void SetSorting(string layerName, int order)
     {
-        sortingLayerName = sortingLayerName1;
-        sortingOrder = sortingOrder1;
+        sortingLayerName = layerName;
+        sortingOrder = order;
         SetSorting();
     }
 
