@@ -13,15 +13,15 @@ public class WaterFlowShader : WaterFlow
         base.ManualStart(width1, height1, beforex1, beforey1, afterx1, aftery1, isAvailableCallback);
         texture = new Texture2D(widthScaled, heightScaled);
         texture.wrapMode = TextureWrapMode.Clamp;
-        var g = The.gameLogic.AddChild(planePrefab, Cell.GetTargetPosition(width1 / 2f - 0.5f, height1 / 2f - 0.5f) - new Vector3(0, (aftery1 - beforey1) * 0.5f, 0));
-        g.transform.localScale = new Vector3(width, -height * Cell.height);
-        meshRenderer = g.GetComponent<MeshRenderer>();
+        var plane = The.gameLogic.AddChild(planePrefab, Cell.GetTargetPosition(width1 / 2f - 0.5f, height1 / 2f - 0.5f) - new Vector3(0, (aftery1 - beforey1) * 0.5f, 0));
+        plane.transform.localScale = new Vector3(width, -height * Cell.height);
+        meshRenderer = plane.GetComponent<MeshRenderer>();
         meshRenderer.material.mainTexture = texture;
         meshRenderer.material.SetVector("Scale", new Vector4(width, height));
 
-        for (var i1 = 0; i1 < widthScaled; i1++) {
-            for (var j1 = 0; j1 < heightScaled; j1++) {
-                texture.SetPixel(i1, j1, new Color(0, 0, 0, 0));
+        for (var x = 0; x < widthScaled; x++) {
+            for (var y = 0; y < heightScaled; y++) {
+                texture.SetPixel(x, y, new Color(0, 0, 0, 0));
             }
         }
         texture.Apply();
