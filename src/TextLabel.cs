@@ -85,8 +85,8 @@ public class TextLabel : MonoBehaviour {
         }
     }
 
-    private string PrepareText (string toString) {
-        return toString.Replace("\\n", "\n");
+    private string PrepareText (string rawText) {
+        return rawText.Replace("\\n", "\n");
     }
 
     public void SetText (string newText) {
