@@ -33,9 +33,9 @@ public class ScalePreloadScreen : PreloadScreen
     private void HideProgress()
     {
         this.Loader.alpha = 0;
-        UIWidget lp = this.LoadingProgress.GetComponent<UIWidget>();
-        if (lp != null)
-            lp.alpha = 0;
+        UIWidget progressWidget = this.LoadingProgress.GetComponent<UIWidget>();
+        if (progressWidget != null)
+            progressWidget.alpha = 0;
         SetProgress(0);
     }
 
