@@ -31,9 +31,9 @@ public class UnscaledTimeParticle : MonoBehaviour
 			{
 				particles.Play();
 
-                ParticleSystem.EmissionModule r = particles.emission;
+                ParticleSystem.EmissionModule emission = particles.emission;
 
-                r.enabled = true;				
+                emission.enabled = true;				
 				wasSimulated = false;
 			}
 		}
