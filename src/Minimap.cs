@@ -27,7 +27,7 @@ public class Minimap : MinimapAbstract {
             int cols = levelConfig.numberOfColumns;
             int rows = levelConfig.numberOfRows;
 
-            GetMapPanel().transform.localPosition += new Vector3((9 - cols) * 26 / 2.0f, -(9 - rows) * 26 / 2.0f, 0);
+            GetMapPanel().transform.localPosition += new Vector3((9 - cols) * CellConfigSprite.CellSize / 2.0f, -(9 - rows) * CellConfigSprite.CellSize / 2.0f, 0);
 
             for (int x = 0; x < cols; x++) {
                 for (int y = 0; y < rows; y++) {
