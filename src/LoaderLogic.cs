@@ -232,7 +232,7 @@ public class LoaderLogic : MonoBehaviour
 		
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
 		
-		AsyncOperation async = SceneManager.LoadSceneAsync(1);
+		AsyncOperation async = SceneManager.LoadSceneAsync((int)Scenes.Menu);
 		async.allowSceneActivation = false;
 
 		float displayedProgress = 0f;
@@ -269,8 +269,8 @@ public class LoaderLogic : MonoBehaviour
 	void HideProgress()
 	{
 		Debug.Log("Hiding Progress - levles loaded!");
-		TweenScale fadeInTween = TweenScale.Begin(loadingObject, ScaleTime, Vector3.zero);
-		fadeInTween.method = UITweener.Method.EaseIn;
+		TweenScale hideTween = TweenScale.Begin(loadingObject, ScaleTime, Vector3.zero);
+		hideTween.method = UITweener.Method.EaseIn;
 	}
 
 	
