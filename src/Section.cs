@@ -2,33 +2,33 @@ using System.Collections.Generic;
 
 public class Section
 {
-    static LevelConfig level2 { get { return (The.editorGui.level as LevelConfig); } }
+    static LevelConfig level { get { return (The.editorGui.level as LevelConfig); } }
 
     public int offsetX {
-        get { return level2.offsetX; }
-        set { level2.offsetX = value; }
+        get { return level.offsetX; }
+        set { level.offsetX = value; }
     }
     public int offsetY {
-        get { return level2.offsetY; }
-        set { level2.offsetY = value; }
+        get { return level.offsetY; }
+        set { level.offsetY = value; }
     }
 
     public int numberOfColumns
     {
-        get { return level2.numberOfColumns; }
-        set { level2.numberOfColumns = value; }
+        get { return level.numberOfColumns; }
+        set { level.numberOfColumns = value; }
     }
     public int numberOfRows
     {
-        get { return level2.numberOfRows; }
-        set { level2.numberOfRows = value; }
+        get { return level.numberOfRows; }
+        set { level.numberOfRows = value; }
     }
 
     public List<Row> rows {
-        get { return level2.rows; }
+        get { return level.rows; }
     }
 
     public List<Gate> gate {
-        get { return level2.gate; }
+        get { return level.gate; }
     }
 }
