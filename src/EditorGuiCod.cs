@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class EditorGuiCod : EditorGui
 {
-    internal LevelConfig level2;
+    internal LevelConfig levelConfig;
     private Section section = new Section();
     protected override Section currentSection { get { return section; } }
 
@@ -474,11 +474,11 @@ public class EditorGuiCod : EditorGui
 
     protected override void EditOptionCustom()
     {
-        IntField("EditorNumberOfRows", ref level2.numberOfRows, (x) => Mathf.Clamp(x, 1, 9));
-        IntField("EditorNumberOfColumns", ref level2.numberOfColumns, (x) => Mathf.Clamp(x, 1, 9));
-        IntField("EditorNumberOfColors", ref level2.numberOfColours, LimitNumberOfColors);
-        FloatField("EditorAddTimeForEveryMove", ref level2.addTimeForEveryMove);
-        FloatField("EditorChocolateSpawnDelay", ref level2.ChocolateSpawnDelay);
+        IntField("EditorNumberOfRows", ref levelConfig.numberOfRows, (x) => Mathf.Clamp(x, 1, 9));
+        IntField("EditorNumberOfColumns", ref levelConfig.numberOfColumns, (x) => Mathf.Clamp(x, 1, 9));
+        IntField("EditorNumberOfColors", ref levelConfig.numberOfColours, LimitNumberOfColors);
+        FloatField("EditorAddTimeForEveryMove", ref levelConfig.addTimeForEveryMove);
+        FloatField("EditorChocolateSpawnDelay", ref levelConfig.ChocolateSpawnDelay);
     }
 
     protected override bool HasColor(ItemKind itemKind)
@@ -491,9 +491,9 @@ public class EditorGuiCod : EditorGui
     }
     protected override void DrawTutorialHeader()
     {
-        if (level2.tutorial == null)
+        if (levelConfig.tutorial == null)
         {
-            level2.tutorial = new List<TutorialStep>();
+            levelConfig.tutorial = new List<TutorialStep>();
         }
         GUILayout.BeginHorizontal();
         if (GUILayout.Button("+"))
@@ -509,19 +509,19 @@ public class EditorGuiCod : EditorGui
                 }
                 step.rows.Add(tutorialRow);
             }
-            level2.tutorial.Add(step);
+            levelConfig.tutorial.Add(step);
         }
         if (GUILayout.Button("-"))
         {
-            if (level2.tutorial.Count > 0)
+            if (levelConfig.tutorial.Count > 0)
             {
-                level2.tutorial.RemoveAt(level2.tutorial.Count - 1);
+                levelConfig.tutorial.RemoveAt(levelConfig.tutorial.Count - 1);
             }
         }
-        if (tutorialNames == null || tutorialNames.Length != level2.tutorial.Count)
+        if (tutorialNames == null || tutorialNames.Length != levelConfig.tutorial.Count)
         {
-            tutorialNames = new string[level2.tutorial.Count];
-            for (int i = 0; i < level2.tutorial.Count; i++)
+            tutorialNames = new string[levelConfig.tutorial.Count];
+            for (int i = 0; i < levelConfig.tutorial.Count; i++)
             {
                 tutorialNames[i] = string.Format("{0}", i + 1);
             }
@@ -541,11 +541,11 @@ public class EditorGuiCod : EditorGui
     }
     private void SetTutorialCellsVisible(bool setVisible)
     {
-        if (tutorialStep >= level2.tutorial.Count)
+        if (tutorialStep >= levelConfig.tutorial.Count)
         {
             return;
         }
-        foreach (TutorialRow cells in level2.tutorial[tutorialStep].rows)
+        foreach (TutorialRow cells in levelConfig.tutorial[tutorialStep].rows)
         {
             foreach(TutorialCell cell in cells.cells)
             {
@@ -556,8 +556,8 @@ public class EditorGuiCod : EditorGui
 
     protected override void EditOptionsPostCustom()
     {
-        EditItemCount("TargetCandies", level2.TargetCandies);
-        EditItemGenerator("ItemGenerator", level2.ItemGenerator);
+        EditItemCount("TargetCandies", levelConfig.TargetCandies);
+        EditItemGenerator("ItemGenerator", levelConfig.ItemGenerator);
     }
 
     public override List<ItemKind> GetAllowedItemKindsForTarget()
@@ -581,11 +581,11 @@ public class EditorGuiCod : EditorGui
 
     private void DrawTeleportOut(int cellSize)
     {
-        for (int y = 0; y < level2.numberOfRows; y++)
+        for (int y = 0; y < levelConfig.numberOfRows; y++)
         {
-            for (int x = 0; x < level2.numberOfColumns; x++)
+            for (int x = 0; x < levelConfig.numberOfColumns; x++)
             {
-                CellConfig cell = level2.GetCell(x, y);
+                CellConfig cell = levelConfig.GetCell(x, y);
                 if (cell.TeleportEnabled())
                 {
                     float left = cell.teleport.column*cellSize + 10;
@@ -719,28 +719,28 @@ public class EditorGuiCod : EditorGui
                 DrawPalette(cellSize, paletteWidth, brushPerRow, rectSize);
                 scrollPosition = GUI.BeginScrollView(
                     new Rect(0.0f, headerSize, rectSize.x - paletteWidth, rectSize.y - headerSize), scrollPosition,
-                    new Rect(0f, 0, MaxNumberOfColumns * cellSize, (level2.numberOfRows + 0.5f) * cellSize), false, false);
+                    new Rect(0f, 0, MaxNumberOfColumns * cellSize, (levelConfig.numberOfRows + 0.5f) * cellSize), false, false);
                 break;
             case LevelEditorMode.Generator:
                 if (generator == null)
                 {
-                    generator = new LevelGenerator(level2);
+                    generator = new LevelGenerator(levelConfig);
                 }
                 generator.DrawGUI(rectSize, paletteWidth, headerSize);
                 scrollPosition = GUI.BeginScrollView(
                     new Rect(0.0f, headerSize, rectSize.x - paletteWidth, rectSize.y - headerSize), scrollPosition,
-                    new Rect(0f, 0, MaxNumberOfColumns * cellSize, (level2.numberOfRows + 0.5f) * cellSize), false, false);
+                    new Rect(0f, 0, MaxNumberOfColumns * cellSize, (levelConfig.numberOfRows + 0.5f) * cellSize), false, false);
                 break;
             case LevelEditorMode.Checkpoint:
                 DrawCheckpointPallete(cellSize, paletteWidth, brushPerRow, rectSize);
                 scrollPosition = GUI.BeginScrollView(
                     new Rect(0.0f, headerSize, rectSize.x - paletteWidth, rectSize.y - headerSize), scrollPosition,
-                    new Rect(0f, 0, MaxNumberOfColumns*cellSize, (level2.numberOfRows + 0.5f) * cellSize), false, false);
+                    new Rect(0f, 0, MaxNumberOfColumns*cellSize, (levelConfig.numberOfRows + 0.5f) * cellSize), false, false);
                 break;
             default:
                 scrollPosition = GUI.BeginScrollView(
                     new Rect(0.0f, headerSize, rectSize.x, rectSize.y - headerSize), scrollPosition,
-                    new Rect(0, 0, (MaxNumberOfColumns + 1.5f) * cellSize + 10 + paletteWidth, level2.numberOfRows * cellSize), false, false);
+                    new Rect(0, 0, (MaxNumberOfColumns + 1.5f) * cellSize + 10 + paletteWidth, levelConfig.numberOfRows * cellSize), false, false);
                 break;
         }
         if (currentMode == LevelEditorMode.Shift)
@@ -758,7 +758,7 @@ public class EditorGuiCod : EditorGui
             return;
         }
 	    errorCount = 0;
-		for (int y = 0; y < level2.numberOfRows; y++)
+		for (int y = 0; y < levelConfig.numberOfRows; y++)
 		{
 		    int numberOfColumns = GetNumberOfColumnsForRow(y);
 		    if (currentMode == LevelEditorMode.Shift)
@@ -767,7 +767,7 @@ public class EditorGuiCod : EditorGui
             }
 			for (int x = 0; x < numberOfColumns; x++)
 			{
-				CellConfig cell = level2.GetCell(x, y);
+				CellConfig cell = levelConfig.GetCell(x, y);
 				int left = x * cellSize;
 				int top = y * cellSize;
 				string brushKey = string.Format("{0}x{1}", x, y);
@@ -918,7 +918,7 @@ public class EditorGuiCod : EditorGui
 						SpecialEditor(originalColor, left, top, cellSize, cell, x, y);
 						break;
 					case LevelEditorMode.Test:
-                        TestEditor(originalColor, left, top, cellSize, level2.GetTestCell(x, y), x, y);
+                        TestEditor(originalColor, left, top, cellSize, levelConfig.GetTestCell(x, y), x, y);
 						break;
 				    case LevelEditorMode.Lives:
 						GUI.backgroundColor = originalColor;
@@ -952,9 +952,9 @@ public class EditorGuiCod : EditorGui
 		DrawTeleportOut(cellSize);
 		if (currentMode == LevelEditorMode.Shift)
         {
-            for (int x = 0; x < level2.numberOfColumns; x++)
+            for (int x = 0; x < levelConfig.numberOfColumns; x++)
         	{
-                ColumnButtons(level2.numberOfRows, cellSize, x);
+                ColumnButtons(levelConfig.numberOfRows, cellSize, x);
         	}
         }
         foreach (Gate gateConfig in currentSection.gate)
@@ -1004,22 +1004,22 @@ public class EditorGuiCod : EditorGui
     {
         if (GUILayout.Button("Row+"))
         {
-            level2.AddRow(level2.numberOfRows);
+            levelConfig.AddRow(levelConfig.numberOfRows);
             save();
         }
         if (GUILayout.Button("Row-"))
         {
-            level2.RemoveRow(level2.numberOfRows - 1);
+            levelConfig.RemoveRow(levelConfig.numberOfRows - 1);
             save();
         }
         if (GUILayout.Button("Col+"))
         {
-            AddColumn(level2.numberOfColumns);
+            AddColumn(levelConfig.numberOfColumns);
             save();
         }
         if (GUILayout.Button("Col-"))
         {
-            RemoveColumn(level2.numberOfColumns - 1);
+            RemoveColumn(levelConfig.numberOfColumns - 1);
             save();
         }
     }
@@ -1027,12 +1027,12 @@ public class EditorGuiCod : EditorGui
     protected void TutorialEditor(Color originalColor, int y, int x, CellConfig cell, int left, int top, int cellSize)
     {
         GUI.backgroundColor = originalColor;
-        if (tutorialStep >= level2.tutorial.Count || level2.tutorial[tutorialStep].rows.Count <= y 
-            || level2.tutorial[tutorialStep].rows[y].cells.Count <= x)
+        if (tutorialStep >= levelConfig.tutorial.Count || levelConfig.tutorial[tutorialStep].rows.Count <= y 
+            || levelConfig.tutorial[tutorialStep].rows[y].cells.Count <= x)
         {
             return;
         }
-        TutorialCell tutorialCell = level2.tutorial[tutorialStep].rows[y].cells[x];
+        TutorialCell tutorialCell = levelConfig.tutorial[tutorialStep].rows[y].cells[x];
         if (cell.isAvalable)
         {
             Rect toggleRect = new Rect(left, top, cellSize, 15);
@@ -1081,18 +1081,18 @@ public class EditorGuiCod : EditorGui
     public override void OnLevelChanged(LevelConfigAbstract level1)
     {
         base.OnLevelChanged(level1);
-        level2 = level1 as LevelConfig;
+        levelConfig = level1 as LevelConfig;
     }
 
     protected override int GetNumberOfColumnsForRow(int row)
     {
-        return level2.numberOfColumns;
+        return levelConfig.numberOfColumns;
     }
     protected override bool FixedHeight()
     {
         return true;
     }
-    public override int MaxNumberOfColumns { get { return level2.numberOfColumns; } }
+    public override int MaxNumberOfColumns { get { return levelConfig.numberOfColumns; } }
 
     protected void ColumnButtons(int rowCount, int cellSize, int x)
     {
@@ -1112,17 +1112,17 @@ public class EditorGuiCod : EditorGui
     {
         if (GUI.Button(new Rect(columnCount*cellSize, cellSize*(y + 0.25f), 32, 32), "x"))
         {
-            level2.RemoveRow(y);
+            levelConfig.RemoveRow(y);
             save();
         }
         if (GUI.Button(new Rect(columnCount * cellSize, cellSize * (y - 0.25f), 32, 32), "+"))
         {
-            level2.AddRow(y);
+            levelConfig.AddRow(y);
             save();
         }
         if (GUI.Button(new Rect((columnCount + 0.5f) * cellSize, cellSize * (y + 0.25f), 32, 32), "R"))
         {
-            RandomizeRow(y, level2.numberOfColours);
+            RandomizeRow(y, levelConfig.numberOfColours);
             save();
         }
         if (GUI.Button(new Rect((columnCount + 1.0f) * cellSize, cellSize * (y + 0.25f), 32, 32), "C"))
@@ -1172,11 +1172,11 @@ public class EditorGuiCod : EditorGui
         {
             row.cells.RemoveAt(x);
         }
-        foreach (var row in level2.test.rows)
+        foreach (var row in levelConfig.test.rows)
         {
             row.cells.RemoveAt(x);
         }
-        foreach (var row in level2.tutorial)
+        foreach (var row in levelConfig.tutorial)
         {
             foreach (var tutorialRow in row.rows)
             {
@@ -1191,11 +1191,11 @@ public class EditorGuiCod : EditorGui
         {
             row.cells.Insert(x, LevelConfigBoard.GetDefaultCell());
         }
-        foreach (var row in level2.test.rows)
+        foreach (var row in levelConfig.test.rows)
         {
             row.cells.Insert(x, new TestCell());
         }
-        foreach (var row in level2.tutorial)
+        foreach (var row in levelConfig.tutorial)
         {
             foreach (var tutorialRow in row.rows)
             {
