@@ -988,7 +988,7 @@ public class EditorGuiCod : EditorGui
 	    {
             var stored = GUI.color;
 	        GUI.color = Color.red;
-            Rect area = new Rect((float)100, (float)100, (float)200, (float)100);
+            Rect area = new Rect(100, 100, 200, 100);
             GUI.Button(area, errorCount + " ERRORs");
 	        GUI.color = stored;
             Debug.Log(errorCount);
