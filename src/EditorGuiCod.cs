@@ -90,7 +90,7 @@ public class EditorGuiCod : EditorGui
         };
         foreach (var candy in colors)
         {
-            ColorKind last = (ColorKind) 0;
+            ColorKind last = ColorKind.None;
             bool skip0 = true;
             foreach (var color in System.Enum.GetValues(typeof (ColorKind)))
             {
@@ -248,7 +248,7 @@ public class EditorGuiCod : EditorGui
         List<GUIContent> brushInfoList = new List<GUIContent>();
         if (currentBrush == BrushKind.Candy && CandyHelper.HasColor(brush) && brush != ItemKind.Harvest)
         {
-            ColorKind last = (ColorKind)0;
+            ColorKind last = ColorKind.None;
             bool skip0 = true;
             foreach (var color in System.Enum.GetValues(typeof(ColorKind)))
             {
@@ -850,7 +850,7 @@ public class EditorGuiCod : EditorGui
 						Rect teleportRect = new Rect(left + 5, top + cellSize - 35, cellSize - 5, cellSize);
 						GUI.Label(teleportRect, new GUIContent(GetTexture(() => prefabs.teleportIn, "teleportIn", true, brushKey)));
 					}
-					if ((int)cell.gravity != 0 && prefabs.gravityPrefabs.Length > 0)
+					if (cell.gravity != GravityDirection.Down && prefabs.gravityPrefabs.Length > 0)
 					{
 						var tex = GetTexture(() => prefabs.GetGravity(cell.gravity), "gravity" + cell.gravity);
                         if (tex == null)
