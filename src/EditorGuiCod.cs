@@ -84,11 +84,11 @@ public class EditorGuiCod : EditorGui
         {
             AddBrush(brushInfoList, prefabs.GetPrefab(candy), BrushKind.Candy, candy, ColorKind.None, true);
         }
-        List<ItemKind> colors = new List<ItemKind>()
+        List<ItemKind> coloredCandies = new List<ItemKind>()
         {
             ItemKind.Harvest
         };
-        foreach (var candy in colors)
+        foreach (var candy in coloredCandies)
         {
             ColorKind last = ColorKind.None;
             bool skip0 = true;
@@ -243,10 +243,10 @@ public class EditorGuiCod : EditorGui
 
     private void FillColors()
     {
-        ItemKind brush = currentBrushCandy;
+        ItemKind candy = currentBrushCandy;
         colorKinds = new List<ColorKind>();
         List<GUIContent> brushInfoList = new List<GUIContent>();
-        if (currentBrush == BrushKind.Candy && CandyHelper.HasColor(brush) && brush != ItemKind.Harvest)
+        if (currentBrush == BrushKind.Candy && CandyHelper.HasColor(candy) && candy != ItemKind.Harvest)
         {
             ColorKind last = ColorKind.None;
             bool skip0 = true;
@@ -262,7 +262,7 @@ public class EditorGuiCod : EditorGui
                 }
                 last = (ColorKind)color;
                 {
-                    AddColor(brushInfoList, prefabs.GetPrefab(brush, last), brush, last, true);
+                    AddColor(brushInfoList, prefabs.GetPrefab(candy, last), candy, last, true);
                 }
             }
         }
@@ -610,10 +610,10 @@ public class EditorGuiCod : EditorGui
         {
             top += 15;
             toggleRect = new Rect(left, top, cellSize, 15);
-            var newValue2 = GUI.Toggle(toggleRect, cell.isPassable, Localization.Get("PassableToggle"));
-            if (cell.isPassable != newValue2)
+            var newPassable = GUI.Toggle(toggleRect, cell.isPassable, Localization.Get("PassableToggle"));
+            if (cell.isPassable != newPassable)
             {
-                cell.isPassable = newValue2;
+                cell.isPassable = newPassable;
                 save();
             }
         }
@@ -621,10 +621,10 @@ public class EditorGuiCod : EditorGui
         {
             top += 15;
             toggleRect = new Rect(left, top, cellSize, 15);
-            var newValue3 = GUI.Toggle(toggleRect, cell.cage, Localization.Get("CageToggle"));
-            if (cell.cage != newValue3)
+            var newCage = GUI.Toggle(toggleRect, cell.cage, Localization.Get("CageToggle"));
+            if (cell.cage != newCage)
             {
-                cell.cage = newValue3;
+                cell.cage = newCage;
                 save();
             }
         }
@@ -699,8 +699,8 @@ public class EditorGuiCod : EditorGui
             row.cells = new List<CellConfig>();
             for (int j = 0; j < columns; j++)
             {
-                var sdCell = new CellConfig { isAvalable = true, startItem = ItemKind.Normal, cellKind = CellKind.Normal, startColor = ColorKind.None };
-                row.cells.Add(sdCell);
+                var cell = new CellConfig { isAvalable = true, startItem = ItemKind.Normal, cellKind = CellKind.Normal, startColor = ColorKind.None };
+                row.cells.Add(cell);
             }
             level.rows.Add(row);
         }
@@ -1044,10 +1044,10 @@ public class EditorGuiCod : EditorGui
                 save();
             }
             toggleRect = new Rect(left, top, cellSize, 15);
-            var newValue2 = GUI.Toggle(toggleRect, tutorialCell.canMove, "can move");
-            if (tutorialCell.canMove != newValue2)
+            var newCanMove = GUI.Toggle(toggleRect, tutorialCell.canMove, "can move");
+            if (tutorialCell.canMove != newCanMove)
             {
-                tutorialCell.canMove = newValue2;
+                tutorialCell.canMove = newCanMove;
                 save();
             }
         }
