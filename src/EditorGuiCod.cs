@@ -410,28 +410,28 @@ public class EditorGuiCod : EditorGui
                 case BrushKind.OutputGate:
 
                     GateSide gateSide = GateSide.Up;
-                    int gateCord = -1;
+                    int gateCoord = -1;
                     if (y == 0)
                     {
                         gateSide = GateSide.Up;
-                        gateCord = x;
+                        gateCoord = x;
                     }
                     else if (x == currentSection.numberOfColumns - 1)
                     {
                         gateSide = GateSide.Right;
-                        gateCord = y;
+                        gateCoord = y;
                     }
                     else if (y == currentSection.numberOfRows - 1)
                     {
                         gateSide = GateSide.Down;
-                        gateCord = x;
+                        gateCoord = x;
                     }
                     else if (x == 0)
                     {
                         gateSide = GateSide.Left;
-                        gateCord = y;
+                        gateCoord = y;
                     }
-                    if (gateCord >= 0)
+                    if (gateCoord >= 0)
                     {
                         bool found = false;
                         for (var i = 0; i < currentSection.gate.Count; i++)
@@ -439,7 +439,7 @@ public class EditorGuiCod : EditorGui
                             var gateConfig = currentSection.gate[i];
                             if (gateConfig.side == gateSide)
                             {
-                                gateConfig.coord = gateCord;
+                                gateConfig.coord = gateCoord;
                                 if ((gateConfig.section > 0) != (brush == BrushKind.OutputGate))
                                 {
                                     gateConfig.section = brush == BrushKind.OutputGate ? 1 : -1;
@@ -457,7 +457,7 @@ public class EditorGuiCod : EditorGui
                             currentSection.gate.Add(new Gate()
                             {
                                 side = gateSide,
-                                coord = gateCord,
+                                coord = gateCoord,
                                 section = brush == BrushKind.OutputGate ? 1 : -1
                             });
                         }
