@@ -7,7 +7,7 @@ public class TestRunner : MonoBehaviour
 {
 	private Dictionary<CandyObject, TestCell> expectedResults = new Dictionary<CandyObject, TestCell>();
 	private Dictionary<Cell, TestCell> expectedCellResults = new Dictionary<Cell, TestCell>();
-	private StringBuilder s = new StringBuilder();
+	private StringBuilder messages = new StringBuilder();
 	private int testMove = 0;
 	private int failedTests = 0;
 	private bool resultChecked = false;
@@ -146,7 +146,7 @@ public class TestRunner : MonoBehaviour
 
 	System.Collections.IEnumerator OnFail()
 	{
-		OsFinished();
+		OnFinished();
 		The.gameLogic.Lock();
 		yield return new WaitForSeconds(1.5f);
 		The.gameLogic.Unlock();
@@ -155,22 +155,22 @@ public class TestRunner : MonoBehaviour
 
 	System.Collections.IEnumerator OnSuccess()
 	{
-		OsFinished();
+		OnFinished();
 		The.gameLogic.Lock();
 
 		yield return new WaitForSeconds(1.5f);
 		The.gameLogic.LevelComplete();
 	}
 
-	void OsFinished()
+	void OnFinished()
 	{
 		Finished = true;
-		Results = s.ToString();
+		Results = messages.ToString();
 	}
 
-	private void Assert(bool b, TestCellResult test, object obj, object expected, object real, Cell cell)
+	private void Assert(bool condition, TestCellResult test, object obj, object expected, object real, Cell cell)
 	{
-		if (!b)
+		if (!condition)
 			FailTest(string.Format("{3} ({4}x{5}): Expected {0}, but got {1} ({2})", expected, real, obj, test, cell.column, cell.row));
 	}
 
@@ -182,7 +182,7 @@ public class TestRunner : MonoBehaviour
 
 	void Message(string message)
 	{
-		s.AppendLine(message);
+		messages.AppendLine(message);
 		Debug.Log("TEST: " + message);
 	}
 
@@ -197,8 +197,8 @@ public class TestRunner : MonoBehaviour
 	private void CheckTimeLimit()
 	{
 		float currentTime = Time.realtimeSinceStartup;
-		float leftTime = currentTime - startedTime;
-		if (leftTime > The.level.test.timeLimit)
+		float elapsedTime = currentTime - startedTime;
+		if (elapsedTime > The.level.test.timeLimit)
 		{
 			FailTest(string.Format("Time limit exeeded ({0} seconds)", The.level.test.timeLimit));
 			FinishTest();
