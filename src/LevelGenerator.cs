@@ -188,9 +188,9 @@ public class LevelGenerator
 			lastCell.startColor = color;
 		}
 
-		int pivotPair = Random.Range(0, pairs.Count);
+		int pivotIndex = Random.Range(0, pairs.Count);
 		List<IntPair> swaps = GenerateSwaps();
-		IntPair pivot = pairs[pivotPair];
+		IntPair pivot = pairs[pivotIndex];
 		Utils.Shuffle(swaps);
 
 		foreach (var swap in swaps)
@@ -309,29 +309,29 @@ public class LevelGenerator
 	private int GetColoredLineLength(int x, int y, int dx, int dy)
 	{
 		CellConfig cell = level.GetCell(x, y);
-		int xCount = 0;
-		int yCount = 0;
+		int backCount = 0;
+		int forwardCount = 0;
 		while (true)
 		{
-			xCount++;
-			CellConfig xcell = level.GetCell(x - dx * xCount, y - dy * xCount);
-			if (xcell == null || !CandyHelper.HasColor(xcell.startItem) || xcell.startColor != cell.startColor)
+			backCount++;
+			CellConfig backCell = level.GetCell(x - dx * backCount, y - dy * backCount);
+			if (backCell == null || !CandyHelper.HasColor(backCell.startItem) || backCell.startColor != cell.startColor)
 			{
-				xCount--;
+				backCount--;
 				break;
 			}
 		}
 		while (true)
 		{
-			yCount++;
-			CellConfig ycell = level.GetCell(x + dx * yCount, y + dy * yCount);
-			if (ycell == null || !CandyHelper.HasColor(ycell.startItem) || ycell.startColor != cell.startColor)
+			forwardCount++;
+			CellConfig forwardCell = level.GetCell(x + dx * forwardCount, y + dy * forwardCount);
+			if (forwardCell == null || !CandyHelper.HasColor(forwardCell.startItem) || forwardCell.startColor != cell.startColor)
 			{
-				yCount--;
+				forwardCount--;
 				break;
 			}
 		}
-		return 1 + xCount + yCount;
+		return 1 + backCount + forwardCount;
 	}
 
 	private void JellyMirrorLeftToRight()
