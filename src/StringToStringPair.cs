@@ -41,14 +41,14 @@ public class StringToStringPair
 
 	public JsonObject SerializeJson()
 	{
-		JsonObject source = new JsonObject();
+		JsonObject destination = new JsonObject();
 
 		if( key != null )
-			source.Add("key",key);
+			destination.Add("key",key);
 
 		if( value != null )
-			source.Add("value",value);
+			destination.Add("value",value);
 		
-		return source;
+		return destination;
 	}
 }
