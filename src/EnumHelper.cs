@@ -18,9 +18,9 @@ public static class EnumHelper
 	public static int CampaignToInt(Campaign c)
 	{
 		int i = 0;
-		foreach (Campaign j in Enum.GetValues(typeof(Campaign)))
+		foreach (Campaign campaign in Enum.GetValues(typeof(Campaign)))
 		{
-			if (c == j)
+			if (c == campaign)
 				return i;
 			++i;
 		}
