@@ -13,9 +13,9 @@ public class ClosePopup : GameStat
         if (The.setup.CheckAnalyticsKindEnabled(AnalyticsKind.PopupOpenClose) == false)
             return;
 
-        var openPopup = new ClosePopup() { popupName = popupName, reason = reason};
+        var closePopup = new ClosePopup() { popupName = popupName, reason = reason};
 
-        StatisticCollector.Add(openPopup);
+        StatisticCollector.Add(closePopup);
     }
 
     public override string Serialize()
