@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class FriendsTest
 {
-    private static CampaignInfo GetRandomGampaignInfo()
+    private static CampaignInfo GetRandomCampaignInfo()
     {
         CampaignInfo campaignInfo = new CampaignInfo();
 
@@ -52,7 +52,7 @@ public static class FriendsTest
 
         foreach(Campaign campaign in Enum.GetValues(typeof(Campaign)))
         {
-            CampaignInfo campaignInfo = GetRandomGampaignInfo();
+            CampaignInfo campaignInfo = GetRandomCampaignInfo();
             campaignsInfo.Add(campaign, campaignInfo);
         }
         return campaignsInfo;
