@@ -186,7 +186,7 @@ public static class FriendsTest
 
     public static string GenerateRandomName()
     {
-        List<string> names1 = new List<string>()
+        List<string> names = new List<string>()
         {
             "David",
             "Carol",
@@ -205,12 +205,12 @@ public static class FriendsTest
             "Deborah"
         };
 
-        return names1[UnityEngine.Random.Range(0, names1.Count)];
+        return names[UnityEngine.Random.Range(0, names.Count)];
     }
 
     public static string GenerateRandomLastName()
     {
-        List<string> names1 = new List<string>()
+        List<string> lastNames = new List<string>()
         {
             "Walker",
             "Miller",
@@ -229,13 +229,13 @@ public static class FriendsTest
             "Williams"
         };
 
-        return names1[UnityEngine.Random.Range(0, names1.Count)];
+        return lastNames[UnityEngine.Random.Range(0, lastNames.Count)];
     }
 
 
     public static string GenerateRandomPhoto()
     {
-        List<string> names1 = new List<string>()
+        List<string> photos = new List<string>()
         {
             "https://photos.example/profile/photo1.jpg",
             "https://photos.example/profile/photo2.jpg",
@@ -250,20 +250,20 @@ public static class FriendsTest
             "http://photos.example/test_user.jpg"
         };
 
-        return names1[UnityEngine.Random.Range(0, names1.Count)];
+        return photos[UnityEngine.Random.Range(0, photos.Count)];
     }
 
     public static List<FriendInfo> GetRandomFriendInfos()
     {
         List<FriendInfo> friendsInfos = new List<FriendInfo>();
 
-        FriendInfo f1 = GetRandomFriendInfo();
-        f1.uid = "3f2a9c1e7b4d6058a1c2e3f4a5b6c7d8e9f0a1b2";
-        f1.name = "Тестовый";
-        f1.lastName = "Пользователь";
-        f1.photo = "http://photos.example/test_user.jpg";
+        FriendInfo testFriend = GetRandomFriendInfo();
+        testFriend.uid = "3f2a9c1e7b4d6058a1c2e3f4a5b6c7d8e9f0a1b2";
+        testFriend.name = "Тестовый";
+        testFriend.lastName = "Пользователь";
+        testFriend.photo = "http://photos.example/test_user.jpg";
 
-        friendsInfos.Add(f1);
+        friendsInfos.Add(testFriend);
         friendsInfos.Add(GetRandomFriendInfo());
         friendsInfos.Add(GetRandomFriendInfo());
         friendsInfos.Add(GetRandomFriendInfo());
