@@ -30,9 +30,9 @@ public class RegisterGCMRequest : AbstractRequest {
 			return null;
 		}
 		var o = new RegisterGCMRequest();
-		o.clientId = (source.GetString("clientId"));
-		o.platform = (source.GetString("platform"));
-		o.type = (source.GetString("type"));
+		o.clientId = source.GetString("clientId");
+		o.platform = source.GetString("platform");
+		o.type = source.GetString("type");
 		return o;
 	}
 	public override string Serialize() {
@@ -42,13 +42,13 @@ public class RegisterGCMRequest : AbstractRequest {
 		var sb = new JsonObject();
 		sb.Add("_t", "RegisterGCMRequest");
 		if (clientId != null) {
-			sb.Add("clientId", (string)clientId);
+			sb.Add("clientId", clientId);
 		}
 		if (platform != null) {
-			sb.Add("platform", (string)platform);
+			sb.Add("platform", platform);
 		}
 		if (type != null) {
-			sb.Add("type", (string)type);
+			sb.Add("type", type);
 		}
 		return sb;
 	}
@@ -89,9 +89,9 @@ public class RegisterFCMRequest : AbstractRequest {
 			return null;
 		}
 		var o = new RegisterFCMRequest();
-		o.clientId = (source.GetString("clientId"));
-		o.platform = (source.GetString("platform"));
-		o.type = (source.GetString("type"));
+		o.clientId = source.GetString("clientId");
+		o.platform = source.GetString("platform");
+		o.type = source.GetString("type");
 		return o;
 	}
 	public override string Serialize() {
@@ -101,13 +101,13 @@ public class RegisterFCMRequest : AbstractRequest {
 		var sb = new JsonObject();
 		sb.Add("_t", "RegisterFCMRequest");
 		if (clientId != null) {
-			sb.Add("clientId", (string)clientId);
+			sb.Add("clientId", clientId);
 		}
 		if (platform != null) {
-			sb.Add("platform", (string)platform);
+			sb.Add("platform", platform);
 		}
 		if (type != null) {
-			sb.Add("type", (string)type);
+			sb.Add("type", type);
 		}
 		return sb;
 	}
