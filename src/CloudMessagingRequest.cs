@@ -29,28 +29,28 @@ public class RegisterGCMRequest : AbstractRequest {
 		if (source == null) {
 			return null;
 		}
-		var o = new RegisterGCMRequest();
-		o.clientId = source.GetString("clientId");
-		o.platform = source.GetString("platform");
-		o.type = source.GetString("type");
-		return o;
+		var instance = new RegisterGCMRequest();
+		instance.clientId = source.GetString("clientId");
+		instance.platform = source.GetString("platform");
+		instance.type = source.GetString("type");
+		return instance;
 	}
 	public override string Serialize() {
 		return SerializeJson().ToString();
 	}
 	public JsonObject SerializeJson() {
-		var sb = new JsonObject();
-		sb.Add("_t", "RegisterGCMRequest");
+		var jsonObject = new JsonObject();
+		jsonObject.Add("_t", "RegisterGCMRequest");
 		if (clientId != null) {
-			sb.Add("clientId", clientId);
+			jsonObject.Add("clientId", clientId);
 		}
 		if (platform != null) {
-			sb.Add("platform", platform);
+			jsonObject.Add("platform", platform);
 		}
 		if (type != null) {
-			sb.Add("type", type);
+			jsonObject.Add("type", type);
 		}
-		return sb;
+		return jsonObject;
 	}
 	public override string url { get { return "gcm/registerv3"; }}
 	public static AbstractRequest CreateRequest(string clientId) {
@@ -88,28 +88,28 @@ public class RegisterFCMRequest : AbstractRequest {
 		if (source == null) {
 			return null;
 		}
-		var o = new RegisterFCMRequest();
-		o.clientId = source.GetString("clientId");
-		o.platform = source.GetString("platform");
-		o.type = source.GetString("type");
-		return o;
+		var instance = new RegisterFCMRequest();
+		instance.clientId = source.GetString("clientId");
+		instance.platform = source.GetString("platform");
+		instance.type = source.GetString("type");
+		return instance;
 	}
 	public override string Serialize() {
 		return SerializeJson().ToString();
 	}
 	public JsonObject SerializeJson() {
-		var sb = new JsonObject();
-		sb.Add("_t", "RegisterFCMRequest");
+		var jsonObject = new JsonObject();
+		jsonObject.Add("_t", "RegisterFCMRequest");
 		if (clientId != null) {
-			sb.Add("clientId", clientId);
+			jsonObject.Add("clientId", clientId);
 		}
 		if (platform != null) {
-			sb.Add("platform", platform);
+			jsonObject.Add("platform", platform);
 		}
 		if (type != null) {
-			sb.Add("type", type);
+			jsonObject.Add("type", type);
 		}
-		return sb;
+		return jsonObject;
 	}
 	public override string url { get { return "gcm/registerv3"; }}
 	public static AbstractRequest CreateRequest(string clientId) {
