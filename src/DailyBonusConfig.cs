@@ -17,13 +17,13 @@ public class DailyBonusConfig: RequestDecoder<DailyBonusConfig>
     {
     }
 
-    public static new DailyBonusConfig Deserialize(string s)
+    public static DailyBonusConfig Deserialize(string s)
     {
         JsonObject jsonObject = JsonObject.Parse(s);
         return DeserializeJson(jsonObject);   
     }
 
-    static new public DailyBonusConfig DeserializeJson(JsonObject source)
+    static public DailyBonusConfig DeserializeJson(JsonObject source)
     {
         if (source == null)
             return null;
@@ -75,7 +75,7 @@ public class DailyBonusConfig: RequestDecoder<DailyBonusConfig>
         return SerializeJson().ToString();
     }
 
-    new public JsonObject SerializeJson()
+    public JsonObject SerializeJson()
     {
         var json = new JsonObject();
         json.Add("_t", "DailyBonusConfig");
