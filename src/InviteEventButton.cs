@@ -35,15 +35,15 @@ public class InviteEventButton : MonoBehaviour
 	{
 		if (Application.isPlaying)
 		{
-			EventDelegate.Set(this.button.onClick, new EventDelegate.Callback(this.Claim));
-			InviteEventButton.onChangeState = (InviteEventButton.OnChangeState)Delegate.Combine(InviteEventButton.onChangeState, new InviteEventButton.OnChangeState(this.Sync));
+			EventDelegate.Set(this.button.onClick, this.Claim);
+			InviteEventButton.onChangeState += this.Sync;
 		}
 		this.Sync();
 	}
 
 	private void OnDestroy()
 	{
-		InviteEventButton.onChangeState = (InviteEventButton.OnChangeState)Delegate.Remove(InviteEventButton.onChangeState, new InviteEventButton.OnChangeState(this.Sync));
+		InviteEventButton.onChangeState -= this.Sync;
 	}
 
 	private void Claim()
