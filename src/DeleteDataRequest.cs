@@ -4,7 +4,6 @@ class DeleteDataRequest : AbstractRequest {
 	public DeleteDataRequest () {}
 
 	public static AbstractRequest CreateRequest() {
-		var req = new DeleteDataRequest();
-		return Server.WrapRequest(req);
+		return Server.WrapRequest(new DeleteDataRequest());
 	}
 }

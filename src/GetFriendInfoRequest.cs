@@ -56,7 +56,6 @@ public class GetFriendInfoRequest : AbstractRequest
 	}
 	public static AbstractRequest GetGetFriendInfoRequest(string uid, string source)
 	{
-		var request = new GetFriendInfoRequest (uid, source);
-		return Server.WrapRequest (request);
+		return Server.WrapRequest (new GetFriendInfoRequest (uid, source));
 	}
 }

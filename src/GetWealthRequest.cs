@@ -31,7 +31,6 @@ public class GetWealthRequest : AbstractRequest {
 	public override string url { get { return "wealth/info"; } }
 	
 	public static AbstractRequest CreateWealthRequest() {
-		GetWealthRequest request = new GetWealthRequest ();
-		return Server.WrapRequest (request);
+		return Server.WrapRequest (new GetWealthRequest ());
 	}
 }

@@ -97,7 +97,6 @@ public class GiftRequest : AbstractRequest
 		foreach (var friend in friends) {
 			uids.Add (friend.uid);
 		}
-		var r = new GiftRequest (uids, The.paymentService.GetPartnerName(), giftType, id, data);
-		return Server.WrapRequest (r);
+		return Server.WrapRequest (new GiftRequest (uids, The.paymentService.GetPartnerName(), giftType, id, data));
 	}
 }
