@@ -65,10 +65,10 @@ public class BonusResponse : RequestDecoder<BonusResponse>
         bonusResponse.bonusType = BonusType.PER_DAY;
         try
         {
-            string encoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("bonusType"));
-            if (encoded != string.Empty)
+            string decoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("bonusType"));
+            if (decoded != string.Empty)
             {
-                bonusResponse.bonusType = (BonusType)Enum.Parse(typeof(BonusType), encoded);
+                bonusResponse.bonusType = (BonusType)Enum.Parse(typeof(BonusType), decoded);
             }
         }
         catch (Exception ex)
@@ -79,10 +79,10 @@ public class BonusResponse : RequestDecoder<BonusResponse>
         bonusResponse.rewardType = RewardType.RUBIES;
         try
         {
-            string encoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("rewardType"));
-            if (encoded != string.Empty)
+            string decoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("rewardType"));
+            if (decoded != string.Empty)
             {
-                bonusResponse.rewardType = (RewardType)Enum.Parse(typeof(RewardType), encoded);
+                bonusResponse.rewardType = (RewardType)Enum.Parse(typeof(RewardType), decoded);
             }
         }
         catch (Exception ex)

@@ -38,10 +38,10 @@ public class GiftResponse : RequestDecoder<GiftResponse>
         giftResponse.type = GiftType.LIFE;
         try
         {
-            string encoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("type"));
-            if (encoded != string.Empty)
+            string decoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("type"));
+            if (decoded != string.Empty)
             {
-                giftResponse.type = (GiftType)Enum.Parse(typeof(GiftType), encoded);
+                giftResponse.type = (GiftType)Enum.Parse(typeof(GiftType), decoded);
             }
         }
         catch (Exception ex)
