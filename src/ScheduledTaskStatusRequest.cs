@@ -18,24 +18,24 @@ public class ScheduledTaskStatusRequest : AbstractRequest {
 		if (source == null) {
 			return null;
 		}
-		var o = new ScheduledTaskStatusRequest();
-		o.taskId = (source.GetLong("taskId"));
-		o.data = (source.GetString("data"));
-		return o;
+		var request = new ScheduledTaskStatusRequest();
+		request.taskId = source.GetLong("taskId");
+		request.data = source.GetString("data");
+		return request;
 	}
 	public override string Serialize() {
 		return SerializeJson().ToString();
 	}
 	public JsonObject SerializeJson() {
-		var sb = new JsonObject();
-		sb.Add("_t", "ScheduledTaskStatusRequest");
+		var json = new JsonObject();
+		json.Add("_t", "ScheduledTaskStatusRequest");
 		if (taskId != 0) {
-			sb.Add("taskId", (long)taskId);
+			json.Add("taskId", taskId);
 		}
 		if (data != null) {
-			sb.Add("data", (string)data);
+			json.Add("data", data);
 		}
-		return sb;
+		return json;
 	}
 	public override string url { get { return "task/updateStatus"; }}
 	public static AbstractRequest CreateRequest(long taskId, string data) {
