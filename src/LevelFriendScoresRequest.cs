@@ -20,10 +20,10 @@ public class LevelFriendScoresRequest : AbstractRequest {
 		if( source==null)
 			return null;
 		
-		LevelFriendScoresRequest drop=new LevelFriendScoresRequest();
-		drop.campaign=source.GetString("campaign");
-		drop.level=(int) source.GetLong("level");
-		return drop;
+		LevelFriendScoresRequest request=new LevelFriendScoresRequest();
+		request.campaign=source.GetString("campaign");
+		request.level=(int) source.GetLong("level");
+		return request;
 	}
 	
 	public override string Serialize() {
@@ -36,7 +36,7 @@ public class LevelFriendScoresRequest : AbstractRequest {
 		if( campaign!=null)
 			ret.Add( "campaign", campaign);
 		if( level!=0)
-			ret.Add( "level", (long) level);
+			ret.Add( "level", level);
 		return ret;
 	}
 	
