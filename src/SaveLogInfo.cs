@@ -52,7 +52,7 @@ public class SaveLogInfo : RequestDecoder<SaveLogInfo> {
 		}
 		
 		if(format != 0) {
-			ret.Add("format", (long)format);                                                                                             
+			ret.Add("format", format);
 		}
 		
 		return ret;
