@@ -7,7 +7,6 @@ public class PingRequest : AbstractRequest {
 	}
 
 	public static PingRequest GetPingRequest() {
-		var requestPromise = Server.WrapRequest(new PingRequest());
-		return (object)requestPromise as PingRequest;
+		return Server.WrapRequest(new PingRequest()) as PingRequest;
 	}
 }
