@@ -16,11 +16,11 @@ public class Transaction : AbstractRequest
     {
     }
 
-    public Transaction(WealthType type1, int value, int balance1, TransactionType txType)
+    public Transaction(WealthType type, int delta, int balance, TransactionType txType)
     {
-        type = type1;
-        delta = value;
-        balance = balance1;
+        this.type = type;
+        this.delta = delta;
+        this.balance = balance;
         this.txType = txType.ToString();
     }
 
@@ -39,10 +39,10 @@ public class Transaction : AbstractRequest
         transaction.type = default(WealthType);
         try
         {
-            string encoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("type"));
-            if (encoded != string.Empty)
+            string decoded = Utils.DecodeEncodedNonAsciiCharacters(source.GetString("type"));
+            if (decoded != string.Empty)
             {
-                transaction.type = (WealthType)Enum.Parse(typeof(WealthType), encoded);
+                transaction.type = (WealthType)Enum.Parse(typeof(WealthType), decoded);
             }
         }
         catch (Exception ex)
