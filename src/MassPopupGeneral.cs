@@ -45,11 +45,11 @@ public class MassPopupGeneral : IngamePopup
     {            
         if (giftType == GiftType.GIFT || giftType == GiftType.UNLOCK)
         {
-            Friends.RequestGifts(checkedFriends, giftType, new Action(Close), string.Empty);
+            Friends.RequestGifts(checkedFriends, giftType, Close, string.Empty);
         }
         else if (giftType == GiftType.SEND)
         {
-            Friends.SendGifts(checkedFriends, new Action(Close), null);
+            Friends.SendGifts(checkedFriends, Close, null);
         }
         else
         {
@@ -157,12 +157,12 @@ public class MassPopupGeneral : IngamePopup
 
         var n = UnityEngine.Random.Range(0, availableRandomFriends.Count);
 
-        var keys    = new List<FriendInfo>(availableRandomFriends.Values);
-        var _friend = keys[n];
+        var friends = new List<FriendInfo>(availableRandomFriends.Values);
+        var friend  = friends[n];
 
-        availableRandomFriends.Remove(_friend.uid);
+        availableRandomFriends.Remove(friend.uid);
 
-        return _friend;
+        return friend;
     }
     
     void ResetRandomFriends()
@@ -204,9 +204,9 @@ public class MassPopupGeneral : IngamePopup
         }
     }
 
-    void CheckboxCallback(FriendInfo friendInfo, bool Checked)
+    void CheckboxCallback(FriendInfo friendInfo, bool isChecked)
     {
-        if (Checked)
+        if (isChecked)
         {
             if (!checkedFriends.Contains(friendInfo))
             {
