@@ -23,9 +23,9 @@ public static class VersusImages {
     if (mon1 == mon2) {
       return true;
     }
-    MonsterKind mon12;
-    if (persReplacement.TryGetValue(mon2, out mon12)) {
-      return mon1 == mon12;
+    MonsterKind mon2Replacement;
+    if (persReplacement.TryGetValue(mon2, out mon2Replacement)) {
+      return mon1 == mon2Replacement;
     }
     return false;
   }
