@@ -55,7 +55,7 @@ public class PermissionManager : MonoBehaviour
 
 	private void permissionCheckCallbackInternal(string message)
 	{
-		bool permissionState = (message == PERMISSION_GRANTED) ? true : false;
+		bool permissionState = message == PERMISSION_GRANTED;
 		if (PermissionCheckCallback != null)
 			PermissionCheckCallback(permissionState);
 
@@ -64,7 +64,7 @@ public class PermissionManager : MonoBehaviour
 
 	private void permissionRequestCallbackInternal(string message)
 	{
-		bool permissionState = (message == PERMISSION_GRANTED) ? true : false;
+		bool permissionState = message == PERMISSION_GRANTED;
 		if (PermissionRequestCallback != null)
 			PermissionRequestCallback(permissionState);
 
