@@ -13,8 +13,7 @@ public class StoryManager : StoryManagerAbstract
     protected override void CheckTriggers(StoryZone zone)
     {
     	base.CheckTriggers(zone);
-    	List<StoryEvent> possibleEvents = new List<StoryEvent>();
-    	possibleEvents = GetEventsForZone(zone);
+    	List<StoryEvent> possibleEvents = GetEventsForZone(zone);
     	if (possibleEvents.Count > 0)
     	{
     		StoryEvent eventToExecute = EventToExecute(possibleEvents);
@@ -34,8 +33,7 @@ public class StoryManager : StoryManagerAbstract
 
     protected override bool StoryEventPresent(StoryZone zone)
     {
-    	List<StoryEvent> possibleEvents = new List<StoryEvent>();
-    	possibleEvents = GetEventsForZone(zone);
+    	List<StoryEvent> possibleEvents = GetEventsForZone(zone);
     	if (possibleEvents.Count > 0)
     	{
     		StoryEvent eventToExecute = EventToExecute(possibleEvents);
@@ -59,11 +57,11 @@ public class StoryManager : StoryManagerAbstract
     	return possibleEvents;
     }
 
-    private StoryEvent EventToExecute(List<StoryEvent> e)
+    private StoryEvent EventToExecute(List<StoryEvent> possibleEvents)
     {
         CampaignLevelIndex currentLevelIndex = ProgressLogic.GetMaxUnlockedLevelAndCampaign();
         StoryEvent eventToExecute = null;
-        foreach (StoryEvent se in e) {
+        foreach (StoryEvent se in possibleEvents) {
             if (se.passedLevel == (currentLevelIndex.GetTotalIndex() - 1))
             {
                 eventToExecute = se;
