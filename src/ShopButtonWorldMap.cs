@@ -5,11 +5,11 @@ public class ShopButtonWorldMap : MonoBehaviour {
 
     void Awake()
     {
-        var maxLevelSolved = ProgressLogic.GetMaxUnlockedLevelAndCampaign();
-        Debug.Log(maxLevelSolved);
-        if (maxLevelSolved != null)
+        var maxUnlockedLevel = ProgressLogic.GetMaxUnlockedLevelAndCampaign();
+        Debug.Log(maxUnlockedLevel);
+        if (maxUnlockedLevel != null)
         {
-            if (maxLevelSolved.GetTotalIndex() < levelIndex)
+            if (maxUnlockedLevel.GetTotalIndex() < levelIndex)
             {
                 DisableButton();
             }
