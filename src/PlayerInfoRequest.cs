@@ -39,7 +39,6 @@ public class PlayerInfoRequest : AbstractRequest
 	}
 	public static AbstractRequest GetPlayerInfoRequest()
 	{
-		var r = new PlayerInfoRequest ();
-		return Server.WrapRequest (r);
+		return Server.WrapRequest (new PlayerInfoRequest ());
 	}
 }
