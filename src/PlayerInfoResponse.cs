@@ -20,13 +20,13 @@ public class PlayerInfoResponse: RequestDecoder<PlayerInfoResponse>
     {
     }
 
-    public static new PlayerInfoResponse Deserialize(string s)
+    public static PlayerInfoResponse Deserialize(string s)
     {
         JsonObject jsonObject = JsonObject.Parse(s);
         return DeserializeJson(jsonObject);   
     }
 
-    static new public PlayerInfoResponse DeserializeJson(JsonObject source)
+    static public PlayerInfoResponse DeserializeJson(JsonObject source)
     {
         if (source == null)
             return null;
@@ -46,7 +46,7 @@ public class PlayerInfoResponse: RequestDecoder<PlayerInfoResponse>
         return SerializeJson().ToString();
     }
 
-    new public JsonObject SerializeJson()
+    public JsonObject SerializeJson()
     {
         var json = new JsonObject();
         json.Add("_t", "PlayerInfoResponse");

@@ -11,13 +11,13 @@ public class ReportTransactionsRequest : AbstractRequest
     {
     }
 
-    public static new ReportTransactionsRequest Deserialize(string s)
+    public static ReportTransactionsRequest Deserialize(string s)
     {
         JsonObject jsonObject = JsonObject.Parse(s);
         return DeserializeJson(jsonObject);   
     }
 
-    static new public ReportTransactionsRequest DeserializeJson(JsonObject source)
+    static public ReportTransactionsRequest DeserializeJson(JsonObject source)
     {
         if (source == null)
             return null;
@@ -31,7 +31,7 @@ public class ReportTransactionsRequest : AbstractRequest
         return SerializeJson().ToString();
     }
 
-    new public JsonObject SerializeJson()
+    public JsonObject SerializeJson()
     {
         var json = new JsonObject();
         json.Add("_t", "ReportTransactionsRequest");

@@ -13,13 +13,13 @@ public class SaveProgressState: RequestDecoder<SaveProgressState>
     {
     }
 
-    public static new SaveProgressState Deserialize(string s)
+    public static SaveProgressState Deserialize(string s)
     {
         JsonObject jsonObject = JsonObject.Parse(s);
         return DeserializeJson(jsonObject);   
     }
 
-    static new public SaveProgressState DeserializeJson(JsonObject source)
+    static public SaveProgressState DeserializeJson(JsonObject source)
     {
         if (source == null)
             return null;
@@ -36,7 +36,7 @@ public class SaveProgressState: RequestDecoder<SaveProgressState>
         return SerializeJson().ToString();
     }
 
-    new public JsonObject SerializeJson()
+    public JsonObject SerializeJson()
     {
         var json = new JsonObject();
         json.Add("_t", "SaveProgressState");

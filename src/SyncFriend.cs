@@ -27,13 +27,13 @@ public class SyncFriend: AbstractRequest
         this.photoTexture = photoTex;
     }
 
-    public static new SyncFriend Deserialize(string s)
+    public static SyncFriend Deserialize(string s)
     {
         JsonObject jsonObject = JsonObject.Parse(s);
         return DeserializeJson(jsonObject);   
     }
 
-    static new public SyncFriend DeserializeJson(JsonObject source)
+    static public SyncFriend DeserializeJson(JsonObject source)
     {
         if (source == null)
             return null;
@@ -52,7 +52,7 @@ public class SyncFriend: AbstractRequest
         return SerializeJson().ToString();
     }
 
-    new public JsonObject SerializeJson()
+    public JsonObject SerializeJson()
     {
         var json = new JsonObject();
         json.Add("_t", "SyncFriend");

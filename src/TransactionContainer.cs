@@ -11,13 +11,13 @@ public class TransactionContainer: RequestDecoder<TransactionContainer>
     {
     }
 
-    public static new TransactionContainer Deserialize(string s)
+    public static TransactionContainer Deserialize(string s)
     {
         JsonObject jsonObject = JsonObject.Parse(s);
         return DeserializeJson(jsonObject);   
     }
 
-    static new public TransactionContainer DeserializeJson(JsonObject source)
+    static public TransactionContainer DeserializeJson(JsonObject source)
     {
         if (source == null)
             return null;
@@ -42,7 +42,7 @@ public class TransactionContainer: RequestDecoder<TransactionContainer>
         return SerializeJson().ToString();
     }
 
-    new public JsonObject SerializeJson()
+    public JsonObject SerializeJson()
     {
         var json = new JsonObject();
         json.Add("_t", "TransactionContainer");
