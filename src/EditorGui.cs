@@ -52,7 +52,7 @@ public abstract class EditorGui : MonoBehaviour
 	public abstract int MaxNumberOfColumns { get; }
 
 	public abstract LevelConfigAbstract CreateNewLevel(int rows = 9, int columns = 9);
-	protected abstract void FillBushes();
+	protected abstract void FillBrushes();
 	protected abstract void DrawPalette(int cellSize, int paletteWidth, int brushPerRow, Vector2 rectSize);
 	protected abstract void EditCells(Vector2 rectSize, int headerSize);
 	protected abstract void DrawMainButtons();
@@ -509,7 +509,7 @@ public abstract class EditorGui : MonoBehaviour
 		return texture;
 	}
 
-	protected void DrawCheckpointPallete(int cellSize, int paletteWidth, int brushPerRow, Vector2 rectSize)
+	protected void DrawCheckpointPalette(int cellSize, int paletteWidth, int brushPerRow, Vector2 rectSize)
 	{
 		if (checkpointBrushes == null)
 		{

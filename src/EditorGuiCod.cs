@@ -44,7 +44,7 @@ public class EditorGuiCod : EditorGui
         }
     }
 
-    protected override void FillBushes()
+    protected override void FillBrushes()
     {
         if (prefabs == null)
         {
@@ -170,7 +170,7 @@ public class EditorGuiCod : EditorGui
     {
         if (brushes == null || jellyModes == null)
         {
-            FillBushes();
+            FillBrushes();
         }
         if (brushes != null)
         {
@@ -732,7 +732,7 @@ public class EditorGuiCod : EditorGui
                     new Rect(0f, 0, MaxNumberOfColumns * cellSize, (levelConfig.numberOfRows + 0.5f) * cellSize), false, false);
                 break;
             case LevelEditorMode.Checkpoint:
-                DrawCheckpointPallete(cellSize, paletteWidth, brushPerRow, rectSize);
+                DrawCheckpointPalette(cellSize, paletteWidth, brushPerRow, rectSize);
                 scrollPosition = GUI.BeginScrollView(
                     new Rect(0.0f, headerSize, rectSize.x - paletteWidth, rectSize.y - headerSize), scrollPosition,
                     new Rect(0f, 0, MaxNumberOfColumns*cellSize, (levelConfig.numberOfRows + 0.5f) * cellSize), false, false);
